@@ -1,0 +1,191 @@
+using System;
+using System.Data;
+using System.Collections.Generic;
+using Common;
+using Model;
+namespace BLL
+{
+	/// <summary>
+	/// 收款计划表业务逻辑类TCWL_B_CollectionPlan 的摘要说明。
+	/// </summary>
+	public class RENDATIX_B_CollectionPlan 
+	{
+		private readonly DAL.RENDATIX_D_CollectionPlan dal=new DAL.RENDATIX_D_CollectionPlan();
+
+        public RENDATIX_B_CollectionPlan()
+		{}
+		#region  BasicMethod
+
+		/// <summary>
+		/// 是否存在该记录
+		/// </summary>
+		public bool Exists(string ID)
+		{
+			return dal.Exists(ID);
+		}
+
+
+		/// <summary>
+		/// 增加一条数据
+		/// </summary>
+		public bool Add(RENDATIX_M_CollectionPlan model)
+		{
+			return dal.Add(model);
+		}
+
+		/// <summary>
+		/// 更新一条数据
+		/// </summary>
+		public bool Update(RENDATIX_M_CollectionPlan model)
+		{
+			return dal.Update(model);
+		}
+
+		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		public bool Delete(string ID)
+		{
+			
+			return dal.Delete(ID);
+		}
+		/// <summary>
+		/// 批量删除数据
+		/// </summary>
+		public bool DeleteList(string IDlist )
+		{
+			return dal.DeleteList(IDlist );
+		}
+
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		public RENDATIX_M_CollectionPlan GetModel(string ID)
+		{
+			
+			return dal.GetModel(ID);
+		}
+
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		public DataSet GetList(string strWhere)
+		{
+			return dal.GetList(strWhere);
+		}
+		/// <summary>
+		/// 获得前几行数据
+		/// </summary>
+		public DataSet GetList(int Top,string strWhere,string filedOrder)
+		{
+			return dal.GetList(Top,strWhere,filedOrder);
+		}
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		public List<RENDATIX_M_CollectionPlan> GetModelList(string strWhere)
+		{
+			DataSet ds = dal.GetList(strWhere);
+			return DataTableToList(ds.Tables[0]);
+		}
+		/// <summary>
+		/// 把DataTable转成实体类
+		/// </summary>
+		/// <param name="dt"></param>
+		public List<RENDATIX_M_CollectionPlan> DataTableToList(DataTable dt)
+		{
+			List<RENDATIX_M_CollectionPlan> modelList = new List<RENDATIX_M_CollectionPlan>();
+			int rowsCount = dt.Rows.Count;
+			if (rowsCount > 0)
+			{
+				RENDATIX_M_CollectionPlan model;
+				for (int n = 0; n < rowsCount; n++)
+				{
+					model = dal.DataRowToModel(dt.Rows[n]);
+					if (model != null)
+					{
+						modelList.Add(model);
+					}
+				}
+			}
+			return modelList;
+		}
+		/// <summary>
+		/// 获得所有数据列表
+		/// </summary>
+		public DataSet GetAllList()
+		{
+			return GetList("");
+		}
+		public int  GetRecordCount(string strWhere)
+		{
+			return dal.GetRecordCount(strWhere);
+		}
+        public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
+		{
+			return dal.GetListByPage(  strWhere,  orderby,  startIndex,  endIndex);
+		}
+
+
+        public string SelectAll(string strWhere, string orderby, int startIndex, int endIndex)
+        {
+            int count = 0;
+            DataTable ds = dal.GetShouKuanJHPageListJosn(strWhere, orderby, startIndex, endIndex, out count);
+            return "{\"total\":" + count + ",\"rows\":" + JsonHelper.DataTableToJson(ds) + "}";
+        }
+
+
+        /// <summary>
+        /// 修改
+        /// </summary>
+        /// <param name="ID"></param>
+        /// <param name="dueDates"></param>
+        /// <param name="receivedAmount"></param>
+        /// <param name="Percentage"></param>
+        /// <returns></returns>
+        public string SelectUpdate(string ID, string dueDates, string receivedAmount, string Percentage)
+        {
+            RENDATIX_M_CollectionPlan model = new RENDATIX_M_CollectionPlan();
+            model.dueDates = Convert.ToDateTime(dueDates);
+            model.receivedAmount = Convert.ToDecimal(receivedAmount);
+            model.Percentage = Percentage;
+            model.ID = ID;
+            return dal.SelectShouKuanJHUpdate(model).ToString();
+        }
+
+        /// <summary>
+        /// 修改生成发票的状态
+        /// </summary>
+        /// <param name="ID"></param>
+        /// <returns></returns>
+        public string UpdateZT(string ID)
+        {
+            RENDATIX_M_CollectionPlan model = new RENDATIX_M_CollectionPlan();
+            model.ID = ID;
+            model.State = "1";
+            return dal.UpdateState(model).ToString();
+        }
+
+        /// <summary>
+        /// 收款计划跟踪
+        /// </summary>
+        /// <param name="id"></param>
+        /// <returns></returns>
+        public string GetByID(string id)
+        {
+            int count = 0;
+            DataTable tab = dal.GetPlanData(id);
+            if (tab != null)
+            {
+                return "{\"total\":" + count + ",\"rows\":" + JsonHelper.DataTableToJson(tab) + "}";
+            }
+            else
+            {
+                return "{\"total\":" + count + ",\"rows\":}";
+            }
+        }
+
+
+		#endregion  BasicMethod
+	}
+}

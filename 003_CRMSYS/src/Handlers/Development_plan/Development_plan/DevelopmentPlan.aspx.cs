@@ -1,0 +1,207 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using BLL.KaiFaJiHua;
+using CRMSYS.XMLHelp;
+using BLL;
+using BLL.system;
+using CRMSYS.XMLHelp.system;
+using System.Drawing.Imaging;
+using System.Text.RegularExpressions;
+using System.Data.SqlClient;
+using BLL.common;
+using System.Timers;
+
+namespace CRMSYS.Handlers.Development_plan.Development_plan
+{
+    public class DevelopmentPlan : System.Web.UI.Page
+    {
+        protected System.Web.UI.HtmlControls.HtmlForm form1;
+
+        private static string Edition = Common.DESEncrypt.Decrypt(System.Configuration.ConfigurationManager.AppSettings["Edition"]);
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            switch (Request.Params["Method"].ToString())
+            {
+                case "All":
+                    RENDATIX_B_DevelopmentPlan rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string DevelopmentPlanST = rendatix_B_DevelopmentPlan.SelectAll("all");
+                    Response.Write(DevelopmentPlanST);
+                    Response.End();
+                    break;
+                case "Add":
+                    string JHNeiRong = Request.Form["JHNeiRong"].ToString();
+                    string JHRiQi = Request.Form["JHRiQi"].ToString();
+                    string JiHuiBianHao = Request["JiHuiBianHao"].ToString();
+                    string ServiceID = Common.DESEncrypt.Decrypt(Request.Form["Hsrvid"].ToString());
+                    string username = Request.Form["Huserid"].ToString();
+                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string selectadd = rendatix_B_DevelopmentPlan.SelectAdd(JHNeiRong, JHRiQi, JiHuiBianHao, ServiceID, username);
+                    if (selectadd == "True")
+                    {
+                        Response.Write("sucess");
+                    }
+                    else
+                    {
+                        Response.Write("failed");
+                    }
+                    Response.End();
+                    break;
+                case "Update":
+                    string UpdateJHNeiRong = Request.Form["UpdateJHNeiRong"].ToString();
+                    string UpdateJHRiQi = Request.Form["UpdateJHRiQi"].ToString();
+                    string UpdateJiHuaZhuangTai = Request.Form["UpdateJiHuaZhuangTai"].ToString();
+                    string JHID = Request.Form["UpdateJHID"].ToString();
+                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string Update = rendatix_B_DevelopmentPlan.SelectUpdate(UpdateJHNeiRong, UpdateJHRiQi, UpdateJiHuaZhuangTai, JHID);
+                    if (Update == "True")
+                    {
+                        Response.Write("sucess");
+                    }
+                    else
+                    {
+                        Response.Write("failed");
+                    }
+                    Response.End();
+                    break;
+                case "Del":
+                    string ID = Request["ID"].ToString();
+                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string Delete = rendatix_B_DevelopmentPlan.Delete(ID).ToString();
+                    if (Delete == "True")
+                    {
+                        Response.Write("sucess");
+                    }
+                    else
+                    {
+                        Response.Write("failed");
+                    }
+                    Response.End();
+                    break;
+                case "SelectPage":
+                    int pageNumb = Request["Page"].ToString() == "0" ? 1 : Convert.ToInt32(Request["Page"].ToString());
+                    int rows = Convert.ToInt32(Request["rows"].ToString());
+                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    Response.Clear();
+                    if (Request["ID"] == null)
+                    {
+                        Response.Write(rendatix_B_DevelopmentPlan.GetListByPage2Json("", "", (pageNumb - 1) * rows + 1, pageNumb * rows));
+                    }
+                    else
+                    {
+                        string where = " JiHuiBianHao = '" + Request["ID"].ToString().Replace("'", "''") + "' ";
+                        Response.Write(rendatix_B_DevelopmentPlan.GetListByPage2Json(where, "", (pageNumb - 1) * rows + 1, pageNumb * rows));
+                    }
+                    Response.End();
+                    break;
+                case "UpdateJHZhuangTai":
+                    string ZT = Request["ZT"].ToString();
+                    ZT = Server.UrlDecode(ZT);
+                    string ID2 = Request["ID"].ToString();
+                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string UpdateJHZhuangTai = rendatix_B_DevelopmentPlan.UpdateJHZhuangTai(ZT, ID2).ToString();
+                    if (UpdateJHZhuangTai == "True")
+                    {
+                        Response.Write("sucess");
+                    }
+                    else
+                    {
+                        Response.Write("failed");
+                    }
+                    Response.End();
+                    break;
+                case "SelectJiHui":
+                    int page = Request["page"].ToString() == "0" ? 1 : Convert.ToInt32(Request["page"].ToString());
+                    int row = Convert.ToInt32(Request["rows"].ToString());
+                    string ServiceID2 = "";
+                    if (Edition == "0")
+                        ServiceID2 = (Common.DESEncrypt.Decrypt(Request["srvid"].ToString()) ?? "").Replace("'", "''");
+                    string Username = Request["Userid"].ToString().Replace("'", "''");
+
+                    BLL.KaiFaJiHua.RENDATIX_B_SalesOpportunities rendatix_B_SalesOpportunities = new RENDATIX_B_SalesOpportunities();
+                    Response.Clear();
+                    if (Request["where"] == null)
+                    {
+                        string where = "";
+                        string where2 = "";
+                        if (Edition == "0")
+                        {
+                            where = " ServiceID='" + ServiceID2 + "' and username = '" + Username + "' ";
+                            where2 = " T.ServiceID='" + ServiceID2 + "' and T.ZhiPaiRen = '" + Username + "' ";
+                        }
+                        else
+                        {
+                            where = "  username = '" + Username + "' ";
+                            where2 = "  T.ZhiPaiRen = '" + Username + "' ";
+                        }
+                        Response.Write(rendatix_B_SalesOpportunities.getListByPage2Json(where, "", (page - 1) * row + 1, page * row,where2));
+                    }
+                    else
+                    {
+                        string column = Regex.Replace(Request["name"].ToString(), "[^A-Za-z0-9_]", "");
+                        string column2 = Request["value"].ToString();
+                        column2 = Server.UrlDecode(column2).Replace("'", "''");
+                        string where = "";
+                        string where2 = "";
+                        if (Edition == "0")
+                        {
+                            where = " " + column + " like '%" + column2 + "%' and ServiceID='" + ServiceID2 + "' and username = '" + Username + "' ";
+                            where2 = " T." + column + " like '%" + column2 + "%' and T.ServiceID='" + ServiceID2 + "' and T.ZhiPaiRen = '" + Username + "' ";
+                        }
+                        else
+                        {
+                            where = " " + column + " like '%" + column2 + "%' and  username = '" + Username + "' ";
+                            where2 = " T." + column + " like '%" + column2 + "%' and T.ZhiPaiRen = '" + Username + "' ";
+                        }
+                        Response.Write(rendatix_B_SalesOpportunities.getListByPage2Json(where, "", (page - 1) * row + 1, page * row, where2));
+
+                    }
+
+
+                    Response.End();
+                    break;
+                case "AddKH":
+                    string name = Request["name"].ToString();
+                    string person = Request["lxr"].ToString();
+                    string tel = Request["lxdh"].ToString();
+                    ServiceID2 = "";
+                    if (Edition == "0")
+                        ServiceID2 = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
+                    string user = Request["user"].ToString();
+                    string id = Request["id"].ToString();
+                    name = Server.UrlDecode(name);
+                    person = Server.UrlDecode(person);
+                    tel = Server.UrlDecode(tel);
+                    Model.RENDATIX_M_Management rendatix_M_Management = new Model.RENDATIX_M_Management();
+                    rendatix_M_Management.KeHuBianHao = DateTime.Now.ToString("yyyyMMdd")
+                        + DateTime.Now.Hour.ToString()
+                        + DateTime.Now.Minute.ToString()
+                        + DateTime.Now.Second.ToString();
+                    rendatix_M_Management.KeHuMingCheng = name;
+                    rendatix_M_Management.Contact = person;
+                    rendatix_M_Management.DianHuaHaoMa = tel;
+                    rendatix_M_Management.KeHuDiZhi = "";
+                    rendatix_M_Management.ZhuangTai = "潜在客户";
+                    rendatix_M_Management.ChuangJianRen = user;
+                    rendatix_M_Management.ServiceID = ServiceID2;
+                    rendatix_M_Management.KeHuSuoShu = "0";
+                    BLL.RENDATIX_B_Management rendatix_B_Management = new BLL.RENDATIX_B_Management();
+                    string result = rendatix_B_Management.GenerateACustomer(rendatix_M_Management, id);
+                    Response.Write(result);
+                    Response.End();
+                    break;
+                default:
+                    Response.Clear();
+                    Response.Write("error");
+                    Response.End();
+                    break;
+            }
+        }
+
+
+
+    }
+
+}

@@ -135,6 +135,112 @@ namespace DAL
                 return false;
             }
         }
+
+        /// <summary>
+        /// 是否存在该记录
+        /// </summary>
+        public bool Exists(string ID)
+        {
+            SqlParameter[] parameters = { new SqlParameter("@ID", SqlDbType.NVarChar, 50) };
+            parameters[0].Value = ID;
+            return DBHelper.Exists("select count(1) from RENDATIX_Z_CompanyInformation where ID=@ID", parameters);
+        }
+
+        /// <summary>
+        /// 批量删除数据
+        /// </summary>
+        public bool DeleteList(string IDlist)
+        {
+            int rows = DBHelper.ExecuteSql("delete from RENDATIX_Z_CompanyInformation where ID in (" + IDlist + ")");
+            return rows > 0;
+        }
+
+        /// <summary>
+        /// 得到一个对象实体
+        /// </summary>
+        public RENDATIX_M_Registration GetModel(string ID)
+        {
+            SqlParameter[] parameters = { new SqlParameter("@ID", SqlDbType.NVarChar, 50) };
+            parameters[0].Value = ID;
+            DataSet ds = DBHelper.Query("select top 1 ID,Name,Address,Contacts,DomainName,Email,Logo,Balance,ServiceID,TimeStr from RENDATIX_Z_CompanyInformation where ID=@ID", parameters);
+            return ds.Tables[0].Rows.Count > 0 ? DataRowToModel(ds.Tables[0].Rows[0]) : null;
+        }
+
+        /// <summary>
+        /// 得到一个对象实体
+        /// </summary>
+        public RENDATIX_M_Registration DataRowToModel(DataRow row)
+        {
+            RENDATIX_M_Registration model = new RENDATIX_M_Registration();
+            model.ID = row["ID"].ToString();
+            model.Name = row["Name"].ToString();
+            model.Address = row["Address"].ToString();
+            model.Contacts = row["Contacts"].ToString();
+            model.DomainName = row["DomainName"].ToString();
+            model.Email = row["Email"].ToString();
+            model.Logo = row["Logo"].ToString();
+            model.Balance = row["Balance"].ToString();
+            model.ServiceID = row["ServiceID"].ToString();
+            if (row["TimeStr"] != DBNull.Value)
+            {
+                model.TimeStr = DateTime.Parse(row["TimeStr"].ToString());
+            }
+            return model;
+        }
+
+        /// <summary>
+        /// 获得数据列表
+        /// </summary>
+        public DataSet GetList(string strWhere)
+        {
+            return GetList(0, strWhere, "");
+        }
+
+        /// <summary>
+        /// 获得前几行数据
+        /// </summary>
+        public DataSet GetList(int Top, string strWhere, string filedOrder)
+        {
+            StringBuilder strSql = new StringBuilder("select ");
+            if (Top > 0)
+            {
+                strSql.Append(" top " + Top.ToString());
+            }
+            strSql.Append(" ID,Name,Address,Contacts,DomainName,Email,Logo,Balance,ServiceID,TimeStr FROM RENDATIX_Z_CompanyInformation ");
+            if (strWhere.Trim() != "")
+            {
+                strSql.Append(" where " + strWhere);
+            }
+            if (filedOrder.Trim() != "")
+            {
+                strSql.Append(" order by " + filedOrder);
+            }
+            return DBHelper.Query(strSql.ToString());
+        }
+
+        /// <summary>
+        /// 获取记录总数
+        /// </summary>
+        public int GetRecordCount(string strWhere)
+        {
+            string sql = "select count(1) FROM RENDATIX_Z_CompanyInformation" + (strWhere.Trim() != "" ? " where " + strWhere : "");
+            return Convert.ToInt32(DBHelper.GetSingle(sql));
+        }
+
+        /// <summary>
+        /// 分页获取数据列表
+        /// </summary>
+        public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append("SELECT * FROM ( SELECT ROW_NUMBER() OVER (order by " + (orderby.Trim() != "" ? orderby : "T.ID desc") + ")AS Row, T.*  from RENDATIX_Z_CompanyInformation T ");
+            if (strWhere.Trim() != "")
+            {
+                strSql.Append(" WHERE " + strWhere);
+            }
+            strSql.Append(" ) TT WHERE TT.Row between " + startIndex + " and " + endIndex);
+            return DBHelper.Query(strSql.ToString());
+        }
         #endregion  BasicMethod
         #region  ExtensionMethod
         public string Addzhuce(string addzhuce, string serviceid, string addbumen, string Contacts, string Email, string Phone)

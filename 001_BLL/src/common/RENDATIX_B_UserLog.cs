@@ -25,6 +25,39 @@ namespace BLL.common
             
         }
 
+        /// <summary>
+        /// 用户以绑定的手机号登录
+        /// </summary>
+        public string userPhone(RENDATIX_M_UserInfo model, out string serviceID, out string au, out string mm, out string ID_log)
+        {
+            return dal.Binding(model, out serviceID, out au, out mm, out ID_log);
+        }
+
+        /// <summary>
+        /// 记录主页访问
+        /// </summary>
+        public bool IndiLog(string name, string ip)
+        {
+            return dal.IndiLog(name, ip);
+        }
+
+        /// <summary>
+        /// 云平台操作日志
+        /// </summary>
+        public string Insertlog(Model.RENDATIX_M_LogTree model)
+        {
+            return dal.Insertlog(model);
+        }
+
+        /// <summary>
+        /// 获得登陆跳转用户信息
+        /// </summary>
+        public string GetUserList(string strWhere)
+        {
+            DataSet ds = dal.GetUserList(strWhere);
+            return JsonHelper.DataTableToJson(ds.Tables[0]);
+        }
+
 
 
         //单级递归

@@ -21,7 +21,7 @@ namespace BLL.system
             if (tc.Rows.Count > 0)
             {
                 string id = tc.Rows[0]["BID"].ToString();
-                dt = dal.loadClound(id,startIndex,endIndex,ref  totalCout);
+                dt = dal.loadClound(id,startIndex,endIndex,out totalCout);
 
                 return "{\"info\":" + Common.JsonHelper.DataTableToJson(tc) + "}----{\"total\":" + totalCout + ",\"rows\":" + Common.JsonHelper.DataTableToJson(dt) + "}";
             }
@@ -222,14 +222,14 @@ namespace BLL.system
         public string GetListByCloundlog(string strWhere, string orderby, int startIndex, int endIndex)
         {
             int totalCout = 0;
-            DataTable dt = dal.GetListByCloundlog(strWhere, orderby, startIndex, endIndex, ref totalCout);
+            DataTable dt = dal.GetListByCloundlog(strWhere, orderby, startIndex, endIndex, out totalCout);
             return "{\"total\":" + totalCout + ",\"rows\":" + Common.JsonHelper.DataTableToJson(dt) + "}";
         }
 
         public string GetListByClound(string strWhere, string orderby, int startIndex, int endIndex)
         {
             int totalCout = 0;
-            DataTable dt = dal.GetListByClound(strWhere, orderby, startIndex, endIndex, ref totalCout);
+            DataTable dt = dal.GetListByClound(strWhere, orderby, startIndex, endIndex, out totalCout);
             return "{\"total\":" + totalCout + ",\"rows\":" + Common.JsonHelper.DataTableToJson(dt) + "}";
         }
 

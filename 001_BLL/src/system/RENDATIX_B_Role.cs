@@ -79,9 +79,9 @@ namespace BLL.system
             string dtjson = loadAllRole(v,srvid);
             return str +"---"+ dtjson;
         }
-        public string saveAuByRole(string role, string roleData)
+        public string saveAuByRole(string role, string roleData, string srvid, string v)
         {
-            return dal.saveRoleAu(role, roleData);
+            return dal.saveRoleAu(role, roleData, srvid, v);
         }
         
     }

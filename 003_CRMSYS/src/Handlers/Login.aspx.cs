@@ -44,7 +44,7 @@ namespace CRMSYS.Handlers
                             string au = "";
                             string mm = "";
                             string ID_log = "";
-                            flag = userlog.userLog(userinf, ref ServiceID, ref au, ref mm, ref ID_log);
+                            flag = userlog.userLog(userinf, out ServiceID, out au, out mm, out ID_log);
                             userinf.serviceID = Common.DESEncrypt.Encrypt(ServiceID);
                             if (flag == "success")
                             {
@@ -52,7 +52,7 @@ namespace CRMSYS.Handlers
                             }
                             else
                             {
-                                flag = userlog.userPhone(userinf, ref ServiceID, ref au, ref mm, ref ID_log);
+                                flag = userlog.userPhone(userinf, out ServiceID, out au, out mm, out ID_log);
                                 userinf.serviceID = Common.DESEncrypt.Encrypt(ServiceID);
                                 if (flag == "success")
                                 {

@@ -1,0 +1,1 @@
+<%@ Application Inherits="CRMSYS.Global" Language="C#" %>

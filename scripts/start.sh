@@ -13,19 +13,23 @@ mkdir -p "$RUN"
 if [ "${SKIP_BUILD:-0}" != 1 ]; then
     dotnet build "$ROOT/CRMSYS.sln" -v q -nologo
 fi
-wait_for() { # file, text
-    for _ in $(seq 1 600); do grep -q "$2" "$1" 2>/dev/null && return 0; sleep 0.1; done
-    echo "timed out waiting for $1" >&2; cat "$1" >&2; exit 1
+wait_for() { # file, text, pid
+    for _ in $(seq 1 600); do
+        grep -q "$2" "$1" 2>/dev/null && return 0
+        kill -0 "$3" 2>/dev/null || break
+        sleep 0.1
+    done
+    echo "$1: not started" >&2; cat "$1" >&2; exit 1
 }
 dotnet "$ROOT/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" --port "$SQL_PORT" --db "$RUN/crmsys.db" \
     --schema "$ROOT/002_DAL/sql/CRMSYS.sql" > "$RUN/sql.log" 2>&1 &
 echo $! > "$RUN/sql.pid"
-wait_for "$RUN/sql.log" listening
+wait_for "$RUN/sql.log" listening "$(cat "$RUN/sql.pid")"
 if [ -f "$ROOT/stubs/Vendor/bin/Vendor.exe" ]; then
     MONO_PATH="$SITE/bin" mono "$ROOT/stubs/Vendor/bin/Vendor.exe" "$VENDOR_PORT" "http://127.0.0.1:$WEB_PORT" \
         "$SITE" > "$RUN/vendor.log" 2>&1 &
     echo $! > "$RUN/vendor.pid"
-    wait_for "$RUN/vendor.log" listening
+    wait_for "$RUN/vendor.log" listening "$(cat "$RUN/vendor.pid")"
 fi
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$SITE"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" \
     > "$RUN/fastcgi.log" 2>&1 &

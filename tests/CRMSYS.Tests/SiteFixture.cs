@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using Xunit;
+
+namespace CRMSYS.Tests
+{
+    [CollectionDefinition("site")]
+    public class SiteCollection : ICollectionFixture<SiteFixture> { }
+
+    /// <summary>
+    /// A copy of the whole stack on free ports: a fresh database in the SQL Server stand-in, the vendor stand-in,
+    /// fastcgi-mono-server4 serving a copy of the site, nginx in front (started by scripts/start.sh).
+    /// </summary>
+    public sealed class SiteFixture : IDisposable
+    {
+        public readonly string Root, Run, Site, BaseUrl, ConnectionString;
+
+        public SiteFixture()
+        {
+            Root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(Root, "CRMSYS.sln"))) Root = Path.GetDirectoryName(Root);
+            Run = Path.Combine(Path.GetTempPath(), "crmsys-test-" + Guid.NewGuid().ToString("N"));
+            Site = Path.Combine(Run, "site");
+            Copy(Path.Combine(Root, "003_CRMSYS", "src"), Site);
+            int web = FreePort(), fcgi = FreePort(), sql = FreePort(), vendor = FreePort();
+            string config = Path.Combine(Site, "Web.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + sql)
+                .Replace("127.0.0.1:8091", "127.0.0.1:" + vendor).Replace("127.0.0.1:8080", "127.0.0.1:" + web));
+            ConnectionString = "Data Source=127.0.0.1," + sql + ";Initial Catalog=CRMSYS;User ID=sa;Password=crmsys;Pooling=false";
+            BaseUrl = "http://127.0.0.1:" + web;
+            Script("start.sh", "SKIP_BUILD=1", "SITE=" + Site, "RUN_DIR=" + Run, "WEB_PORT=" + web, "FCGI_PORT=" + fcgi,
+                "SQL_PORT=" + sql, "VENDOR_PORT=" + vendor);
+        }
+
+        public void Dispose()
+        {
+            Script("stop.sh", "RUN_DIR=" + Run);
+        }
+
+        public WebSession NewSession()
+        {
+            return new WebSession(this);
+        }
+
+        public DataTable Query(string sql, params SqlParameter[] p)
+        {
+            using (var conn = new SqlConnection(ConnectionString))
+            using (var cmd = new SqlCommand(sql, conn))
+            {
+                cmd.Parameters.AddRange(p);
+                var dt = new DataTable();
+                new SqlDataAdapter(cmd).Fill(dt);
+                return dt;
+            }
+        }
+
+        public int Execute(string sql, params SqlParameter[] p)
+        {
+            using (var conn = new SqlConnection(ConnectionString))
+            using (var cmd = new SqlCommand(sql, conn))
+            {
+                cmd.Parameters.AddRange(p);
+                conn.Open();
+                return cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Registers a company through CompanyInformation.lj as the registration mail's link does, marks its
+        /// administrator paid for a year (this test setup alone does so) and logs in.
+        /// </summary>
+        public Account NewPaidAccount()
+        {
+            string serviceId = Guid.NewGuid().ToString("N").Substring(0, 12);
+            string name = "Company " + serviceId;
+            string lj = string.Join("|", new[] { DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), name, "Contact", serviceId + "@test.local",
+                "13800000000", "", serviceId, "test", "1" }.Select(Common.DESEncrypt.Encrypt));
+            var s = NewSession();
+            string reply = s.Get("/Handlers/Registration/CompanyInformation.aspx?Method=lj&lj=" + lj);
+            Assert.StartsWith("True," + serviceId, reply);
+            string user = Query("select userName from RENDATIX_User where serviceID=@s and state='1'",
+                new SqlParameter("@s", serviceId)).Rows[0][0].ToString();
+            MarkPaid(user);
+            Assert.Equal("", s.Login(user, "123456"));
+            return new Account { Session = s, UserId = user, ServiceId = serviceId, Srvid = s.Cookie("userinf_rendatix", "serviceid") };
+        }
+
+        public void MarkPaid(string user)
+        {
+            Execute("update RENDATIX_User set moneyState='1', moneyTime=getdate(), period=12 where userName=@u", new SqlParameter("@u", user));
+        }
+
+        private void Script(string name, params string[] env)
+        {
+            var psi = new ProcessStartInfo("bash", Path.Combine(Root, "scripts", name)) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            foreach (string e in env) psi.EnvironmentVariables[e.Substring(0, e.IndexOf('='))] = e.Substring(e.IndexOf('=') + 1);
+            using (var p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                if (p.ExitCode != 0) throw new Exception(name + " failed: " + output);
+            }
+        }
+
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from)) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+            foreach (string d in Directory.GetDirectories(from)) Copy(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+    }
+
+    public class Account
+    {
+        public WebSession Session;
+        public string UserId, ServiceId, Srvid;
+    }
+
+    /// <summary>
+    /// One browser: its own cookies and session.
+    /// </summary>
+    public class WebSession
+    {
+        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly HttpClient http;
+        private readonly SiteFixture site;
+
+        public WebSession(SiteFixture site)
+        {
+            this.site = site;
+            http = new HttpClient(new HttpClientHandler { CookieContainer = cookies }) { BaseAddress = new Uri(site.BaseUrl), Timeout = TimeSpan.FromMinutes(5) };
+        }
+
+        public string Get(string path)
+        {
+            return Text(http.GetAsync(path).Result);
+        }
+
+        public byte[] GetBytes(string path)
+        {
+            return http.GetByteArrayAsync(path).Result;
+        }
+
+        public string Post(string path, params string[] pairs)
+        {
+            return Text(http.PostAsync(path, new FormUrlEncodedContent(Pairs(pairs))).Result);
+        }
+
+        public string Upload(string path, string fileField, string fileName, byte[] content, params string[] pairs)
+        {
+            var form = new MultipartFormDataContent();
+            foreach (var kv in Pairs(pairs)) form.Add(new StringContent(kv.Key == null ? "" : kv.Value), kv.Key);
+            form.Add(new ByteArrayContent(content), fileField, fileName);
+            return Text(http.PostAsync(path, form).Result);
+        }
+
+        public string Cookie(string name, string key = null)
+        {
+            Cookie c = cookies.GetCookies(new Uri(site.BaseUrl))[name];
+            if (c == null) return null;
+            string value = WebUtility.UrlDecode(c.Value);
+            if (key == null) return value;
+            foreach (string part in c.Value.Split('&'))
+                if (part.StartsWith(key + "=")) return WebUtility.UrlDecode(part.Substring(key.Length + 1));
+            return null;
+        }
+
+        /// <summary>Fetches the captcha image and reads its digits as a person would.</summary>
+        public string Captcha()
+        {
+            byte[] bmp = GetBytes("/Handlers/CheckCode.aspx");
+            string[] glyphs = (string[])Assembly.LoadFrom(Path.Combine(site.Site, "bin", "CRMSYS.dll")).GetType("CRMSYS.Handlers.CheckCode")
+                .GetField("Digits", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            int w = BitConverter.ToInt32(bmp, 18), h = BitConverter.ToInt32(bmp, 22), stride = (w * 3 + 3) / 4 * 4, scale = h / 9;
+            string code = "";
+            for (int n = 0; n < (w / scale - 1) / 6; n++)
+            {
+                var bits = new StringBuilder();
+                for (int gy = 0; gy < 7; gy++)
+                    for (int gx = 0; gx < 5; gx++)
+                    {
+                        int x = (1 + n * 6 + gx) * scale + scale / 2, y = (1 + gy) * scale + scale / 2;
+                        bits.Append(bmp[54 + (h - 1 - y) * stride + x * 3] == 0 ? '1' : '0');
+                    }
+                code += Array.IndexOf(glyphs, bits.ToString());
+            }
+            return code;
+        }
+
+        /// <summary>Logs in with the captcha; returns the reply ("" when the login cookies were set).</summary>
+        public string Login(string user, string password, params string[] more)
+        {
+            string code = Captcha();
+            return Post("/Handlers/Login.aspx?Method=Login", new[] { "checkword", code, "userName", user, "passWord", password }.Concat(more).ToArray());
+        }
+
+        private static IEnumerable<KeyValuePair<string, string>> Pairs(string[] pairs)
+        {
+            for (int i = 0; i < pairs.Length; i += 2) yield return new KeyValuePair<string, string>(pairs[i], pairs[i + 1]);
+        }
+
+        private static string Text(HttpResponseMessage r)
+        {
+            string body = r.Content.ReadAsStringAsync().Result;
+            if (r.StatusCode != HttpStatusCode.OK) throw new Exception((int)r.StatusCode + ": " + body);
+            return body;
+        }
+    }
+}

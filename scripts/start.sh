@@ -34,6 +34,7 @@ fi
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$SITE"/ /socket=tcp:127.0.0.1:"$FCGI_PORT" \
     > "$RUN/fastcgi.log" 2>&1 &
 echo $! > "$RUN/fastcgi.pid"
+for _ in $(seq 1 600); do (exec 3<>"/dev/tcp/127.0.0.1/$FCGI_PORT") 2>/dev/null && break; sleep 0.1; done
 sed -e "s|@RUN@|$RUN|g" -e "s|@SITE@|$SITE|g" -e "s|@WEB_PORT@|$WEB_PORT|g" -e "s|@FCGI_PORT@|$FCGI_PORT|g" \
     "$ROOT/scripts/nginx.conf" > "$RUN/nginx.conf"
 nginx -c "$RUN/nginx.conf"

@@ -165,5 +165,33 @@ namespace BLL
           return "{\"total\":" + totalCout + ",\"rows\":" + JsonHelper.DataTableToJson(dt) + "}";
      
         }
+
+        /// <summary>
+        /// 平台通知 (page: 页码, rows: 每页条数, sort: 公司行业)
+        /// </summary>
+        public string GetNotice_D(int page, int rows, string sort)
+        {
+            int totalCout = 0;
+            DataTable dt = dal.GetNotice_D(sort, (page - 1) * rows + 1, page * rows, out totalCout);
+            return "{\"total\":" + totalCout + ",\"rows\":" + JsonHelper.DataTableToJson(dt) + "}";
+        }
+
+        /// <summary>
+        /// 常见问题
+        /// </summary>
+        public string Commonproblem(string where)
+        {
+            DataTable dt = dal.Commonproblem(where);
+            return "{\"total\":" + dt.Rows.Count + ",\"rows\":" + JsonHelper.DataTableToJson(dt) + "}";
+        }
+
+        /// <summary>
+        /// 常见问题内容
+        /// </summary>
+        public string Commonproblem_Con(string ID, string Link_Help)
+        {
+            DataTable dt = dal.Commonproblem_Con(ID, Link_Help);
+            return "{\"rows\":" + JsonHelper.DataTableToJson(dt) + "}";
+        }
     }
 }

@@ -221,6 +221,24 @@ namespace BLL
             return dal.AddDaoRu(dt, ServiceID);
         }
 
+        //客户管理导入Excel（私有客户，创建人 userid）
+        public bool ImportCous(DataTable excelTable, string serviceID, string userid)
+        {
+            return dal.ImportCous(excelTable, serviceID, userid);
+        }
+
+        //客户管理 批量撤销共享
+        public bool ShareCancel(string ids)
+        {
+            return dal.UpdateGXRY_P(ids, "");
+        }
+
+        //手机、电话是否已被客户使用
+        public bool CheckPhone(string mobilePhone, string telephone, string Edition, string serviceId)
+        {
+            return dal.CheckPhone(mobilePhone, telephone, Edition, serviceId);
+        }
+
         //邮件添加客户
         public string GenerateACustomer(Model.RENDATIX_M_Management model, string id)
         {

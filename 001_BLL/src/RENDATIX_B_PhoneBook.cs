@@ -51,5 +51,12 @@ namespace BLL
             return "{\"total\":" + total.ToString() + ",\"rows\":" + JsonHelper.DataTableToJson(dt) + "}";
         }
         #endregion  BasicMethod
+        /// <summary>
+        /// Excel导入通讯录
+        /// </summary>
+        public bool ImportCous(DataTable dt, string serviceID, string selectVal, string userID)
+        {
+            return dal.ImportCous(dt, serviceID, selectVal, userID);
+        }
     }
 }

@@ -1041,8 +1041,8 @@ INSERT INTO RENDATIX_All_RegistersValidation (ID,State) VALUES ('RV0001','9E97E8
 GO
 
 -- Accounts created per registration: State '0' = always UserNumber (the first is the company's administrator);
--- MaximumUserValue = DESEncrypt("0") (no accounts issued yet).
-INSERT INTO RENDATIX_All_FreeUserNumber (ID,UserNumber,TimeEnd,ActivitiesNumber,State,MaximumUserValue) VALUES ('FU0001',3,'2014-12-31 00:00:00',5,'0','9E97E890D023ED7B')
+-- MaximumUserValue = DESEncrypt("100") (registration adds the accounts it issues).
+INSERT INTO RENDATIX_All_FreeUserNumber (ID,UserNumber,TimeEnd,ActivitiesNumber,State,MaximumUserValue) VALUES ('FU0001',3,'2014-12-31 00:00:00',5,'0','4F093B73AFC6F3BC')
 GO
 
 -- Default function tree (menu and permissions). ID = ValueStr = functionList; top rows have parentID '0'.
@@ -1256,6 +1256,14 @@ GO
 INSERT INTO RENDATIX_Caution (ID,ContentStr,TimeStr) VALUES ('CT0002','公海客户可以申请领取，由管理员审核指派。','2014-01-01 00:00:02')
 GO
 INSERT INTO RENDATIX_Caution (ID,ContentStr,TimeStr) VALUES ('CT0003','定期使用云备份保存您的客户资料。','2014-01-01 00:00:03')
+GO
+
+-- Vendor notices (SetInfo.LoadNotice, Type '0') and FAQ entries (SetInfo.Commonproblem, Type '1').
+INSERT INTO RENDATIX_All_Notice (ID,Type,sort,notice,noticeContent,TimeStr) VALUES ('NT0001','0','00000','云点滴CRM V1.2 已发布','新增在线注册、手机绑定、云备份与人员调度。','2014-08-21 00:00:00')
+GO
+INSERT INTO RENDATIX_All_Notice (ID,Type,sort,notice,noticeContent,TimeStr) VALUES ('FAQ0001','1','','如何找回密码？','在登录页点击“忘记密码”，通过邮箱或绑定的手机验证后重新设置密码。','2014-08-01 00:00:01')
+GO
+INSERT INTO RENDATIX_All_Notice (ID,Type,sort,notice,noticeContent,TimeStr) VALUES ('FAQ0002','1','','如何备份客户资料？','在系统管理的云备份中生成备份账号，选择时间段后点击备份。','2014-08-01 00:00:02')
 GO
 
 -- Problem types of support tickets (ServiceManagement_Z.loadtype).

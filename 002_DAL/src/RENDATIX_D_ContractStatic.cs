@@ -41,7 +41,7 @@ namespace DAL
             strSql.Append("select isnull(sum(totalMoney),0) as AllMoney,isnull(sum(actualMoney),0) as RecMoney,isnull((sum(totalMoney)-sum(actualMoney)),0) as UncMoney,convert(nvarchar(4),ht.timeStr,120) as Time from  RENDATIX_Order ht  where ht.state in (1,3,4) ");
             if (!string.IsNullOrEmpty(where.Trim()))
             {
-                strSql.Append(" and " + where);
+                strSql.Append(" " + where);
             }
             strSql.Append(" group by  convert(nvarchar(4),ht.timeStr,120)  order by convert(nvarchar(4),ht.timeStr,120) ");
             return DBHelper.GetDataTable(strSql.ToString());
@@ -58,7 +58,7 @@ namespace DAL
             strSql.Append("select isnull(sum(totalMoney),0) as AllMoney,isnull(sum(actualMoney),0) as RecMoney,isnull((sum(totalMoney)-sum(actualMoney)),0) as UncMoney,CONVERT(nvarchar(4),ht.timeStr,120)+'年'+ datename(quarter,ht.timeStr) as Time from  RENDATIX_Order ht  where ht.state in (1,3,4)  ");
             if (!string.IsNullOrEmpty(where.Trim()))
             {
-                strSql.Append(" and " + where);
+                strSql.Append(" " + where);
             }
             strSql.Append(" group by  CONVERT(nvarchar(4),ht.timeStr,120)+'年'+ datename(quarter,ht.timeStr)  order by CONVERT(nvarchar(4),ht.timeStr,120)+'年'+ datename(quarter,ht.timeStr)");
             return DBHelper.GetDataTable(strSql.ToString());

@@ -292,6 +292,7 @@ namespace DAL
                         //开启一个事务 
                         SqlTransaction sqltran = null;
                         sqltran = conn.BeginTransaction();
+                        sqlCmd.Transaction = sqltran;
                         sqlCmd.CommandType = CommandType.Text;
                         try
                         {
@@ -406,7 +407,6 @@ namespace DAL
                             sqltran.Commit();
                             //scope执行成功
                             scope.Complete();
-                            conn.Close();
                             return "True";//返回值
 
                         }

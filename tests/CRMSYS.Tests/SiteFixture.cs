@@ -91,7 +91,7 @@ namespace CRMSYS.Tests
             string user = Query("select userName from RENDATIX_User where serviceID=@s and state='1'",
                 new SqlParameter("@s", serviceId)).Rows[0][0].ToString();
             MarkPaid(user);
-            Assert.Equal("", s.Login(user, "123456"));
+            Assert.Equal("success", s.Login(user, "123456"));
             return new Account { Session = s, UserId = user, ServiceId = serviceId, Srvid = s.Cookie("userinf_rendatix", "serviceid") };
         }
 
@@ -206,7 +206,7 @@ namespace CRMSYS.Tests
             return code;
         }
 
-        /// <summary>Logs in with the captcha; returns the reply ("" when the login cookies were set).</summary>
+        /// <summary>Logs in with the captcha; returns the reply ("success" when the login cookies were set).</summary>
         public string Login(string user, string password, params string[] more)
         {
             string code = Captcha();

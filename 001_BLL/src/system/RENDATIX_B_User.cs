@@ -72,5 +72,30 @@ namespace BLL.system
             DataTable newDt = dal.loadUser(name);
             return "{\"rows\":" + Common.JsonHelper.DataTableToJson(newDt) + "}";
         }
+        public bool ImportAll(string serverID, string v, string ids, string userID)
+        {
+            return dal.ImportAll(serverID, v, ids, userID);
+        }
+        public string DelUser(string id)
+        {
+            return dal.DelUser(id);
+        }
+        public string DelsUser(string ids)
+        {
+            return dal.DelsUser(ids);
+        }
+        public string bindPhone(string bindUserId, string phone, string bindflag, string serviceid)
+        {
+            return dal.bindPhone(bindUserId, phone, bindflag, serviceid);
+        }
+        public string unbindPhone(string oldUserId, string oldPwd, string oldPhone, string bindflag)
+        {
+            return dal.unbindPhone(oldUserId, oldPwd, oldPhone, bindflag);
+        }
+        public string GetBinding(string user)
+        {
+            DataTable dt = dal.GetBinding(user);
+            return Common.JsonHelper.DataTableToJson(dt);
+        }
     }
 }

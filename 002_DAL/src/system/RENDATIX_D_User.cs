@@ -170,7 +170,7 @@ T.belongRole as belongRole1,state as state1,(case T.state when '0' then '禁用'
         {
             try
             {
-                string sql = "insert into RENDATIX_User(userXM,belongRole,phone,address,sex,pos,state,Activation,belongDeparment,userName,userMM,serviceID,Email) values(@userXM,@belongRole,@phone,@address,@sex,@pos,@state,@Activation,@belongDeparment,@userName,@userMM,'',@Email)";
+                string sql = "insert into RENDATIX_User(userXM,belongRole,phone,address,sex,pos,state,Activation,belongDeparment,userName,userMM,serviceID,Email) values(@userXM,@belongRole,@phone,@address,@sex,@pos,@state,@Activation,@belongDeparment,@userName,@userMM,@serviceID,@Email)";
                 SqlParameter[] parameters = {
                     Param("@userXM", u.userXM),
                     Param("@belongRole", u.belongRole),
@@ -183,6 +183,7 @@ T.belongRole as belongRole1,state as state1,(case T.state when '0' then '禁用'
                     Param("@belongDeparment", u.belongDeparment),
                     Param("@userName", u.userName),
                     Param("@userMM", u.userMM),
+                    Param("@serviceID", u.serviceID),
                     Param("@Email", u.Email)
                 };
                 int tatol = DBHelper.ExecuteSql(sql, parameters);

@@ -207,6 +207,7 @@ namespace CRMSYS.Handlers
                     System.IO.Stream stream = webResponse.GetResponseStream();
                     System.IO.StreamReader reader = new System.IO.StreamReader(stream);
                     string msg = reader.ReadLine();
+                    webResponse.Close();
                     Response.Clear();
                     Response.Write(msg);
                     Response.End();

@@ -42,7 +42,7 @@ namespace CRMSYS.IndividualCenter
                 catch (Exception ex)
                 {
 
-                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
+                    ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "Error();", true);
 
                 }
                 if (FilePath == filename)
@@ -57,7 +57,7 @@ namespace CRMSYS.IndividualCenter
                     catch (Exception ex)
                     {
 
-                        System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
+                        ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "Error();", true);
 
                     }
 
@@ -89,33 +89,33 @@ namespace CRMSYS.IndividualCenter
                         catch (Exception ex)
                         {
 
-                            System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
+                            ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "Error();", true);
 
                         }
 
                         if (result)
                         {
-                            System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "OK();", true);
+                            ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "OK();", true);
                         }
                         else
                         {
-                            System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "ShiBai();", true);
+                            ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "ShiBai();", true);
 
                         }
                     }
                     else
                     {
-                        System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "TypeError();", true);
+                        ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "TypeError();", true);
                     }
                 }
                 else
                 {
-                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "CuoWu();", true);
+                    ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "CuoWu();", true);
                 }
             }
             else
             {
-                System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "ShangChuan();", true);
+                ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "ShangChuan();", true);
             }
         }
     }

@@ -13,8 +13,6 @@ namespace CRMSYS.CustomerInformation.CustomerManagement
     using BLL;
     using System.IO;
     using Model;
-    using MSA;
-    using Model.RENDATIX_M_Management;
 
     /// <summary>
     /// 类名：Import

@@ -68,7 +68,7 @@ namespace CRMSYS.Handlers.Order
                     string where2;
                     string sever;
                     sever = "";
-                    where2 = " and datediff(month,TimeStr,getdate())=0 ";
+                    where2 = " datediff(month,TimeStr,getdate())=0 ";
                     if (Edition == "0")
                     {
                         sever = DESEncrypt.Decrypt(Request["srvid"].ToString());

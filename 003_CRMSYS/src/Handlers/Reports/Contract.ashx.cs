@@ -15,8 +15,6 @@ namespace CRMSYS.Handlers.Reports
     using BLL.KaiFaJiHua;
     using BLL.RENDATIX_B_SalesApplication;
     using Common;
-    using Newtonsoft.Json;
-    using Model.RENDATIX_M_KaiFaJiHua;
     using System.Web.Script.Serialization;
 
     public class Contract : System.Web.UI.Page

@@ -17,8 +17,6 @@ namespace CRMSYS.Handlers.sellChance
     using BLL.KaiFaJiHua;
     using BLL.RENDATIX_B_SalesApplication;
     using Common;
-    using Newtonsoft.Json;
-    using Model.RENDATIX_M_KaiFaJiHua;
 
 
     public class sellChance : System.Web.UI.Page
@@ -474,7 +472,7 @@ namespace CRMSYS.Handlers.sellChance
                     ml.ApplicationReason = Server.UrlDecode(Request["sqjh"].ToString());
                     ml.Applicant = Request["Huser"].ToString();
                     sqjh = "";
-                    sqjh = app.Add(ml);
+                    sqjh = app.Add(ml).ToString();
                     Response.Clear();
                     Response.Write(sqjh);
                     Response.End();

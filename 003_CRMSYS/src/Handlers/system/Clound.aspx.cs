@@ -143,6 +143,7 @@ namespace CRMSYS.Handlers.system
                     Stream PDsm = PDres.GetResponseStream();
                     StreamReader PDtxt = new StreamReader(PDsm);
                     string retPD = PDtxt.ReadLine();
+                    PDres.Close();
                     Response.Clear();
                     Response.Write(retPD);
                     Response.End();
@@ -257,6 +258,7 @@ namespace CRMSYS.Handlers.system
                         Response.End();
                         throw;
                     }
+                    Response.End();
                     break;
                 case "loadCloundLog":
                     int page2 = Request["page"].ToString() == "0" ? 1 : Convert.ToInt32(Request["page"].ToString());

@@ -59,14 +59,14 @@ namespace CRMSYS.Handlers.system
                     XmlDocument xmlsms = new XmlDocument();
                     xmlsms.Load(System.Web.HttpContext.Current.Server.MapPath("../../XMLConfig/SMSConfig.xml"));
                     XmlElement xmlelesms = xmlsms.GetElementById("dx20130817042016");
-                    string smsuid = xmlelesms.ChildNodes[0].InnerText;
-                    string smskey = xmlelesms.ChildNodes[1].InnerText;
-                    string smstail = xmlelesms.ChildNodes[2].InnerText;
+                    string smsuid = Common.DESEncrypt.Decrypt(xmlelesms.ChildNodes[0].InnerText);
+                    string smskey = Common.DESEncrypt.Decrypt(xmlelesms.ChildNodes[1].InnerText);
+                    string smstail = Common.DESEncrypt.Decrypt(xmlelesms.ChildNodes[2].InnerText);
                     string smspwd = CRMTCWLMobileSMS.getMD5(smsuid + smskey);
                     string fileName = Request.Form["lbTel"].ToString();
                     string content = Request.Form["content"].ToString();
 
-                    string result = CRMTCWLMobileSMS.Mt(smsuid, smspwd, fileName + smstail, content, "", "", "");
+                    string result = CRMTCWLMobileSMS.Mt(smsuid, smspwd, fileName, content + smstail, "", "", "");
                     if (result == "发送失败！参数错误，请检测所有参数。返回值是：-6")
                     {
                         Response.Write("failed");

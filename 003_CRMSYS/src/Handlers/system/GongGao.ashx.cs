@@ -95,6 +95,7 @@ namespace CRMSYS.Handlers.system
                     Stream stream = response.GetResponseStream();
                     StreamReader sr = new StreamReader(stream);
                     string stra = sr.ReadLine();
+                    response.Close();
                     Response.Clear();
                     Response.Write(stra);
                     Response.End();
@@ -190,6 +191,7 @@ namespace CRMSYS.Handlers.system
                         Stream stream1 = response1.GetResponseStream();
                         StreamReader sr1 = new StreamReader(stream1);
                         string strb = sr1.ReadLine();
+                        response1.Close();
                         Response.Clear();
                         Response.Write(strb);
                         Response.End();

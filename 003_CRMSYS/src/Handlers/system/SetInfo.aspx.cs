@@ -171,6 +171,7 @@ namespace CRMSYS.Handlers.system
             Stream Answer = WebResp.GetResponseStream();
             StreamReader _Answer = new StreamReader(Answer);
             string strjson = _Answer.ReadLine();
+            WebResp.Close();
             Response.Clear();
             Response.Write(strjson);
             Response.End();

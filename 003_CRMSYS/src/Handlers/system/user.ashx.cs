@@ -121,6 +121,7 @@ namespace CRMSYS.Handlers.system
                         user1.userMM = DESEncrypt.Encrypt(Request.Form["loginpwd"].ToString());
                         user1.Email = Request.Form["txtemail"].ToString();
                         user1.address = Request.Form["txtaddress"].ToString();
+                        user1.serviceID = (Request["srvid"] == null) ? "" : DESEncrypt.Decrypt(Request["srvid"].ToString());
                         RENDATIX_B_User bll21 = new RENDATIX_B_User();
                         Response.Clear();
                         Response.Write(bll21.addUser(user1));
@@ -453,7 +454,6 @@ namespace CRMSYS.Handlers.system
                         var qqu = Request["phone"].ToString();
                         var pwd=Request["pwd"].ToString();
                         string qqsu = DESEncrypt.Encrypt("1");
-                        qqu = DESEncrypt.Encrypt(qqu);
                         pwd=DESEncrypt.Encrypt(pwd);
                         RENDATIX_B_User bl1u = new RENDATIX_B_User();
                             Response.Clear();

@@ -193,7 +193,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     string serviceID1 = DESEncrypt.Decrypt(Request["srvid"].ToString());
                     string conditionUser = "";
                     if (Edition == "0") {
-                        conditionUser = " serviceID = '" + SqlValue(serviceID1) + "' ";
+                        conditionUser = " T.serviceID = '" + SqlValue(serviceID1) + "' ";
                     }
                     if (Request["select"] == null)
                     {
@@ -204,7 +204,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                         where = Request["select"].ToString();
                         value = Request["value"].ToString();
                         if (Edition == "0") {
-                            conditionUser = " serviceID = '" + SqlValue(serviceID1) + "' and " + SqlColumn(where) + " like '%" + SqlValue(value) + "%' ";
+                            conditionUser = " T.serviceID = '" + SqlValue(serviceID1) + "' and " + SqlColumn(where) + " like '%" + SqlValue(value) + "%' ";
                         } else {
                             conditionUser = " " + SqlColumn(where) + " like '%" + SqlValue(value) + "%' ";
                         }

@@ -598,7 +598,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                         string logWhere = "";
                         if ((Request["select"] == null)) {
                             if ((Edition == "0")) {
-                                logWhere = (" serviceID = \'" 
+                                logWhere = (" T.serviceID = \'" 
                                             + (hyid + "\' "));
                             }
                             Response.Write(logbll.GetListByPage2Json(logWhere, "", (pageindex - 1) * pagesize + 1, pageindex * pagesize));
@@ -607,7 +607,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                             string selectname = System.Text.RegularExpressions.Regex.Replace(Request["select"].ToString(), @"[^\w\.]", "");
                             string valuename = Request["value"].ToString().Replace("'", "''");
                             if ((Edition == "0")) {
-                                logWhere = (" serviceID = \'" 
+                                logWhere = (" T.serviceID = \'" 
                                             + (hyid + ("\' and " 
                                             + (selectname + (" like \'%" 
                                             + (valuename + "%\' "))))));

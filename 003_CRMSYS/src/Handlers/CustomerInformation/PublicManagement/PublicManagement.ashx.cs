@@ -218,7 +218,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                             {
                                 if (Edition == "0")
                                 {
-                                    where2 = " serviceID = '" + srvid2 + "' ";
+                                    where2 = " T.serviceID = '" + srvid2 + "' ";
                                 }                               
                                 
                                 Response.Write(bll.GetListByPage2Json(where2, "", (indexpage - 1) * size + 1, indexpage * size));
@@ -229,7 +229,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                                 string value = Request["value"].ToString();
                                 if (Edition == "0")
                                 {
-                                    where2 = " serviceID = '" + srvid2 + "' and " + SqlName(select) + " like '%" + SqlValue(value) + "%' ";
+                                    where2 = " T.serviceID = '" + srvid2 + "' and " + SqlName(select) + " like '%" + SqlValue(value) + "%' ";
                                 }
                                 else
                                 {

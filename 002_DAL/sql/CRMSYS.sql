@@ -319,6 +319,16 @@ GO
 -- ===================== Data dictionaries =====================
 -- One shape: Belong '0' = default entry for every company, '1' = a company's own entry (ServerID = its service id).
 -- Paixu orders CustomerCreditDegree, CustomerLevel, ClientBase and CustomerPriority (desc).
+-- Company industries (the registration page's list; the vendor's server answers CompanyInformation.gshy from it)
+CREATE TABLE RENDATIX_All_Dic_Industry (
+    ID nvarchar(36) NOT NULL DEFAULT (newid()) PRIMARY KEY,
+    Name nvarchar(100),
+    Belong nvarchar(10) DEFAULT ('0'),
+    ServerID nvarchar(50),
+    TimeStr datetime DEFAULT (getdate())
+)
+GO
+
 CREATE TABLE RENDATIX_All_Dic_CallType (
     ID nvarchar(36) NOT NULL DEFAULT (newid()) PRIMARY KEY,
     Familiar nvarchar(100),
@@ -1127,6 +1137,18 @@ INSERT INTO RENDATIX_Tree_Fun (ID,ValueStr,TextShow,navigateURL,parentID,functio
 GO
 
 -- Default drop-down values (Belong '0': offered to every company next to its own entries).
+INSERT INTO RENDATIX_All_Dic_Industry (ID,Name,Belong) VALUES ('Industry-01','软件和信息技术','0')
+GO
+INSERT INTO RENDATIX_All_Dic_Industry (ID,Name,Belong) VALUES ('Industry-02','制造业','0')
+GO
+INSERT INTO RENDATIX_All_Dic_Industry (ID,Name,Belong) VALUES ('Industry-03','批发和零售','0')
+GO
+INSERT INTO RENDATIX_All_Dic_Industry (ID,Name,Belong) VALUES ('Industry-04','金融','0')
+GO
+INSERT INTO RENDATIX_All_Dic_Industry (ID,Name,Belong) VALUES ('Industry-05','教育','0')
+GO
+INSERT INTO RENDATIX_All_Dic_Industry (ID,Name,Belong) VALUES ('Industry-06','其他','0')
+GO
 INSERT INTO RENDATIX_All_Dic_CallType (ID,Familiar,Belong,Paixu,TimeStr) VALUES ('CallType-01','手机','0',4,'2014-01-01 00:00:01')
 GO
 INSERT INTO RENDATIX_All_Dic_CallType (ID,Familiar,Belong,Paixu,TimeStr) VALUES ('CallType-02','固定电话','0',3,'2014-01-01 00:00:02')

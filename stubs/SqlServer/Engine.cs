@@ -446,7 +446,7 @@ sealed class Engine : IDisposable
             case K.Int:
                 return v switch { long l => l, double d => (long)Math.Truncate(d), string s when s.Trim() == "" => 0L, _ => long.Parse(Str(v).Trim(), NumberStyles.Integer, Inv) };
             case K.Bit:
-                if (v is string b && (b.Equals("true", StringComparison.OrdinalIgnoreCase) || b.Equals("false", StringComparison.OrdinalIgnoreCase))) return b.Length == 4;
+                if (v is string b && (b.Trim() == "" || b.Equals("true", StringComparison.OrdinalIgnoreCase) || b.Equals("false", StringComparison.OrdinalIgnoreCase))) return b.Length == 4;
                 return System.Convert.ToDouble(v is string bs ? double.Parse(bs, Inv) : v, Inv) != 0;
             case K.Decimal: return v is string ds ? decimal.Parse(ds.Trim(), NumberStyles.Float, Inv) : System.Convert.ToDecimal(v, Inv);
             case K.Float: return v is string fs ? (fs.Trim() == "" ? 0.0 : double.Parse(fs, NumberStyles.Float, Inv)) : System.Convert.ToDouble(v, Inv);

@@ -65,7 +65,7 @@ sealed class Reply
 sealed class Rd
 {
     public readonly byte[] D; public int P;
-    public Rd(byte[] d, int p = 0) { D = d; P = p; }
+    public Rd(byte[] d) { D = d; }
     public bool End => P >= D.Length;
     public byte B() => D[P++];
     public int U16() { int v = D[P] | D[P + 1] << 8; P += 2; return v; }
@@ -82,15 +82,16 @@ sealed class Session
     static int nextDescriptor;
     readonly TcpClient client; readonly Stream net;
     int packetSize = 4096;
-    readonly Engine engine = new();
+    Engine engine;
     long txDescriptor;
 
-    public Session(TcpClient c) { client = c; net = c.GetStream(); engine.Cancelled = () => client.Available > 0; }
+    public Session(TcpClient c) { client = c; net = c.GetStream(); }
 
     public void Run()
     {
         try
         {
+            engine = new Engine { Cancelled = () => client.Available > 0 };
             while (true)
             {
                 var (type, data) = ReadMessage();
@@ -105,7 +106,7 @@ sealed class Session
         }
         catch (IOException) { }
         catch (Exception e) { Console.Error.WriteLine(e); }
-        finally { engine.Dispose(); client.Close(); }
+        finally { engine?.Dispose(); client.Close(); }
     }
 
     (int, byte[]) ReadMessage()

@@ -294,6 +294,7 @@ sealed class Rewriter
                     if (t[i].IsOp("*")) { parts.Add("*"); star = true; break; }
                     parts.Add(Name(t[i])); last = t[i].S;
                 }
+                while (parts.Count > 1 && parts[0].Trim('"').ToLowerInvariant() is "dbo" or "crmsys") parts.RemoveAt(0);
                 bool isNull = parts.Count == 1 && k.Is("null");
                 list.Add(new It { Text = string.Join(".", parts), Col = star || isNull ? null : last, Star = star, Ident = parts.Count == 1 && !isNull, T = star || isNull ? null : colType(last) });
                 continue;

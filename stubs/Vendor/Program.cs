@@ -1,8 +1,9 @@
 // Stand-in for the vendor's central server (appSetting "Link"), which runs this product for all its customers.
 // The site calls it for Login.Getupdate, GongGao.Caution, GongGao.getGG with xt, SetInfo.LoadNotice_dj,
-// Clound.bfid and cloudSave.aspx. The last four are pages of this code, so they are forwarded to the site (getGG
-// without xt); Getupdate and Caution are answered here through the project's own BLL classes that hold their
-// server side, as the vendor's copy of those pages would only call "Link" again.
+// Clound.bfid, cloudSave.aspx and CompanyInformation.gshy. getGG, LoadNotice_dj, bfid and cloudSave are pages of
+// this code, so they are forwarded to the site (getGG without xt); Getupdate, Caution and gshy (the industry list)
+// are answered here through the project's own BLL classes that hold their server side, as the vendor's copy of
+// those pages would only call "Link" again.
 // Usage: mono Vendor.exe <port> <site base URL> <site dir>   (reads the connection string from <site dir>/Web.config)
 using System;
 using System.IO;
@@ -54,6 +55,10 @@ namespace Vendor
                 else if (path == "/handlers/system/gonggao.aspx" && method == "Caution")
                 {
                     Reply(context, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(new BLL.RENDATIX_B_Caution().GetCaution()));
+                }
+                else if (path == "/handlers/registration/companyinformation.aspx" && method == "gshy")
+                {
+                    Reply(context, 200, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes(new BLL.RENDATIX_B_DataDictionary().GetaDataGongSihangye("", "1", "RENDATIX_All_Dic_Industry")));
                 }
                 else if ((path == "/handlers/system/gonggao.aspx" && method == "getGG")
                     || (path == "/handlers/system/setinfo.aspx" && method == "LoadNotice_dj")

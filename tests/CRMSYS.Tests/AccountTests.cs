@@ -97,6 +97,7 @@ namespace CRMSYS.Tests
             Assert.StartsWith("sucess,", reply);
             string srv = RegisterByLink(s, reply.Substring(7), "测试公司,Zhang");
 
+            Assert.Contains("\"text\":\"制造业\"", s.Get(Company + "gshy"));
             Assert.Equal("sucess", s.Get(Company + "tj&ID=" + srv + "&gshy=IT&gsdz=Guangzhou&gsym=www.test.cn"));
             var users = site.Query("select userName,state,frees,moneyState from RENDATIX_User where serviceID=@s order by state desc", new SqlParameter("@s", srv));
             Assert.Equal(3, users.Rows.Count); // UserNumber of the seed: the administrator and two disabled accounts

@@ -52,8 +52,11 @@ namespace CRMSYS.Handlers
                             }
                             else
                             {
-                                flag = userlog.userPhone(userinf, out ServiceID, out au, out mm, out ID_log);
-                                userinf.serviceID = Common.DESEncrypt.Encrypt(ServiceID);
+                                if (flag == "failed")
+                                {
+                                    flag = userlog.userPhone(userinf, out ServiceID, out au, out mm, out ID_log);
+                                    userinf.serviceID = Common.DESEncrypt.Encrypt(ServiceID);
+                                }
                                 if (flag == "success")
                                 {
                                     AddCookie(ID_log, au, mm, userinf);

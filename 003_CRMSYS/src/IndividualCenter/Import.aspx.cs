@@ -42,7 +42,7 @@ namespace CRMSYS.IndividualCenter
                 catch (Exception ex)
                 {
 
-                    ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "Error();", true);
+                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
 
                 }
                 if (FilePath == filename)
@@ -57,7 +57,7 @@ namespace CRMSYS.IndividualCenter
                     catch (Exception ex)
                     {
 
-                        ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "Error();", true);
+                        System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
 
                     }
 
@@ -89,33 +89,33 @@ namespace CRMSYS.IndividualCenter
                         catch (Exception ex)
                         {
 
-                            ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "Error();", true);
+                            System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
 
                         }
 
                         if (result)
                         {
-                            ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "OK();", true);
+                            System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "OK();", true);
                         }
                         else
                         {
-                            ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "ShiBai();", true);
+                            System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "ShiBai();", true);
 
                         }
                     }
                     else
                     {
-                        ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "TypeError();", true);
+                        System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "TypeError();", true);
                     }
                 }
                 else
                 {
-                    ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "CuoWu();", true);
+                    System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "CuoWu();", true);
                 }
             }
             else
             {
-                ClientScript.RegisterClientScriptBlock(this.GetType(), "call", "ShangChuan();", true);
+                System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "ShangChuan();", true);
             }
         }
     }

@@ -165,7 +165,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     BLL = new RENDATIX_B_Contract();
                     condition = "";
                     if (Edition == "0") {
-                        condition = " T.ServiceID = '" + SqlValue(serviceid) + "' and k.KeHuMingCheng like '%" + SqlValue(Selectkhmc)
+                        condition = " T.ServiceID = '" + SqlValue(DESEncrypt.Decrypt(serviceid)) + "' and k.KeHuMingCheng like '%" + SqlValue(Selectkhmc)
                             + "%' and u.userXM like '%" + SqlValue(Selectxsry) + "%' and u1.userXM like '%" + SqlValue(Selectqdry)
                             + "%' and T.contractName like '%" + SqlValue(Selecthtmc) + "%' and T.State like '%" + SqlValue(Selectzt)
                             + "%' and T.Contacts like '%" + SqlValue(Selectlxr) + "%' ";

@@ -186,7 +186,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                     model.ContactEmail = Request.Form["ContrEmail"].ToString();
                     model.ContactAddress = Request.Form["ContrAddr"].ToString();
                     model.Remarks = Request.Form["ContrBz"].ToString();
-                    model.ServiceID = Request.Form["ContrSer"].ToString();
+                    model.ServiceID = Common.DESEncrypt.Decrypt(Request.Form["ContrSer"].ToString());
                     model.PayType = Request.Form["ContrPay"].ToString();
                     model.Attachments = Request.Form["ContrAttr"].ToString();
                     int fp = System.Convert.ToInt32(Request.Form["ContrFp"].ToString());
@@ -209,7 +209,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                     pmodel.dueDates = new System.Nullable<System.DateTime>(System.Convert.ToDateTime(Request.Form["PDate"].ToString()));
                     pmodel.receivedAmount = new System.Nullable<decimal>(System.Convert.ToDecimal(Request.Form["PMoney"].ToString()));
                     pmodel.Percentage = Request.Form["PPercent"].ToString();
-                    pmodel.ServiceID = Request.Form["PAddSerID"].ToString();
+                    pmodel.ServiceID = Common.DESEncrypt.Decrypt(Request.Form["PAddSerID"].ToString());
                     pmodel.State = Request.Form["PState"].ToString();
                     pmodel.neirong = Request.Form["PContent"].ToString();
                     pmodel.beizhu = Request.Form["PBz"].ToString();
@@ -253,7 +253,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                     model.ContactEmail = Request.Form["ContrEmail"].ToString();
                     model.ContactAddress = Request.Form["ContrAddr"].ToString();
                     model.Remarks = Request.Form["ContrBz"].ToString();
-                    model.ServiceID = Request.Form["ContrSer"].ToString();
+                    model.ServiceID = Common.DESEncrypt.Decrypt(Request.Form["ContrSer"].ToString());
                     model.PayType = Request.Form["ContrPay"].ToString();
                     model.Attachments = Request.Form["ContrAttr"].ToString();
                     fp = System.Convert.ToInt32(Request.Form["ContrFp"].ToString());

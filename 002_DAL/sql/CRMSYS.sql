@@ -1339,3 +1339,12 @@ INSERT INTO RENDATIX_Area (ID,Name,ParentID,Timestr) VALUES ('440106','天河区
 GO
 INSERT INTO RENDATIX_Area (ID,Name,ParentID,Timestr) VALUES ('440304','福田区','440300','2014-01-01 00:00:00')
 GO
+
+-- Price list and products the order pickers read (Order.pricereference/product/loadproduct); no page writes them.
+-- ServiceID '' as the single-company editions store it; a company of the multi-tenant edition has its own rows.
+INSERT INTO RENDATIX_PriceReference (ID,priceName,priceType,state,ServiceID,TimeStr) VALUES ('PR0001','标准价','0',1,'','2014-01-01 00:00:00')
+GO
+INSERT INTO RENDATIX_Product (ID,productName,standard,price,lprice,state,ServiceID,TimeStr) VALUES ('PD0001','标准版','年',1000,800,'0','','2014-01-01 00:00:00')
+GO
+INSERT INTO RENDATIX_PriceReference_ProductList (ID,parentID,ProductID,price) VALUES ('PL0001','PR0001','PD0001',900)
+GO

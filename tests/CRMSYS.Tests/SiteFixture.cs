@@ -45,6 +45,7 @@ namespace CRMSYS.Tests
         public void Dispose()
         {
             Script("stop.sh", "RUN_DIR=" + Run);
+            Directory.Delete(Run, true);
         }
 
         public WebSession NewSession()

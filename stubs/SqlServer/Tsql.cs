@@ -203,7 +203,8 @@ static class Tsql
         return $"CREATE {(t[1].Is("unique") ? "UNIQUE " : "")}INDEX {Quote(name)} ON {Quote(table)} ({string.Join(", ", cols)})";
     }
 
-    static List<(int, int)> Ranges(List<Tok> t, int a, int b)
+    /// <summary>The comma-separated parts of t[a..b) (commas inside parentheses don't count).</summary>
+    public static List<(int, int)> Ranges(List<Tok> t, int a, int b)
     {
         var r = new List<(int, int)>(); int s = a, depth = 0;
         for (int i = a; i < b; i++)
@@ -222,8 +223,6 @@ static class Tsql
         int close = Match(t, open);
         return t.Skip(open + 1).Take(close - open - 1).Where(x => x.K is TK.Word or TK.Ident && !x.Is("asc") && !x.Is("desc")).Select(x => x.S).ToList();
     }
-
-    public static List<(int, int)> Args(List<Tok> t, int a, int b) => Ranges(t, a, b);
 }
 
 /// <summary>Rewrites one T-SQL statement. Knows the types of columns (by name) and of the parameters.</summary>
@@ -264,7 +263,7 @@ sealed class Rewriter
 
     It Seq(List<Tok> t, int a, int b) => Combine(Parse(t, a, b));
 
-    List<It> Args(List<Tok> t, int a, int b) => Tsql.Args(t, a, b).Select(r => Seq(t, r.Item1, r.Item2)).ToList();
+    List<It> Args(List<Tok> t, int a, int b) => Tsql.Ranges(t, a, b).Select(r => Seq(t, r.Item1, r.Item2)).ToList();
 
     List<It> Parse(List<Tok> t, int a, int b)
     {
@@ -401,6 +400,14 @@ sealed class Rewriter
             var l = i >= 2 && items[i - 2].Concat ? TType.Text : items[i - 1].T; var r = items[i + 1].T;
             if ((l?.IsText == true || r?.IsText == true) && l?.IsNumber != true && r?.IsNumber != true) { items[i].Text = "||"; items[i].Concat = true; }
         }
+        // SQL Server converts text compared with a datetime or bit to that type ('2024/1/5' = date, 'True' = 1)
+        for (int i = 1; i + 1 < items.Count; i++)
+        {
+            if (items[i].Kind == IK.Op && items[i].Text is "=" or "<>" or "!=" or "<" or ">" or "<=" or ">=") { Coerce(items[i + 1], items[i - 1]); Coerce(items[i - 1], items[i + 1]); }
+            else if (items[i].Kw("between") && i + 3 < items.Count) { Coerce(items[i + 1], items[i - 1]); Coerce(items[i + 3], items[i - 1]); }
+            else if (items[i].Kw("case") && items[i + 1].Kind == IK.Operand)
+                for (int j = i + 2; j + 1 < items.Count && !items[j].Kw("end"); j++) if (items[j].Kw("when")) Coerce(items[j + 1], items[i + 1]);
+        }
         List<SelItem> sel = null;
         if (si >= 0)
         {
@@ -418,6 +425,13 @@ sealed class Rewriter
         }
         var text = string.Join(" ", items.Select(x => x.Text)) + (limit != null ? " LIMIT " + limit : "");
         return new It { Text = text, Sel = sel, T = sel != null ? sel.FirstOrDefault()?.T : Type(items) };
+    }
+
+    static void Coerce(It x, It other)
+    {
+        if (x.Kind != IK.Operand || x.T?.IsText != true) return;
+        if (other.T?.Kind == K.DateTime) { x.Text = $"tsql_convert('datetime', {x.Text})"; x.T = TType.DateTime; }
+        else if (other.T?.Kind == K.Bit && x.Str && x.Text.ToLowerInvariant() is "'true'" or "'false'") { x.Text = x.Text.Length == 6 ? "1" : "0"; x.T = TType.Bit; }
     }
 
     static SelItem Item(List<It> cur)

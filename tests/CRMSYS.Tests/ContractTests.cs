@@ -43,9 +43,14 @@ namespace CRMSYS.Tests
         public void J34_ContractsAreAddedFoundAndDeleted()
         {
             var a = site.NewPaidAccount();
-            Assert.Equal("success", a.Session.Post(CT + "?Method=Add", "htmc", "Contract J34", "Hkhid", "client-1", "Hxsry", a.UserId, "qdrq", "2026-02-01",
+            Assert.Equal("sucess", a.Session.Post("/Handlers/CustomerInformation/CustomerManagement/CustomerManagement.aspx?Method=Add",
+                "Hkhdj", "", "Hkhly", "", "Hkhqy", "", "Hkhyxj", "", "Hdhlx", "", "Hkhzt", "", "Hkhxyd", "", "Hkhjl", "", "ADDKeHuMingCheng", "Buyer J34",
+                "ADDKeHuDiZhi", "", "ADDYouBian", "", "ADDDianHuaHaoMa", "", "ADDChuanZhen", "", "ADDQQ", "", "ADDMSN", "", "ADDYouXiang", "",
+                "Huserid", a.UserId, "Hsrvid", a.Srvid, "ukhsex", "", "ukhbeizhu", ""));
+            string client = Id(a.Session.Get(CT + "?Method=khxx&page=1&rows=10&srvid=" + a.Srvid + "&select=KeHuMingCheng&value=Buyer"));
+            Assert.Equal("success", a.Session.Post(CT + "?Method=Add", "htmc", "Contract J34", "Hkhid", client, "Hxsry", a.UserId, "qdrq", "2026-02-01",
                 "Hqdry", a.UserId, "zje", "5000", "lxr", "Li", "lxdh", "139", "lxyx", "", "lxdz", "", "bz", "", "Hsrvid", a.Srvid));
-            Assert.Equal("success", a.Session.Post(CMg + "?Method=Add", "ContractID", "HT-J34", "ContractName", "Frame J34", "ConCustom", "client-1",
+            Assert.Equal("success", a.Session.Post(CMg + "?Method=Add", "ContractID", "HT-J34", "ContractName", "Frame J34", "ConCustom", client,
                 "ContrDate", "2026-02-02", "ContrType", "新建", "ContrCheck", "0", "ContrSum", "8000", "ContrLink", "Li", "ContrTel", "", "ContrEmail", "",
                 "ContrAddr", "", "ContrBz", "", "ContrSer", a.Srvid, "ContrPay", "", "ContrAttr", "", "ContrFp", "1", "ContrDD", "",
                 "ContrPlan", "2026-03-01︿4000︿50︿0︿first︿"));
@@ -55,7 +60,7 @@ namespace CRMSYS.Tests
             string frame = a.Session.Post(CMg + "?Method=All&where=1&page=1&rows=10&srvid=" + a.Srvid, "htkhname", "HT-J34", "htlinkman", "");
             Total(1, frame);
             Assert.Contains("\"neirong\":\"first\"", a.Session.Get(CMg + "?Method=GetPlanByHt&id=" + Id(frame)));
-            Total(1, a.Session.Get(CT + "?Method=Select&Selecthtmc=J34&Selectkhmc=&Selectxsry=&Selectqdry=&Selectzt=&Selectlxr=&serviceid=" + a.Srvid));
+            Total(1, a.Session.Get(CT + "?Method=Select&Selecthtmc=J34&Selectkhmc=Buyer&Selectxsry=&Selectqdry=&Selectzt=&Selectlxr=&serviceid=" + a.Srvid));
             Assert.Contains(a.UserId, a.Session.Get(CT + "?Method=User&page=1&rows=10&srvid=" + a.Srvid));
             Assert.Contains("新建", a.Session.Get(CT + "?Method=htzt"));
             var ids = Regex.Matches(list, "\"ID\":\"([^\"]+)\"");
@@ -101,7 +106,7 @@ namespace CRMSYS.Tests
             Assert.Contains("月结", a.Session.Get(Order + "?Method=fktj"));
             Assert.Contains("发票", a.Session.Get(Order + "?Method=fplx"));
             Assert.Equal("sucess", a.Session.Post(Order + "?Method=Add", "ddbh", "DD-J36", "khbh", "client-1", "lxrbh", "", "lxdh", "139", "htlb", "sale",
-                "yszje", "900", "sszje", "0", "fp", "", "fj", "", "bz", "", "xs", a.UserId, "qdrq", "2026-02-10", "srvid", a.Srvid, "userID", a.UserId,
+                "yszje", "900", "sszje", "0", "fp", "", "fj", "", "bz", "", "xs", a.UserId, "qdrq", System.DateTime.Now.ToString("yyyy-MM-dd"), "srvid", a.Srvid, "userID", a.UserId,
                 "cp", "pd-" + a.ServiceId + ",90,10,900,,Widget", "jl", "2026-03-01︿cash︿否︿900︿all"));
             string orders = a.Session.Get(Order + "?Method=loadOrder&page=1&rows=10&srvid=" + a.Srvid);
             Total(1, orders);

@@ -1032,17 +1032,17 @@ GO
 -- Message templates. Comprehensive = the appSettings value that names the template (Web.config):
 --   VerificationEmail=T1001 EmailSuccessful=T1002 VerificationPhone=T0001 PhoneSuccessful=T0002 VerificationGetpwd=T0003 VerificationBindingphone=T0004
 -- Placeholders (whole '|' pieces): Name, TimeEnd (hours), LianJie (link), TimeStr, serviceID, YongHuMingCheng, YongHuMiMa, YanZhengMa.
-INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T1001','云点滴CRM注册验证','尊敬的|Name|：<br/>感谢您注册云点滴CRM。请在|TimeEnd|小时内点击下面的链接完成注册：<br/><a href="|LianJie|">|LianJie|</a>','0','1','T1001','2014-08-01 00:00:00')
+INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T1001','CRMSYS注册验证','尊敬的|Name|：<br/>感谢您注册CRMSYS。请在|TimeEnd|小时内点击下面的链接完成注册：<br/><a href="|LianJie|">|LianJie|</a>','0','1','T1001','2014-08-01 00:00:00')
 GO
-INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T1002','云点滴CRM注册成功','尊敬的|Name|：<br/>贵公司已于|TimeStr|成功注册云点滴CRM，服务编号：|serviceID|。<br/>管理员账号：|YongHuMingCheng|，密码：|YongHuMiMa|。','0','1','T1002','2014-08-01 00:00:01')
+INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T1002','CRMSYS注册成功','尊敬的|Name|：<br/>贵公司已于|TimeStr|成功注册CRMSYS，服务编号：|serviceID|。<br/>管理员账号：|YongHuMingCheng|，密码：|YongHuMiMa|。','0','1','T1002','2014-08-01 00:00:01')
 GO
-INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0001','注册验证码','您的云点滴CRM注册验证码是|YanZhengMa|，请勿告诉他人。','0','0','T0001','2014-08-01 00:00:02')
+INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0001','注册验证码','您的CRMSYS注册验证码是|YanZhengMa|，请勿告诉他人。','0','0','T0001','2014-08-01 00:00:02')
 GO
-INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0002','注册成功通知','|Name|已于|TimeStr|成功注册云点滴CRM，服务编号|serviceID|，管理员账号|YongHuMingCheng|，密码|YongHuMiMa|。','0','0','T0002','2014-08-01 00:00:03')
+INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0002','注册成功通知','|Name|已于|TimeStr|成功注册CRMSYS，服务编号|serviceID|，管理员账号|YongHuMingCheng|，密码|YongHuMiMa|。','0','0','T0002','2014-08-01 00:00:03')
 GO
-INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0003','找回密码验证码','您正在找回云点滴CRM密码，验证码是|YanZhengMa|，请勿告诉他人。','0','0','T0003','2014-08-01 00:00:04')
+INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0003','找回密码验证码','您正在找回CRMSYS密码，验证码是|YanZhengMa|，请勿告诉他人。','0','0','T0003','2014-08-01 00:00:04')
 GO
-INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0004','绑定手机验证码','您正在为云点滴CRM账号绑定手机，验证码是|YanZhengMa|，请勿告诉他人。','0','0','T0004','2014-08-01 00:00:05')
+INSERT INTO RENDATIX_All_TemplateManagement (ID,Name,Content,State,Classification,Comprehensive,TimeStr) VALUES ('T0004','绑定手机验证码','您正在为CRMSYS账号绑定手机，验证码是|YanZhengMa|，请勿告诉他人。','0','0','T0004','2014-08-01 00:00:05')
 GO
 
 -- Registration verification switch: State = DESEncrypt("0") with the project's key (verify by e-mail link or SMS code);
@@ -1265,7 +1265,7 @@ INSERT INTO RENDATIX_All_Dic_UnitOfProduct (ID,Familiar,Belong,Paixu,TimeStr) VA
 GO
 
 -- Product history (Registration.czjl); Title carries the version, the newest row is the current one.
-INSERT INTO RENDATIX_Upbringing (ID,Time,Title,Content,MajorEvents,FounderUser,TimeStr) VALUES ('UP0001','2013-06-01 00:00:00','V1.0','云点滴CRM发布：客户管理、销售机会、合同订单、系统管理。','1','admin','2013-06-01 00:00:00')
+INSERT INTO RENDATIX_Upbringing (ID,Time,Title,Content,MajorEvents,FounderUser,TimeStr) VALUES ('UP0001','2013-06-01 00:00:00','V1.0','CRMSYS发布：客户管理、销售机会、合同订单、系统管理。','1','admin','2013-06-01 00:00:00')
 GO
 INSERT INTO RENDATIX_Upbringing (ID,Time,Title,Content,MajorEvents,FounderUser,TimeStr) VALUES ('UP0002','2014-01-15 00:00:00','V1.1','新增公海客户、开发计划、收款计划与合同统计。','0','admin','2014-01-15 00:00:00')
 GO
@@ -1281,7 +1281,7 @@ INSERT INTO RENDATIX_Caution (ID,ContentStr,TimeStr) VALUES ('CT0003','定期使
 GO
 
 -- Vendor notices (SetInfo.LoadNotice, Type '0') and FAQ entries (SetInfo.Commonproblem, Type '1').
-INSERT INTO RENDATIX_All_Notice (ID,Type,sort,notice,noticeContent,TimeStr) VALUES ('NT0001','0','00000','云点滴CRM V1.2 已发布','新增在线注册、手机绑定、云备份与人员调度。','2014-08-21 00:00:00')
+INSERT INTO RENDATIX_All_Notice (ID,Type,sort,notice,noticeContent,TimeStr) VALUES ('NT0001','0','00000','CRMSYS V1.2 已发布','新增在线注册、手机绑定、云备份与人员调度。','2014-08-21 00:00:00')
 GO
 INSERT INTO RENDATIX_All_Notice (ID,Type,sort,notice,noticeContent,TimeStr) VALUES ('FAQ0001','1','','如何找回密码？','在登录页点击“忘记密码”，通过邮箱或绑定的手机验证后重新设置密码。','2014-08-01 00:00:01')
 GO

@@ -1,5 +1,7 @@
-// Part of the SQL Server stand-in: one SQLite connection per client session. Runs the rewritten statements,
-// returns typed result sets, and gives SQLite the T-SQL functions, collation and conversions it lacks.
+// Part of the SQL Server stand-in: one Engine per client session, all on one shared SQLite connection (one request
+// at a time), so that a session may write while another holds a transaction, as SQL Server's row locks allow. Runs
+// the rewritten statements, returns typed result sets, and gives SQLite the T-SQL functions, collation and
+// conversions it lacks.
 // Values written to datetime/bit/number columns are converted by triggers as SQL Server converts them; dates are
 // stored as 'yyyy-MM-dd HH:mm:ss.fff'.
 using System.Globalization;
@@ -16,26 +18,30 @@ sealed class Engine : IDisposable
     const string CollationName = "Chinese_PRC_CI_AS";
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
     static readonly Regex StoredDate = new(@"^\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}\.\d{3}$");
-    static string dbPath;
+    static readonly object Gate = new();
+    static SqliteConnection conn;
+    static sqlite3 db;
+    static Engine running;
+    static int lastId;
+    static readonly List<Engine> open = new();
     static Dictionary<string, List<ColInfo>> tables = new(StringComparer.OrdinalIgnoreCase);
     static Dictionary<string, TType> colTypes = new(StringComparer.OrdinalIgnoreCase);
 
-    readonly SqliteConnection conn;
-    readonly sqlite3 db;
+    readonly int id = Interlocked.Increment(ref lastId);
     int tranCount;
     bool fmtOnly;
     string bulkTable;
 
     public static void Init(string path, string schema)
     {
-        dbPath = path;
         bool fresh = !File.Exists(path);
         if (fresh && (schema == null || !File.Exists(schema))) throw new FileNotFoundException("schema script not found: " + schema);
-        using var e = new Engine();
+        Open(path);
+        var e = new Engine();
         if (fresh)
         {
             try { e.Exec("PRAGMA journal_mode=WAL"); e.LoadSchema(File.ReadAllText(schema)); }
-            catch { e.Dispose(); SqliteConnection.ClearAllPools(); File.Delete(path); throw; }
+            catch { conn.Dispose(); SqliteConnection.ClearAllPools(); File.Delete(path); throw; }
         }
         e.ReadSchema();
     }
@@ -43,9 +49,9 @@ sealed class Engine : IDisposable
     /// <summary>Set by the session: true when the client has sent something (an attention) while a statement runs.</summary>
     public Func<bool> Cancelled = () => false;
 
-    public Engine()
+    static void Open(string path)
     {
-        conn = new SqliteConnection($"Data Source={dbPath};Pooling=False");
+        conn = new SqliteConnection($"Data Source={path};Pooling=False");
         conn.Open();
         db = conn.Handle;
         conn.CreateCollation("TSQL", (a, b) => string.Compare(a.TrimEnd(' '), b.TrimEnd(' '), StringComparison.OrdinalIgnoreCase));
@@ -62,14 +68,13 @@ sealed class Engine : IDisposable
         conn.CreateFunction("tsql_datepart", (string part, object d) => N(d) == null ? null : (object)(long)DatePart(part, ToDate(d)), true);
         conn.CreateFunction("tsql_datename", (string part, object d) => N(d) == null ? null : DateName(part, ToDate(d)), true);
         conn.CreateFunction("tsql_dateadd", (string part, object n, object d) => N(n) == null || N(d) == null ? null : Stored(DateAdd(part, System.Convert.ToInt32(n, Inv), ToDate(d))), true);
-        Exec("PRAGMA busy_timeout=10000");
-        raw.sqlite3_progress_handler(db, 50000, _ => Cancelled() ? 1 : 0, null);
+        raw.sqlite3_exec(db, "PRAGMA busy_timeout=10000");
+        raw.sqlite3_progress_handler(db, 50000, _ => running?.Cancelled() == true ? 1 : 0, null);
     }
 
     public void Dispose()
     {
-        if (tranCount > 0) try { Exec("ROLLBACK"); } catch (SqlError) { }
-        conn.Dispose();
+        if (tranCount > 0) try { Rollback(); } catch (SqlError) { }
     }
 
     // ---------------------------------------------------------------- schema
@@ -140,8 +145,10 @@ sealed class Engine : IDisposable
     {
         bool rpc = prms != null;
         var stmts = Tsql.Split(Tsql.Lex(sql));
+        lock (Gate)
         try
         {
+            running = this;
             for (int k = 0; k < stmts.Count; k++)
                 Statement(stmts[k], prms ?? new(StringComparer.OrdinalIgnoreCase), r, s, rpc ? 0xFF : 0xFD, rpc || k < stmts.Count - 1);
             if (rpc) { r.B(0x79); r.I32(0); r.Done(0xFE, 0, 0, 0); }
@@ -285,6 +292,11 @@ sealed class Engine : IDisposable
     /// <summary>The BulkLoadBCP message that follows "insert bulk": COLMETADATA, ROW tokens, DONE.</summary>
     public void BulkLoad(Rd rd, Reply r)
     {
+        lock (Gate) { running = this; BulkRows(rd, r); }
+    }
+
+    void BulkRows(Rd rd, Reply r)
+    {
         if (bulkTable == null) throw new SqlError(4860, "Bulk load data was sent without an 'insert bulk' statement.");
         if (rd.B() != 0x81) throw new SqlError(4804, "Bulk load data does not start with column metadata.");
         int n = rd.U16(); var cols = new List<(string, TypeInfo)>();
@@ -312,19 +324,51 @@ sealed class Engine : IDisposable
 
     // ---------------------------------------------------------------- transactions
 
-    public void Begin() { if (tranCount == 0) Exec("BEGIN IMMEDIATE"); tranCount++; }
+    // A session's transaction is the savepoint s<id> in the shared connection's stack (open: outermost first). Not
+    // isolated: sessions see each other's uncommitted rows, and ending a savepoint (RELEASE, ROLLBACK TO) also commits
+    // or undoes what was done after it was begun, other sessions' work included (the outermost RELEASE commits it
+    // all); the other sessions' savepoints that it ends are begun again, so their later work stays their own.
+
+    public void Begin()
+    {
+        lock (Gate)
+        {
+            running = this;
+            if (raw.sqlite3_get_autocommit(db) != 0) open.Clear(); // SQLite has rolled everything back (an interrupted write)
+            if (tranCount == 0) { Exec($"SAVEPOINT s{id}"); open.Add(this); }
+            tranCount++;
+        }
+    }
 
     public void Commit()
     {
-        if (tranCount == 0) throw new SqlError(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-        if (--tranCount == 0 && raw.sqlite3_get_autocommit(db) == 0) Exec("COMMIT");
+        lock (Gate)
+        {
+            if (tranCount == 0) throw new SqlError(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
+            if (--tranCount == 0) End($"RELEASE s{id}");
+        }
     }
 
     public void Rollback()
     {
-        if (tranCount == 0) throw new SqlError(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-        tranCount = 0;
-        if (raw.sqlite3_get_autocommit(db) == 0) Exec("ROLLBACK");
+        lock (Gate)
+        {
+            if (tranCount == 0) throw new SqlError(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
+            tranCount = 0;
+            End($"ROLLBACK TO s{id}; RELEASE s{id}");
+        }
+    }
+
+    void End(string sql)
+    {
+        running = this;
+        if (raw.sqlite3_get_autocommit(db) != 0) open.Clear();
+        int i = open.IndexOf(this);
+        if (i < 0) return;
+        var inner = open.GetRange(i + 1, open.Count - i - 1);
+        open.RemoveRange(i, open.Count - i);
+        Exec(sql);
+        foreach (var e in inner) { Exec($"SAVEPOINT s{e.id}"); open.Add(e); }
     }
 
     // ---------------------------------------------------------------- SQLite calls

@@ -347,7 +347,7 @@ sealed class Rewriter
         string Part() => "'" + Arg(0).Text.ToLowerInvariant() + "'";
         switch (name)
         {
-            case "isnull": return R("ifnull(" + Join(args) + ")", Arg(0).T ?? Arg(1).T);
+            case "isnull": return R("ifnull(" + Join(args) + ")", Arg(0).T); // the first argument's type; unknown: read off the values
             case "convert": return Convert(Arg(0).Text.Replace(" ", ""), Arg(1), args.Count > 2 ? args[2].Text : null);
             case "getdate": case "sysdatetime": return R("getdate()", TType.DateTime);
             case "newid": return R("newid()", TType.Guid);

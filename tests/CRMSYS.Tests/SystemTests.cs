@@ -210,11 +210,11 @@ namespace CRMSYS.Tests
             var s = a.Session;
             string user = "/Handlers/system/user.aspx?page=1&rows=10&srvid=" + a.Srvid + "&Method=";
             Assert.Contains("\"userName\":\"" + a.UserId + "\"", s.Get(user + "User_Money"));
-            site.Execute("insert into RENDATIX_All_business(type,money,state,doSomething,userID,ServiceID) values (1,300,0,'用户续费',@u,@s)",
+            site.Execute("insert into RENDATIX_All_business(type,money,state,doSomething,userID,ServiceID) values (1,120.5,0,'用户续费',@u,@s)",
                 new SqlParameter("@u", a.UserId), new SqlParameter("@s", a.ServiceId));
             string log = s.Get(user + "GetAddUser_Money_Log");
             Assert.Equal("1", Total(log));
-            Assert.Contains("\"Allmoney\":300", log);
+            Assert.Contains("\"Allmoney\":120.5", log);
         }
 
         [Fact] // J20

@@ -156,9 +156,7 @@ namespace DAL
         public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
             int count;
-            DataSet ds = new DataSet();
-            ds.Tables.Add(GetShouKuanJHPageListJosn(strWhere, orderby, startIndex, endIndex, out count).Copy());
-            return ds;
+            return GetShouKuanJHPageListJosn(strWhere, orderby, startIndex, endIndex, out count).DataSet;
         }
 
         #endregion  BasicMethod

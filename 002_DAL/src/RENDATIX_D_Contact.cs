@@ -177,9 +177,7 @@ namespace DAL
         public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
             int total;
-            DataSet ds = new DataSet();
-            ds.Tables.Add(GetPageListJosn(strWhere, orderby, startIndex, endIndex, out total));
-            return ds;
+            return GetPageListJosn(strWhere, orderby, startIndex, endIndex, out total).DataSet;
         }
         #endregion  BasicMethod
 

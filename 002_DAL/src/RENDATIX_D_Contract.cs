@@ -190,9 +190,7 @@ namespace DAL
         public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
             int recordCount;
-            DataSet ds = new DataSet();
-            ds.Tables.Add(GetHeTongListByPage(strWhere, orderby, startIndex, endIndex, out recordCount).Copy());
-            return ds;
+            return GetHeTongListByPage(strWhere, orderby, startIndex, endIndex, out recordCount).DataSet;
         }
 
         #endregion  BasicMethod

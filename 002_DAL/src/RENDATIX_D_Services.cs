@@ -223,9 +223,7 @@ namespace DAL
         public DataSet GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
             int recordCount;
-            DataSet ds = new DataSet();
-            ds.Tables.Add(GetFuWuListJosn(strWhere, orderby, startIndex, endIndex, out recordCount));
-            return ds;
+            return GetFuWuListJosn(strWhere, orderby, startIndex, endIndex, out recordCount).DataSet;
         }
 
         #endregion  BasicMethod

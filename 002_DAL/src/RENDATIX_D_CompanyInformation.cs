@@ -97,7 +97,7 @@ namespace DAL
         /// </summary>
         public DataTable GetGongSiXX()
         {
-            return DBHelper.Query("select top 1 " + Columns + " from RENDATIX_All_CompanyInformation order by TimeStr").Tables[0];
+            return GetTb(null, "");
         }
 
         /// <summary>
@@ -198,19 +198,9 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            total = DBHelper.Query(strSql.ToString(), Clone(p)).Tables[0].Rows.Count;
+            total = DBHelper.Query(strSql.ToString(), p).Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
-            return DBHelper.Query(strSql.ToString(), Clone(p)).Tables[0];
-        }
-
-        private static SqlParameter[] Clone(SqlParameter[] p)
-        {
-            SqlParameter[] copy = new SqlParameter[p.Length];
-            for (int i = 0; i < p.Length; i++)
-            {
-                copy[i] = new SqlParameter(p[i].ParameterName, p[i].Value);
-            }
-            return copy;
+            return DBHelper.Query(strSql.ToString(), p).Tables[0];
         }
 
         private static SqlParameter Param(string name, object value)

@@ -52,7 +52,7 @@ namespace DAL
             return parameters;
         }
 
-        private const string InsertSql = "insert into RENDATIX_Contract(" + "ID,contractNO,contractName,customerName,salesMan,signingDate,signingStaff,State,CheckState,AmountMoney,ReceMoney,Contacts,ContactTelephone,ContactEmail,ContactAddress,Remarks,PayType,Attachments,FaPiao,DdId,ServiceID,TimeStr"
+        private const string InsertSql = "insert into RENDATIX_Contract(" + Columns
             + ") values (@ID,@contractNO,@contractName,@customerName,@salesMan,@signingDate,@signingStaff,@State,@CheckState,@AmountMoney,@ReceMoney,@Contacts,@ContactTelephone,@ContactEmail,@ContactAddress,@Remarks,@PayType,@Attachments,@FaPiao,@DdId,@ServiceID,getdate());";
 
         #region  BasicMethod
@@ -95,16 +95,9 @@ namespace DAL
         public bool DeleteList(string IDlist)
         {
             List<SqlParameter> parameters = new List<SqlParameter>();
-            List<string> names = new List<string>();
-            foreach (string s in IDlist.Split(','))
-            {
-                string id = s.Trim().Trim('\'');
-                if (id == "") continue;
-                names.Add("@id" + names.Count);
-                parameters.Add(Param(names[names.Count - 1], id));
-            }
-            if (names.Count == 0) return false;
-            return DBHelper.ExecuteSql("delete from RENDATIX_Contract where ID in (" + string.Join(",", names.ToArray()) + ")", parameters.ToArray()) > 0;
+            string list = DBHelper.InList(IDlist, parameters);
+            if (list.Length == 0) return false;
+            return DBHelper.ExecuteSql("delete from RENDATIX_Contract where ID in (" + list + ")", parameters.ToArray()) > 0;
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ CONVERT(varchar(19),T.ApplicationTime,120) as ApplicationTime,T.Approval,T.Remar
                 List<SqlParameter> ps = new List<SqlParameter>();
                 ps.Add(new SqlParameter("@ServiceID", srvid ?? ""));
                 ps.Add(new SqlParameter("@Entry", userID ?? ""));
-                string list = InList(gnlist, ps);
+                string list = DBHelper.InList(gnlist, ps);
                 if (list.Length == 0)
                 {
                     return "error";
@@ -99,27 +99,6 @@ CONVERT(varchar(19),T.ApplicationTime,120) as ApplicationTime,T.Approval,T.Remar
             {
                 return "error";
             }
-        }
-
-        private static string InList(string ids, List<SqlParameter> parameters)
-        {
-            StringBuilder names = new StringBuilder();
-            foreach (string part in (ids ?? "").Split(','))
-            {
-                string id = part.Trim().Trim('\'');
-                if (id.Length == 0)
-                {
-                    continue;
-                }
-                string name = "@id" + parameters.Count;
-                if (names.Length > 0)
-                {
-                    names.Append(',');
-                }
-                names.Append(name);
-                parameters.Add(new SqlParameter(name, id));
-            }
-            return names.ToString();
         }
     }
 }

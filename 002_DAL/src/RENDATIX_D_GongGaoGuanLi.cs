@@ -49,7 +49,7 @@ namespace DAL
         public bool DeleteList(string IDlist)
         {
             List<SqlParameter> ps = new List<SqlParameter>();
-            string list = InList(IDlist, ps);
+            string list = DBHelper.InList(IDlist, ps);
             if (list.Length == 0)
             {
                 return false;
@@ -62,7 +62,7 @@ namespace DAL
         /// </summary>
         public RENDATIX_M_GongGaoGuanLi GetModel(string ID)
         {
-            DataTable dt = DBHelper.Query("select " + Columns + " from RENDATIX_GongGaoGuanLi where ID=@ID", new SqlParameter("@ID", ID ?? "")).Tables[0];
+            DataTable dt = GetTbByID(ID).Tables[0];
             if (dt.Rows.Count == 0)
             {
                 return null;
@@ -181,27 +181,6 @@ CONVERT(varchar(19),G.TimeStr,120) as TimeStr from RENDATIX_GongGaoGuanLi G wher
                 new SqlParameter("@AddUser", model.AddUser ?? ""),
                 new SqlParameter("@ServiceID", model.ServiceID ?? "")
             };
-        }
-
-        private static string InList(string ids, List<SqlParameter> parameters)
-        {
-            StringBuilder names = new StringBuilder();
-            foreach (string part in (ids ?? "").Split(','))
-            {
-                string id = part.Trim().Trim('\'');
-                if (id.Length == 0)
-                {
-                    continue;
-                }
-                string name = "@id" + parameters.Count;
-                if (names.Length > 0)
-                {
-                    names.Append(',');
-                }
-                names.Append(name);
-                parameters.Add(new SqlParameter(name, id));
-            }
-            return names.ToString();
         }
     }
 }

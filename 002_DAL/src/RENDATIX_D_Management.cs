@@ -102,23 +102,9 @@ namespace DAL
         public bool DeleteList(string IDlist)
         {
             List<SqlParameter> parameters = new List<SqlParameter>();
-            string sql = "delete from RENDATIX_KeHuXinXi where ID in (" + IdList(IDlist, parameters) + ")";
-            return DBHelper.ExecuteSql(sql, parameters.ToArray()) > 0;
-        }
-
-        /// <summary>
-        /// 逗号分隔的ID（可带单引号）转成参数列表 @ID0,@ID1...
-        /// </summary>
-        private static string IdList(string IDlist, List<SqlParameter> parameters)
-        {
-            string[] ids = (IDlist ?? "").Split(',');
-            List<string> names = new List<string>();
-            for (int i = 0; i < ids.Length; i++)
-            {
-                names.Add("@ID" + i);
-                parameters.Add(new SqlParameter("@ID" + i, ids[i].Trim().Trim('\'')));
-            }
-            return string.Join(",", names);
+            string list = DBHelper.InList(IDlist, parameters);
+            if (list.Length == 0) return false;
+            return DBHelper.ExecuteSql("delete from RENDATIX_KeHuXinXi where ID in (" + list + ")", parameters.ToArray()) > 0;
         }
 
         /// <summary>
@@ -250,7 +236,9 @@ namespace DAL
         private bool SetByIds(string set, string ids, string v)
         {
             List<SqlParameter> parameters = new List<SqlParameter>();
-            string sql = "update RENDATIX_KeHuXinXi set " + set + " where ID in (" + IdList(ids, parameters) + ")";
+            string list = DBHelper.InList(ids, parameters);
+            if (list.Length == 0) return false;
+            string sql = "update RENDATIX_KeHuXinXi set " + set + " where ID in (" + list + ")";
             parameters.Add(new SqlParameter("@v", v ?? ""));
             return DBHelper.ExecuteSql(sql, parameters.ToArray()) > 0;
         }

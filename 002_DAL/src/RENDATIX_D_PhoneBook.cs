@@ -133,15 +133,10 @@ namespace DAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("delete from RENDATIX_PhoneBook ");
-            string[] ids = (IDlist ?? "").Split(',');
             List<SqlParameter> parameters = new List<SqlParameter>();
-            List<string> names = new List<string>();
-            for (int i = 0; i < ids.Length; i++)
-            {
-                names.Add("@ID" + i);
-                parameters.Add(new SqlParameter("@ID" + i, ids[i].Trim().Trim('\'')));
-            }
-            strSql.Append(" where ID in (" + string.Join(",", names) + ")  ");
+            string list = DBHelper.InList(IDlist, parameters);
+            if (list.Length == 0) return false;
+            strSql.Append(" where ID in (" + list + ")  ");
             int rows = DBHelper.ExecuteSql(strSql.ToString(), parameters.ToArray());
             if (rows > 0)
             {

@@ -151,8 +151,10 @@ namespace DAL
         /// </summary>
         public bool DeleteList(string IDlist)
         {
-            int rows = DBHelper.ExecuteSql("delete from RENDATIX_Z_CompanyInformation where ID in (" + IDlist + ")");
-            return rows > 0;
+            List<SqlParameter> parameters = new List<SqlParameter>();
+            string list = DBHelper.InList(IDlist, parameters);
+            if (list.Length == 0) return false;
+            return DBHelper.ExecuteSql("delete from RENDATIX_Z_CompanyInformation where ID in (" + list + ")", parameters.ToArray()) > 0;
         }
 
         /// <summary>

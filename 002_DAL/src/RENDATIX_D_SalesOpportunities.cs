@@ -19,29 +19,11 @@ namespace DAL
         }
 
         /// <summary>
-        /// ID列表(逗号分隔)转成参数
-        /// </summary>
-        private static string ListParams(string IDlist, List<SqlParameter> parameters)
-        {
-            List<string> names = new List<string>();
-            foreach (string s in IDlist.Split(','))
-            {
-                string id = s.Trim().Trim('\'');
-                if (id == "") continue;
-                string p = "@id" + names.Count;
-                names.Add(p);
-                parameters.Add(Param(p, id));
-            }
-            return names.Count == 0 ? "''" : string.Join(",", names.ToArray());
-        }
-
-        /// <summary>
         /// 是否存在该记录
         /// </summary>
         public bool Exists(string ID)
         {
-            DataSet ds = DBHelper.Query("select count(1) from RENDATIX_XiaoShouJiHui where ID=@ID", Param("@ID", ID));
-            return Convert.ToInt32(ds.Tables[0].Rows[0][0]) > 0;
+            return DBHelper.Exists("select count(1) from RENDATIX_XiaoShouJiHui where ID=@ID", Param("@ID", ID));
         }
 
         /// <summary>
@@ -120,7 +102,8 @@ namespace DAL
         public bool DeleteList(string IDlist)
         {
             List<SqlParameter> parameters = new List<SqlParameter>();
-            string ins = ListParams(IDlist, parameters);
+            string ins = DBHelper.InList(IDlist, parameters);
+            if (ins.Length == 0) return false;
             return DBHelper.ExecuteSql("delete from RENDATIX_XiaoShouJiHui where ID in (" + ins + ")", parameters.ToArray()) > 0;
         }
 
@@ -139,7 +122,8 @@ namespace DAL
         public bool distributeChanceList(string userID, string ID)
         {
             List<SqlParameter> parameters = new List<SqlParameter>();
-            string ins = ListParams(ID, parameters);
+            string ins = DBHelper.InList(ID, parameters);
+            if (ins.Length == 0) return false;
             parameters.Add(Param("@ZhiPaiRen", userID));
             string strSql = "update RENDATIX_XiaoShouJiHui set ZhiPaiRen=@ZhiPaiRen,JiHuiZhuangTai='已指派',Updatetime=getdate() where ID in (" + ins + ")";
             return DBHelper.ExecuteSql(strSql, parameters.ToArray()) > 0;

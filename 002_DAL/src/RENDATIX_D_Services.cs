@@ -25,8 +25,7 @@ namespace DAL
         /// </summary>
         public bool Exists(string ID)
         {
-            DataSet ds = DBHelper.Query("select count(1) from RENDATIX_Services where ID=@ID", new SqlParameter("@ID", (object)ID ?? DBNull.Value));
-            return Convert.ToInt32(ds.Tables[0].Rows[0][0]) > 0;
+            return DBHelper.Exists("select count(1) from RENDATIX_Services where ID=@ID", new SqlParameter("@ID", (object)ID ?? DBNull.Value));
         }
 
         /// <summary>
@@ -98,15 +97,10 @@ namespace DAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("delete from RENDATIX_Services ");
-            string[] ids = (IDlist ?? "").Split(',');
             List<SqlParameter> parameters = new List<SqlParameter>();
-            List<string> names = new List<string>();
-            for (int i = 0; i < ids.Length; i++)
-            {
-                names.Add("@ID" + i);
-                parameters.Add(new SqlParameter("@ID" + i, ids[i].Trim().Trim('\'')));
-            }
-            strSql.Append(" where ID in (" + string.Join(",", names) + ")  ");
+            string list = DBHelper.InList(IDlist, parameters);
+            if (list.Length == 0) return false;
+            strSql.Append(" where ID in (" + list + ")  ");
             int rows = DBHelper.ExecuteSql(strSql.ToString(), parameters.ToArray());
             if (rows > 0)
             {
@@ -213,8 +207,7 @@ namespace DAL
             {
                 strSql.Append(" where " + strWhere);
             }
-            DataSet ds = DBHelper.Query(strSql.ToString());
-            return Convert.ToInt32(ds.Tables[0].Rows[0][0]);
+            return Convert.ToInt32(DBHelper.GetSingle(strSql.ToString()));
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
+using System.Text;
 
 namespace Common
 {
@@ -109,6 +111,30 @@ namespace Common
                     return false;
                 }
             }
+        }
+
+        /// <summary>
+        /// 逗号分隔的ID（可带单引号）转成参数 @id0,@id1...，加入 parameters；无ID时返回空串
+        /// </summary>
+        public static string InList(string ids, List<SqlParameter> parameters)
+        {
+            StringBuilder names = new StringBuilder();
+            foreach (string part in (ids ?? "").Split(','))
+            {
+                string id = part.Trim().Trim('\'');
+                if (id.Length == 0)
+                {
+                    continue;
+                }
+                string name = "@id" + parameters.Count;
+                if (names.Length > 0)
+                {
+                    names.Append(',');
+                }
+                names.Append(name);
+                parameters.Add(new SqlParameter(name, id));
+            }
+            return names.ToString();
         }
 
         public static bool Exists(string sql, params SqlParameter[] p)

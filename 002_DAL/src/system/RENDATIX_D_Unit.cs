@@ -125,7 +125,7 @@ namespace DAL.system
             {
                 List<SqlParameter> ps = new List<SqlParameter>();
                 ps.Add(Param("@dep", departmentID));
-                string sql = "update RENDATIX_User set belongDeparment=@dep where ID in (" + InList(userID, ps) + ")";
+                string sql = "update RENDATIX_User set belongDeparment=@dep where ID in (" + DBHelper.InList(userID, ps) + ")";
                 int rows = DBHelper.ExecuteSql(sql, ps.ToArray());
                 return rows > 0 ? "success" : "error";
             }
@@ -138,27 +138,6 @@ namespace DAL.system
         private static SqlParameter Param(string name, object value)
         {
             return new SqlParameter(name, value ?? "");
-        }
-
-        private static string InList(string ids, List<SqlParameter> parameters)
-        {
-            StringBuilder names = new StringBuilder();
-            foreach (string part in (ids ?? "").Split(','))
-            {
-                string id = part.Trim().Trim('\'');
-                if (id.Length == 0)
-                {
-                    continue;
-                }
-                string name = "@id" + parameters.Count;
-                if (names.Length > 0)
-                {
-                    names.Append(',');
-                }
-                names.Append(name);
-                parameters.Add(new SqlParameter(name, id));
-            }
-            return names.Length > 0 ? names.ToString() : "''";
         }
     }
 }

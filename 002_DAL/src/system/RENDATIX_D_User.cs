@@ -27,7 +27,7 @@ namespace DAL.system
                 List<SqlParameter> ps = new List<SqlParameter>();
                 if (ids != "")
                 {
-                    sb.Append(" and ID in(" + InList(ids, ps) + ")");
+                    sb.Append(" and ID in(" + DBHelper.InList(ids, ps) + ")");
                 }
 
                 if (v == "0")
@@ -266,7 +266,7 @@ T.belongRole as belongRole1,state as state1,(case T.state when '0' then '禁用'
             try
             {
                 List<SqlParameter> ps = new List<SqlParameter>();
-                string sql = "delete from  RENDATIX_User where id in (" + InList(ids, ps) + ")";
+                string sql = "delete from  RENDATIX_User where id in (" + DBHelper.InList(ids, ps) + ")";
                 DBHelper.ExecuteSql(sql, ps.ToArray());
                 return "success";
             }
@@ -565,27 +565,6 @@ u.userXM,T.state,T.memo,T.fanchong,(select isnull(sum(money),0) as total from RE
         {
             DataTable dt = DBHelper.Query(sql, parameters).Tables[0];
             return dt.Rows.Count > 0 && Convert.ToInt32(dt.Rows[0][0]) > 0;
-        }
-
-        private static string InList(string ids, List<SqlParameter> parameters)
-        {
-            StringBuilder names = new StringBuilder();
-            foreach (string part in ids.Split(','))
-            {
-                string id = part.Trim().Trim('\'');
-                if (id.Length == 0)
-                {
-                    continue;
-                }
-                string name = "@id" + parameters.Count;
-                if (names.Length > 0)
-                {
-                    names.Append(',');
-                }
-                names.Append(name);
-                parameters.Add(new SqlParameter(name, id));
-            }
-            return names.ToString();
         }
 
         private static string Literal(string value)

@@ -14,6 +14,7 @@ sealed record ColInfo(string Name, TType T, bool Identity);
 sealed class Engine : IDisposable
 {
     /// <summary>Chinese_PRC_CI_AS, the collation the database reports.</summary>
+    public static readonly DateTime Epoch = new(1900, 1, 1);
     public static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
     const string CollationName = "Chinese_PRC_CI_AS";
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -206,20 +207,25 @@ sealed class Engine : IDisposable
             }
             var rows = new List<object[]>();
             if (!fmtOnly) while (Step(stmt)) rows.Add(ReadRow(stmt, n));
-            var cols = Describe(stmt, n, rw.Select, rows);
-            r.B(0x81); r.U16(n);
-            foreach (var c in cols)
-            {
-                r.I32(0); r.U16(0x01 | 0x08 | (c.Identity ? 0x10 : 0)); c.T.WriteInfo(r); r.BVar(c.Name);
-            }
-            foreach (var row in rows)
-            {
-                r.B(0xD1);
-                for (int k = 0; k < n; k++) cols[k].T.WriteValue(r, row[k]);
-            }
+            WriteResult(r, Describe(stmt, n, rw.Select, rows), rows);
             r.Done(doneToken, flags | 0x10, 0xC1, rows.Count);
         }
         finally { raw.sqlite3_finalize(stmt); }
+    }
+
+    /// <summary>A result set's COLMETADATA and ROW tokens (the values already converted, see ToClr).</summary>
+    static void WriteResult(Reply r, ColInfo[] cols, IEnumerable<object[]> rows)
+    {
+        r.B(0x81); r.U16(cols.Length);
+        foreach (var c in cols)
+        {
+            r.I32(0); r.U16(0x01 | 0x08 | (c.Identity ? 0x10 : 0)); c.T.WriteInfo(r); r.BVar(c.Name);
+        }
+        foreach (var row in rows)
+        {
+            r.B(0xD1);
+            for (int k = 0; k < cols.Length; k++) cols[k].T.WriteValue(r, row[k]);
+        }
     }
 
     /// <summary>Names and types of the result columns; converts the row values in place to the chosen CLR types.</summary>
@@ -277,15 +283,9 @@ sealed class Engine : IDisposable
     void TableCollations(string table, Reply r, int doneToken, int flags)
     {
         if (!tables.TryGetValue(table, out var cols)) throw new SqlError(208, $"Invalid object name '{table}'.");
-        var meta = new[] { ("colid", TType.Int), ("name", new TType(K.Text, 128)), ("tds_collation", new TType(K.Binary, 5)), ("collation_name", new TType(K.Text, 128)) };
-        r.B(0x81); r.U16(meta.Length);
-        foreach (var (name, t) in meta) { r.I32(0); r.U16(1); t.WriteInfo(r); r.BVar(name); }
-        for (int i = 0; i < cols.Count; i++)
-        {
-            bool text = cols[i].T.IsText;
-            r.B(0xD1); meta[0].Item2.WriteValue(r, (long)(i + 1)); meta[1].Item2.WriteValue(r, cols[i].Name);
-            meta[2].Item2.WriteValue(r, text ? Collation : null); meta[3].Item2.WriteValue(r, text ? CollationName : null);
-        }
+        var meta = new[] { new ColInfo("colid", TType.Int, false), new ColInfo("name", new TType(K.Text, 128), false),
+            new ColInfo("tds_collation", new TType(K.Binary, 5), false), new ColInfo("collation_name", new TType(K.Text, 128), false) };
+        WriteResult(r, meta, cols.Select((c, i) => new object[] { (long)(i + 1), c.Name, c.T.IsText ? Collation : null, c.T.IsText ? CollationName : null }));
         r.Done(doneToken, flags | 0x10, 0xC1, cols.Count);
     }
 
@@ -472,11 +472,11 @@ sealed class Engine : IDisposable
         {
             case string s:
                 s = s.Trim();
-                if (s.Length == 0) return new DateTime(1900, 1, 1);
+                if (s.Length == 0) return Epoch;
                 if (DateTime.TryParseExact(s, DateFormats, Inv, DateTimeStyles.AllowWhiteSpaces, out var d) || DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out d)) return d;
                 throw Fail(241, "Conversion failed when converting date and/or time from character string.");
-            case long l: return new DateTime(1900, 1, 1).AddDays(l);
-            case double x: return new DateTime(1900, 1, 1).AddDays(x);
+            case long l: return Epoch.AddDays(l);
+            case double x: return Epoch.AddDays(x);
             default: throw Fail(241, "Conversion failed when converting date and/or time from character string.");
         }
     }
@@ -505,15 +505,14 @@ sealed class Engine : IDisposable
     static object ConvertTo(string type, object v, object style)
     {
         if (v == null) return null;
-        var t = TType.FromDecl(type);
+        var t = TType.ForConvert(type);
         try
         {
             switch (t.Kind)
             {
                 case K.Text:
                     string s = v is string ds && StoredDate.IsMatch(ds) ? FormatDate(ToDate(ds), style == null ? 0 : System.Convert.ToInt32(style, Inv)) : Str(v);
-                    int len = !type.Contains('(') ? 30 : t.Len;
-                    return len > 0 && s.Length > len ? s[..len] : s;
+                    return t.Len > 0 && s.Length > t.Len ? s[..t.Len] : s;
                 case K.DateTime: return Stored(ToDate(v));
                 case K.Int: return ToClr(v, t);
                 case K.Bit: return (bool)ToClr(v, t) ? 1L : 0L;

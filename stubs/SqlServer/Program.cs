@@ -48,13 +48,13 @@ sealed class Reply
     }
     public void EnvChange(int type, byte[] payload) { B(0xE3); U16(payload.Length + 1); B(type); Bytes(payload); }
 
-    public void Send(Stream s, int packetSize, int type = 4)
+    public void Send(Stream s, int packetSize)
     {
         var data = ms.ToArray(); int max = packetSize - 8, off = 0; byte id = 1;
         do
         {
             int n = Math.Min(max, data.Length - off); bool last = off + n >= data.Length;
-            var h = new byte[] { (byte)type, (byte)(last ? 1 : 0), (byte)((n + 8) >> 8), (byte)(n + 8), 0, 51, id++, 0 };
+            var h = new byte[] { 4, (byte)(last ? 1 : 0), (byte)((n + 8) >> 8), (byte)(n + 8), 0, 51, id++, 0 };
             s.Write(h); s.Write(data, off, n); off += n;
         } while (off < data.Length);
         s.Flush();
@@ -161,7 +161,6 @@ sealed class Session
 
     void Login(byte[] d, Reply r)
     {
-        var rd = new Rd(d);
         int size = BitConverter.ToInt32(d, 8);
         if (size >= 512 && size <= 32767) packetSize = size;
         int dbOff = BitConverter.ToUInt16(d, 68), dbLen = BitConverter.ToUInt16(d, 70);

@@ -11,6 +11,15 @@ sealed record TType(K Kind, int Len = 4, int Prec = 38, int Scale = -1)
         DateTime = new(K.DateTime), Text = new(K.Text, 4000), Guid = new(K.Guid), Binary = new(K.Binary, -1);
     public bool IsText => Kind == K.Text;
     public bool IsNumber => Kind is K.Int or K.Bit or K.Decimal or K.Float;
+    /// <summary>Sent as a large value (PLP): nvarchar(max), varbinary(max) and the like.</summary>
+    public bool Plp => (Kind == K.Text && (Len < 0 || Len > 4000)) || (Kind == K.Binary && (Len < 0 || Len > 8000));
+
+    /// <summary>The type of CONVERT/CAST to decl: a character type without a length has 30.</summary>
+    public static TType ForConvert(string decl)
+    {
+        var t = FromDecl(decl);
+        return t != null && t.IsText && !decl.Contains('(') ? t with { Len = 30 } : t;
+    }
 
     /// <summary>Maps a declared column type ("nvarchar(50)", "decimal(18,2)", "datetime text") to a TType.</summary>
     public static TType FromDecl(string decl)
@@ -52,18 +61,17 @@ sealed record TType(K Kind, int Len = 4, int Prec = 38, int Scale = -1)
             case K.DateTime: r.B(0x6F); r.B(8); break;
             case K.Guid: r.B(0x24); r.B(16); break;
             case K.Decimal: r.B(0x6A); r.B(17); r.B(Prec); r.B(Math.Max(Scale, 0)); break;
-            case K.Text: r.B(0xE7); r.U16(Len < 0 || Len > 4000 ? 0xFFFF : Math.Max(Len, 1) * 2); r.Bytes(Engine.Collation); break;
-            case K.Binary: r.B(0xA5); r.U16(Len < 0 || Len > 8000 ? 0xFFFF : Math.Max(Len, 1)); break;
+            case K.Text: r.B(0xE7); r.U16(Plp ? 0xFFFF : Math.Max(Len, 1) * 2); r.Bytes(Engine.Collation); break;
+            case K.Binary: r.B(0xA5); r.U16(Plp ? 0xFFFF : Math.Max(Len, 1)); break;
         }
     }
 
     /// <summary>Writes one value, already converted to this type's CLR type (see Engine.ToClr).</summary>
     public void WriteValue(Reply r, object v)
     {
-        bool plp = (Kind == K.Text && (Len < 0 || Len > 4000)) || (Kind == K.Binary && (Len < 0 || Len > 8000));
         if (v == null)
         {
-            if (plp) r.I64(-1);
+            if (Plp) r.I64(-1);
             else if (Kind is K.Text or K.Binary) r.U16(0xFFFF);
             else r.B(0);
             return;
@@ -80,7 +88,7 @@ sealed record TType(K Kind, int Len = 4, int Prec = 38, int Scale = -1)
                 if (Len == 4) r.Bytes(BitConverter.GetBytes((float)(double)v)); else r.Bytes(BitConverter.GetBytes((double)v));
                 break;
             case K.DateTime:
-                var dt = (DateTime)v; var b = new DateTime(1900, 1, 1);
+                var dt = (DateTime)v; var b = Engine.Epoch;
                 int days = (int)Math.Floor((dt - b).TotalDays);
                 long t300 = (long)Math.Round((dt - b.AddDays(days)).TotalMilliseconds * 0.3);
                 if (t300 >= 25920000) { days++; t300 = 0; }
@@ -96,7 +104,7 @@ sealed record TType(K Kind, int Len = 4, int Prec = 38, int Scale = -1)
             case K.Text:
             case K.Binary:
                 var bytes = v as byte[] ?? Encoding.Unicode.GetBytes((string)v);
-                if (plp) { r.I64(bytes.Length); if (bytes.Length > 0) { r.I32(bytes.Length); r.Bytes(bytes); } r.I32(0); }
+                if (Plp) { r.I64(bytes.Length); if (bytes.Length > 0) { r.I32(bytes.Length); r.Bytes(bytes); } r.I32(0); }
                 else { r.U16(bytes.Length); r.Bytes(bytes); }
                 break;
         }
@@ -108,7 +116,7 @@ sealed record Param(string Name, TType Type, object Value, bool NotSupplied);
 /// <summary>TYPE_INFO of a parameter or bulk column sent by the client.</summary>
 sealed class TypeInfo
 {
-    public int Type, MaxLen, Prec, Scale; public byte[] Coll; public bool Plp, Long;
+    public int Type, MaxLen, Scale; public byte[] Coll; public bool Plp, Long;
     public TType Hint;
 }
 
@@ -120,7 +128,7 @@ static class TdsType
         switch (t.Type)
         {
             case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24: t.MaxLen = rd.B(); break;
-            case 0x6A: case 0x6C: t.MaxLen = rd.B(); t.Prec = rd.B(); t.Scale = rd.B(); break;
+            case 0x6A: case 0x6C: t.MaxLen = rd.B(); rd.B(); t.Scale = rd.B(); break;
             case 0x28: break;
             case 0x29: case 0x2A: t.Scale = rd.B(); break;
             case 0xE7: case 0xEF: case 0xA7: case 0xAF: t.MaxLen = rd.U16(); t.Coll = rd.Take(5); t.Plp = t.MaxLen == 0xFFFF; break;
@@ -168,7 +176,7 @@ static class TdsType
                 return raw.Length == 4 ? BitConverter.ToInt32(raw) / 10000.0
                     : ((long)BitConverter.ToInt32(raw, 0) << 32 | BitConverter.ToUInt32(raw, 4)) / 10000.0;
             case 0x6F:
-                var b = new DateTime(1900, 1, 1);
+                var b = Engine.Epoch;
                 var dt = raw.Length == 4 ? b.AddDays(BitConverter.ToUInt16(raw)).AddMinutes(BitConverter.ToUInt16(raw, 2))
                     : b.AddDays(BitConverter.ToInt32(raw)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(raw, 4) / 0.3));
                 return Engine.Stored(dt);

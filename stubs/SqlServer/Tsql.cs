@@ -197,8 +197,7 @@ static class Tsql
     {
         int on = t.FindIndex(x => x.Is("on")), i = on + 1;
         string table = LastName(t, ref i);
-        int close = Match(t, i + 1);
-        var cols = t.Skip(i + 2).Take(close - i - 2).Where(x => x.K is TK.Word or TK.Ident && !x.Is("asc") && !x.Is("desc")).Select(x => Quote(x.S));
+        var cols = Names(t, i, t.Count).Select(Quote);
         var name = t[on - 1].S;
         return $"CREATE {(t[1].Is("unique") ? "UNIQUE " : "")}INDEX {Quote(name)} ON {Quote(table)} ({string.Join(", ", cols)})";
     }
@@ -374,8 +373,7 @@ sealed class Rewriter
 
     static It Convert(string type, It e, string style)
     {
-        var tt = TType.FromDecl(type) ?? throw new SqlError(243, $"Type {type} is not a defined system type.");
-        if (tt.IsText && !type.Contains('(')) tt = tt with { Len = 30 };
+        var tt = TType.ForConvert(type) ?? throw new SqlError(243, $"Type {type} is not a defined system type.");
         string call = $"tsql_convert('{type}', {e.Text}{(style != null ? ", " + style : "")})";
         return new It { Text = tt.IsText ? "(" + call + " COLLATE TSQL)" : call, T = tt };
     }

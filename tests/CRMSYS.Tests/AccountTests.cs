@@ -9,7 +9,7 @@ using Xunit;
 
 namespace CRMSYS.Tests
 {
-    /// <summary>J4-J8: forgotten password, password change, mobile binding, product history, company registration.</summary>
+    /// <summary>J4-J6, J8: forgotten password, password change, mobile binding, company registration (J7 is in VendorTests).</summary>
     [Collection("site")]
     public class AccountTests
     {
@@ -78,14 +78,6 @@ namespace CRMSYS.Tests
         }
 
         [Fact]
-        public void J7_ProductHistoryNewestFirst()
-        {
-            string reply = site.NewSession().Get(Reg + "czjl");
-            Assert.StartsWith("{\"total\":0,\"rows\":[{", reply);
-            Assert.True(reply.IndexOf("\"Title\":\"V1.2\"") < reply.IndexOf("\"Title\":\"V1.0\""), reply);
-        }
-
-        [Fact]
         public void J8_RegisterACompanyBySmsAndByMail()
         {
             var s = site.NewSession();
@@ -104,7 +96,7 @@ namespace CRMSYS.Tests
             Assert.Equal("1|0|0", string.Join("|", users.Rows[0].ItemArray.Skip(1)));
             string admin = users.Rows[0][0].ToString();
             Assert.Contains("\"userName\":\"" + admin + "\",\"userMM\":\"123456\"", s.Get(Reg + "User&page=1&rows=10&srvid=" + srv));
-            Assert.Contains("管理员账号" + admin + "，密码123456", File.ReadAllText(Newest("sms", "13900000001")));
+            Assert.Contains("管理员账号" + admin + "，密码123456", File.ReadAllText(site.Newest("sms", "13900000001")));
             Assert.NotEqual("success", site.NewSession().Login(admin, "123456")); // registration does not pay
 
             Thread.Sleep(1100); // the service number is the time to the second
@@ -128,21 +120,14 @@ namespace CRMSYS.Tests
             return srv;
         }
 
-        private string Newest(string folder, string to)
-        {
-            return new DirectoryInfo(Path.Combine(site.Site, "App_Data", folder)).GetFiles()
-                .Where(f => File.ReadAllText(f.FullName).Contains(to))
-                .OrderBy(f => f.LastWriteTimeUtc).ThenBy(f => f.Name).Last().FullName;
-        }
-
         private string Sms(string phone)
         {
-            return File.ReadAllText(Newest("sms", "mobiles: " + phone));
+            return File.ReadAllText(site.Newest("sms", "mobiles: " + phone));
         }
 
         private string Mail(string to)
         {
-            string eml = File.ReadAllText(Newest("mail", "To: " + to)).Replace("\r", "");
+            string eml = File.ReadAllText(site.Newest("mail", "To: " + to)).Replace("\r", "");
             return Encoding.UTF8.GetString(Convert.FromBase64String(eml.Substring(eml.IndexOf("\n\n") + 2)));
         }
 

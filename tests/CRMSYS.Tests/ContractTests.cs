@@ -2,6 +2,7 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
+using static CRMSYS.Tests.SiteFixture;
 
 namespace CRMSYS.Tests
 {
@@ -20,16 +21,6 @@ namespace CRMSYS.Tests
             this.site = site;
         }
 
-        private static void Total(int n, string json)
-        {
-            Assert.StartsWith("{\"total\":" + n + ",", json);
-        }
-
-        private static string Id(string json)
-        {
-            return Regex.Match(json, "\"ID\":\"([^\"]+)\"").Groups[1].Value;
-        }
-
         // Order.Add: jl = receipts "due︿method︿invoice︿amount︿note" joined by ︶
         private static string AddOrder(Account a, string no, string total, string jl)
         {
@@ -43,10 +34,7 @@ namespace CRMSYS.Tests
         public void J34_ContractsAreAddedFoundAndDeleted()
         {
             var a = site.NewPaidAccount();
-            Assert.Equal("sucess", a.Session.Post("/Handlers/CustomerInformation/CustomerManagement/CustomerManagement.aspx?Method=Add",
-                "Hkhdj", "", "Hkhly", "", "Hkhqy", "", "Hkhyxj", "", "Hdhlx", "", "Hkhzt", "", "Hkhxyd", "", "Hkhjl", "", "ADDKeHuMingCheng", "Buyer J34",
-                "ADDKeHuDiZhi", "", "ADDYouBian", "", "ADDDianHuaHaoMa", "", "ADDChuanZhen", "", "ADDQQ", "", "ADDMSN", "", "ADDYouXiang", "",
-                "Huserid", a.UserId, "Hsrvid", a.Srvid, "ukhsex", "", "ukhbeizhu", ""));
+            Assert.Equal("sucess", AddCustomer(a, "Buyer J34"));
             string client = Id(a.Session.Get(CT + "?Method=khxx&page=1&rows=10&srvid=" + a.Srvid + "&select=KeHuMingCheng&value=Buyer"));
             Assert.Equal("success", a.Session.Post(CT + "?Method=Add", "htmc", "Contract J34", "Hkhid", client, "Hxsry", a.UserId, "qdrq", "2026-02-01",
                 "Hqdry", a.UserId, "zje", "5000", "lxr", "Li", "lxdh", "139", "lxyx", "", "lxdz", "", "bz", "", "Hsrvid", a.Srvid));

@@ -1,9 +1,9 @@
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
+using static CRMSYS.Tests.SiteFixture;
 
 namespace CRMSYS.Tests
 {
@@ -19,14 +19,6 @@ namespace CRMSYS.Tests
         public CustomerTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        // CM.Add: a private customer of the account's user
-        private static string Add(Account a, string name, string phone = "0371-5550001")
-        {
-            return a.Session.Post(CM + "?Method=Add", "Hkhdj", "", "Hkhly", "", "Hkhqy", "", "Hkhyxj", "", "Hdhlx", "", "Hkhzt", "潜在客户",
-                "Hkhxyd", "", "Hkhjl", "", "ADDKeHuMingCheng", name, "ADDKeHuDiZhi", "Road 1", "ADDYouBian", "", "ADDDianHuaHaoMa", phone,
-                "ADDChuanZhen", "", "ADDQQ", "", "ADDMSN", "", "ADDYouXiang", "", "Huserid", a.UserId, "Hsrvid", a.Srvid, "ukhsex", "男", "ukhbeizhu", "");
         }
 
         // PMg.Add (pool, strid) or PMg.Addkh (private, with userid)
@@ -52,17 +44,12 @@ namespace CRMSYS.Tests
             return Regex.Match(json, "\\{\"Row\":\\d+,\"ID\":\"([^\"]+)\"[^{}]*\"KeHuMingCheng\":\"" + name + "\"").Groups[1].Value;
         }
 
-        private static void Total(int n, string json)
-        {
-            Assert.StartsWith("{\"total\":" + n + ",", json);
-        }
-
         [Fact]
         public void J22_BrowseAndSearchMyCustomers()
         {
             var a = site.NewPaidAccount();
-            Assert.Equal("sucess", Add(a, "Alpha Trading"));
-            Assert.Equal("sucess", Add(a, "Beta Foods"));
+            Assert.Equal("sucess", AddCustomer(a, "Alpha Trading"));
+            Assert.Equal("sucess", AddCustomer(a, "Beta Foods"));
             string all = Mine(a);
             Total(2, all);
             string found = a.Session.Post(CM + "?Method=All&where=1&page=1&rows=10&srvid=" + a.Srvid, "khname", "Beta", "Huserid", a.UserId);
@@ -120,8 +107,8 @@ namespace CRMSYS.Tests
         public void J25_TransferAndShareCustomers()
         {
             var a = site.NewPaidAccount();
-            Add(a, "Delta Co");
-            Add(a, "Omega Co");
+            AddCustomer(a, "Delta Co");
+            AddCustomer(a, "Omega Co");
             string all = Mine(a);
             string id = Id(all, "Delta Co"), id2 = Id(all, "Omega Co");
             Assert.Equal("sucess", a.Session.Get(CM + "?Method=zhuanyi&ID=" + id + "&name=bob"));
@@ -143,8 +130,9 @@ namespace CRMSYS.Tests
         {
             var a = site.NewPaidAccount();
             Assert.Equal("success", AddForm(a, "Add", "Pool One", "020-1"));
-            string id = Id(Pool(a), "Pool One");
-            Total(1, Pool(a));
+            string pool = Pool(a);
+            string id = Id(pool, "Pool One");
+            Total(1, pool);
             Total(1, a.Session.Get(PM + "?Method=All&page=1&rows=10&srvid=" + a.Srvid));
             ISheet sheet = new HSSFWorkbook(new MemoryStream(a.Session.GetBytes(PM + "?Method=daochu&srvid=" + a.Srvid))).GetSheetAt(0);
             Assert.Equal("客户名称", sheet.GetRow(1).GetCell(1).StringCellValue);
@@ -200,26 +188,17 @@ namespace CRMSYS.Tests
             return ms.ToArray();
         }
 
-        // a WebForms postback of the page's upload button with the file
-        private static string PostBack(Account a, string url, byte[] file, params string[] more)
-        {
-            string page = a.Session.Get(url);
-            var fields = Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"").Cast<Match>()
-                .SelectMany(m => new[] { m.Groups[1].Value, System.Net.WebUtility.HtmlDecode(m.Groups[2].Value) });
-            return a.Session.Upload(url, "FileUpload1", "k.xls", file, fields.Concat(more).Concat(new[] { "btnUpload", "Upload" }).ToArray());
-        }
-
         [Fact]
         public void J28_ImportCustomersFromExcel()
         {
             var a = site.NewPaidAccount();
-            string reply = PostBack(a, "/CustomerInformation/CustomerManagement/Import.aspx?userid=" + a.UserId + "&srvid=" + a.Srvid,
+            string reply = a.Session.PostBack("/CustomerInformation/CustomerManagement/Import.aspx?userid=" + a.UserId + "&srvid=" + a.Srvid,
                 Workbook(false, "Imp A", "Imp B"), "userlist", a.UserId);
             Assert.Contains("OK();", reply);
             Total(2, Mine(a));
-            Assert.Contains("TypeError();", PostBack(a, "/CustomerInformation/CustomerManagement/Import.aspx?userid=" + a.UserId + "&srvid=" + a.Srvid,
+            Assert.Contains("TypeError();", a.Session.PostBack("/CustomerInformation/CustomerManagement/Import.aspx?userid=" + a.UserId + "&srvid=" + a.Srvid,
                 Workbook(false, ""), "userlist", a.UserId));
-            Assert.Contains("OK();", PostBack(a, "/CustomerInformation/PublicManagement/dr.aspx?srvid=" + a.Srvid, Workbook(true, "Imp C")));
+            Assert.Contains("OK();", a.Session.PostBack("/CustomerInformation/PublicManagement/dr.aspx?srvid=" + a.Srvid, Workbook(true, "Imp C")));
             string pool = Pool(a);
             Total(1, pool);
             Assert.Contains("Imp C", pool);
@@ -230,7 +209,7 @@ namespace CRMSYS.Tests
         {
             var a = site.NewPaidAccount();
             const string C = "/Handlers/CustomerInformation/Contact/Contact.aspx";
-            Add(a, "Kappa Inc");
+            AddCustomer(a, "Kappa Inc");
             string kh = Id(Mine(a), "Kappa Inc");
             string[] fields = { "lxrmc", "Zhang", "ywmc", "", "xb", "男", "zw", "", "jcdj", "决策人", "dhhm", "139", "csrq", "1980-01-02",
                 "cz", "", "QQ", "", "MSN", "", "yx", "", "ah", "", "bz", "" };
@@ -238,7 +217,7 @@ namespace CRMSYS.Tests
             string list = a.Session.Get(C + "?Method=All&page=1&rows=10&ID=" + kh);
             Total(1, list);
             Assert.Contains("\"ChuShengRiQi\":\"1980-01-02\"", list);
-            string lxr = Regex.Match(list, "\"ID\":\"([^\"]+)\"").Groups[1].Value;
+            string lxr = SiteFixture.Id(list);
             fields[1] = "Zhao";
             Assert.Equal("sucess", a.Session.Post(C + "?Method=Update&LxrId=" + lxr, fields));
             Total(1, a.Session.Get(C + "?Method=All&page=1&rows=10&ID=" + kh + "&value=Zhao"));
@@ -253,14 +232,14 @@ namespace CRMSYS.Tests
         {
             var a = site.NewPaidAccount();
             const string R = "/Handlers/CustomerInformation/CustomerCommunicationRecord/CommunicationRecord.aspx";
-            Add(a, "Sigma Ltd");
+            AddCustomer(a, "Sigma Ltd");
             string kh = Id(Mine(a), "Sigma Ltd");
             Assert.Equal("sucess", a.Session.Post(R + "?Method=Add", "khbh", kh, "serviceid", a.Srvid, "sj", "2024-05-01 10:30", "dd", "Office",
                 "gy", "First call", "xxxx", "details"));
             string list = a.Session.Get(R + "?Method=All&page=1&rows=10&srvid=" + a.Srvid + "&ID=" + kh);
             Total(1, list);
             Assert.Contains("\"ShiJian\":\"2024-05-01 10:30\"", list);
-            string id = Regex.Match(list, "\"ID\":\"([^\"]+)\"").Groups[1].Value;
+            string id = SiteFixture.Id(list);
             Assert.Equal("sucess", a.Session.Post(R + "?Method=Update", "JwjlID", id, "sj", "2024-05-02 09:00", "dd", "Site", "gy", "Visit", "xxxx", "x"));
             Assert.Contains("\"GaiYao\":\"Visit\"", a.Session.Get(R + "?Method=All&page=1&rows=10&srvid=" + a.Srvid + "&ID=" + kh));
             Assert.Equal("sucess", a.Session.Get(R + "?Method=Del&ID=" + id));

@@ -6,6 +6,7 @@ using System.Text.RegularExpressions;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
+using static CRMSYS.Tests.SiteFixture;
 
 namespace CRMSYS.Tests
 {
@@ -45,12 +46,11 @@ namespace CRMSYS.Tests
             string[] send = { "xmlist", "Zhang,Li", "dhlist", "13911110001,13911110002", "srvid", a.Srvid, "userid", a.UserId, "nr", text };
             Assert.Equal("sucess", s.Post(Sms + "fsSMS", send));
             Assert.Equal(1, Convert.ToInt32(Company(a, "MessageNumber"))); // one SMS per number
-            string sent = new DirectoryInfo(Path.Combine(site.Site, "App_Data", "sms")).GetFiles()
-                .Select(f => File.ReadAllText(f.FullName)).Single(t => t.Contains(text));
+            string sent = File.ReadAllText(site.Newest("sms", text));
             Assert.Contains("mobiles: 13911110001,13911110002", sent);
             Assert.Contains("content: " + text + "【CRMSYS】", sent); // the signature from SMSConfig.xml
             string record = s.Get(Sms + "All&page=1&rows=10&srvid=" + a.Srvid);
-            Assert.StartsWith("{\"total\":1,", record);
+            Total(1, record);
             Assert.Contains("\"PhoneList\":\"13911110001,13911110002\"", record);
             Assert.Equal("slbg", s.Post(Sms + "fsSMS", send)); // quota 1 < 2
             Assert.Equal("70", s.Get(Sms + "GetCount"));
@@ -69,7 +69,7 @@ namespace CRMSYS.Tests
             Assert.Equal("nosucess", s.Get(buy)); // balance 5 < 10: recorded as failed, nothing charged
             Assert.Equal(5m, Convert.ToDecimal(Company(a, "Balance")));
             string records = s.Get(Sms + "Loadjl&page=1&rows=10&srvid=" + a.Srvid);
-            Assert.StartsWith("{\"total\":2,", records);
+            Total(2, records);
             Assert.Contains("\"State\":\"失败\"", records);
             Assert.StartsWith("{\"total\":", s.Get(Sms + "GetMoney"));
         }
@@ -84,15 +84,16 @@ namespace CRMSYS.Tests
                 "srvid", a.Srvid, "userID", a.UserId));
             Assert.Equal("sucess", s.Post(Book + "Add", "ss", "1", "xm", "Li", "dh", "139002", "xb", "女", "bm", "", "yx", "", "bz", "",
                 "srvid", a.Srvid, "userID", a.UserId));
-            Assert.StartsWith("{\"total\":2,", s.Get(mine + "0"));
+            string own = s.Get(mine + "0");
+            Total(2, own);
             string others = s.Get(Book + "All&page=1&rows=10&srvid=" + a.Srvid + "&userID=someone&ss=2");
-            Assert.StartsWith("{\"total\":1,", others); // another user sees only the shared entry
+            Total(1, others); // another user sees only the shared entry
             Assert.Contains("\"Name\":\"Li\"", others);
-            string id = Id(s.Get(mine + "0"), "Name", "Zhang");
+            string id = Id(own, "Name", "Zhang");
             Assert.Equal("sucess", s.Post(Book + "Update", "ss", "0", "xm", "Zhang San", "dh", "139009", "xb", "男", "bm", "Sales", "yx", "",
                 "bz", "", "id", id));
             string found = s.Get(mine + "0&where=1&name=Zhang");
-            Assert.StartsWith("{\"total\":1,", found);
+            Total(1, found);
             Assert.Contains("\"Phone\":\"139009\"", found);
             Assert.Contains("\"FounderUser\":\"" + a.UserId + "\"", found); // Update keeps the creator
             Assert.Equal("sucess", s.Get(Book + "Del&ID=" + id));
@@ -101,7 +102,7 @@ namespace CRMSYS.Tests
             Assert.Equal("1", s.Get("/Handlers/system/user.aspx?Method=ImportAll&srvid=" + a.Srvid + "&user=" + a.UserId));
             Assert.Equal("1", s.Get("/Handlers/system/user.aspx?Method=ImportAll&srvid=" + a.Srvid + "&user=" + a.UserId));
             string shared = s.Get(mine + "1");
-            Assert.StartsWith("{\"total\":2,", shared);
+            Total(2, shared);
             Assert.Contains("\"Phone\":\"13800000000\"", shared);
         }
 
@@ -121,24 +122,16 @@ namespace CRMSYS.Tests
             return ms.ToArray();
         }
 
-        private static string PostBack(Account a, string url, byte[] file, string ss)
-        {
-            string page = a.Session.Get(url);
-            var fields = Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"").Cast<Match>()
-                .SelectMany(m => new[] { m.Groups[1].Value, System.Net.WebUtility.HtmlDecode(m.Groups[2].Value) });
-            return a.Session.Upload(url, "FileUpload1", "p.xls", file, fields.Concat(new[] { "ss", ss, "btnUpload", "Upload" }).ToArray());
-        }
-
         [Fact]
         public void J42_ImportPhoneBookFromExcel()
         {
             var a = site.NewPaidAccount();
             string url = "/IndividualCenter/Import.aspx?srvid=" + a.Srvid + "&userid=" + a.UserId;
-            Assert.Contains("OK();", PostBack(a, url, Workbook(new[] { "Wang", "139101", "男", "Ops", "w@x.test", "note" }, new[] { "Zhao", "139102" }), "0"));
+            Assert.Contains("OK();", a.Session.PostBack(url, Workbook(new[] { "Wang", "139101", "男", "Ops", "w@x.test", "note" }, new[] { "Zhao", "139102" }), "ss", "0"));
             string mine = a.Session.Get(Book + "All&page=1&rows=10&srvid=" + a.Srvid + "&userID=" + a.UserId + "&ss=0&where=1&name=");
-            Assert.StartsWith("{\"total\":2,", mine);
+            Total(2, mine);
             Assert.Contains("\"Name\":\"Wang\",\"Sex\":\"男\",\"Department\":\"Ops\",\"Phone\":\"139101\",\"Email\":\"w@x.test\",\"Remarks\":\"note\",\"State\":\"0\"", mine);
-            Assert.Contains("TypeError();", PostBack(a, url, Workbook(new[] { "Sun", "" }), "0")); // a row without a phone
+            Assert.Contains("TypeError();", a.Session.PostBack(url, Workbook(new[] { "Sun", "" }), "ss", "0")); // a row without a phone
         }
 
         [Fact]
@@ -151,12 +144,12 @@ namespace CRMSYS.Tests
                 "userID", a.UserId));
             string logs = s.Get(list + a.UserId);
             Assert.Contains("\"StartTime\":\"2024-03-01 09:00\",\"EndTime\":\"2024-03-01 18:00\",\"Content\":\"Visited Acme\"", logs);
-            Assert.StartsWith("{\"total\":0,", s.Get(list + "someone"));
+            Total(0, s.Get(list + "someone"));
             string id = Id(logs, "Content", "Visited Acme");
             Assert.Equal("sucess", s.Post(Log + "Update", "bz", "Visited Beta", "id", id));
             Assert.Contains("\"StartTime\":\"2024-03-01 09:00\",\"EndTime\":\"2024-03-01 18:00\",\"Content\":\"Visited Beta\"", s.Get(list + a.UserId));
             Assert.Equal("sucess", s.Get(Log + "Del&id=" + id));
-            Assert.StartsWith("{\"total\":0,", s.Get(list + a.UserId));
+            Total(0, s.Get(list + a.UserId));
         }
 
         [Fact]
@@ -170,14 +163,14 @@ namespace CRMSYS.Tests
                 "Hjjcd", "紧急", "Hwtly", "电话", "Hkhid", "KH1", "lxr", "Li", "lxdh", "139", "lxyx", "", "lxdz", "", "wtms", "No output", "cplb", "",
                 "Hyglb", a.UserId));
             string all = s.Get(Svc + "All&page=1&rows=10&srvid=" + a.Srvid);
-            Assert.StartsWith("{\"total\":1,", all);
+            Total(1, all);
             Assert.Contains("\"GaiYao\":\"Printer down\"", all);
             Assert.Contains("\"ChuLiZhuangTai\":\"未处理\"", all);
             Assert.Contains("\"userName\":\"" + a.UserId + "\"", s.Get(Svc + "User&page=1&rows=10&srvid=" + a.Srvid));
             string id = Id(all, "FuWuBianHao", "\\d+");
             Assert.Equal("sucess", s.Get(Svc + "Del&ID=" + id));
             Assert.Equal("failed", s.Get(Svc + "Del&ID=" + id));
-            Assert.StartsWith("{\"total\":0,", s.Get(Svc + "All&page=1&rows=10&srvid=" + a.Srvid));
+            Total(0, s.Get(Svc + "All&page=1&rows=10&srvid=" + a.Srvid));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Data.SqlClient;
 using Xunit;
+using static CRMSYS.Tests.SiteFixture;
 
 namespace CRMSYS.Tests
 {
@@ -22,13 +23,8 @@ namespace CRMSYS.Tests
         {
             Assert.Equal("sucess", a.Session.Post(SC + "?Method=Add", "khmc", name, "lxr", "Li", "lxdh", "13900000000", "cgl", "50",
                 "jhms", "first talk", "srvid", a.Srvid, "userid", a.UserId, "bz", "", "yqje", "1000", "zpr", ""));
-            return site.Query("select ID from RENDATIX_XiaoShouJiHui where KeHuMingCheng=@n and ServiceID=@s",
-                new SqlParameter("@n", name), new SqlParameter("@s", a.ServiceId)).Rows[0][0].ToString();
-        }
-
-        private static void Total(int n, string json)
-        {
-            Assert.StartsWith("{\"total\":" + n + ",", json);
+            return site.Scalar("select ID from RENDATIX_XiaoShouJiHui where KeHuMingCheng=@n and ServiceID=@s",
+                new SqlParameter("@n", name), new SqlParameter("@s", a.ServiceId));
         }
 
         [Fact]
@@ -78,7 +74,7 @@ namespace CRMSYS.Tests
         {
             var a = site.NewPaidAccount();
             string id = AddChance(a, "Chance J33");
-            string no = site.Query("select JiHuiBianHao from RENDATIX_XiaoShouJiHui where ID=@id", new SqlParameter("@id", id)).Rows[0][0].ToString();
+            string no = site.Scalar("select JiHuiBianHao from RENDATIX_XiaoShouJiHui where ID=@id", new SqlParameter("@id", id));
             Total(0, a.Session.Get(DP + "?Method=SelectJiHui&page=1&rows=10&srvid=" + a.Srvid + "&Userid=" + a.UserId));
             Assert.Equal("success", a.Session.Get(SC + "?Method=zp&userID=" + a.UserId + "&ID=" + id));
             Assert.Contains("Chance J33", a.Session.Get(DP + "?Method=SelectJiHui&page=1&rows=10&srvid=" + a.Srvid + "&Userid=" + a.UserId));
@@ -87,7 +83,7 @@ namespace CRMSYS.Tests
             string plans = a.Session.Get(DP + "?Method=SelectPage&Page=1&rows=10&ID=" + no);
             Total(1, plans);
             Assert.Contains("\"JiHuaShiJian\":\"2026-03-05\"", plans);
-            string plan = site.Query("select ID from RENDATIX_ZDKaiFaJiHua where JiHuiBianHao=@n", new SqlParameter("@n", no)).Rows[0][0].ToString();
+            string plan = site.Scalar("select ID from RENDATIX_ZDKaiFaJiHua where JiHuiBianHao=@n", new SqlParameter("@n", no));
             Assert.Equal("sucess", a.Session.Post(DP + "?Method=Update", "UpdateJHNeiRong", "Visit again", "UpdateJHRiQi", "2026-03-09",
                 "UpdateJiHuaZhuangTai", "进行中", "UpdateJHID", plan));
             Assert.Equal("sucess", a.Session.Get(DP + "?Method=UpdateJHZhuangTai&ZT=%E5%AE%8C%E6%88%90&ID=" + plan)); // 完成

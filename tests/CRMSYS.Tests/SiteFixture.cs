@@ -10,6 +10,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace CRMSYS.Tests
@@ -65,6 +66,12 @@ namespace CRMSYS.Tests
             }
         }
 
+        /// <summary>The first value of the query's first row, as text.</summary>
+        public string Scalar(string sql, params SqlParameter[] p)
+        {
+            return Query(sql, p).Rows[0][0].ToString();
+        }
+
         public int Execute(string sql, params SqlParameter[] p)
         {
             using (var conn = new SqlConnection(ConnectionString))
@@ -89,8 +96,7 @@ namespace CRMSYS.Tests
             var s = NewSession();
             string reply = s.Get("/Handlers/Registration/CompanyInformation.aspx?Method=lj&lj=" + lj);
             Assert.StartsWith("True," + serviceId, reply);
-            string user = Query("select userName from RENDATIX_User where serviceID=@s and state='1'",
-                new SqlParameter("@s", serviceId)).Rows[0][0].ToString();
+            string user = Scalar("select userName from RENDATIX_User where serviceID=@s and state='1'", new SqlParameter("@s", serviceId));
             MarkPaid(user);
             Assert.Equal("success", s.Login(user, "123456"));
             return new Account { Session = s, UserId = user, ServiceId = serviceId, Srvid = s.Cookie("userinf_rendatix", "serviceid") };
@@ -99,6 +105,34 @@ namespace CRMSYS.Tests
         public void MarkPaid(string user)
         {
             Execute("update RENDATIX_User set moneyState='1', moneyTime=getdate(), period=12 where userName=@u", new SqlParameter("@u", user));
+        }
+
+        /// <summary>The newest file of App_Data/{folder} (the mail and SMS stand-ins' output) that contains the text.</summary>
+        public string Newest(string folder, string containing)
+        {
+            return new DirectoryInfo(Path.Combine(Site, "App_Data", folder)).GetFiles()
+                .Where(f => File.ReadAllText(f.FullName).Contains(containing))
+                .OrderBy(f => f.LastWriteTimeUtc).ThenBy(f => f.Name).Last().FullName;
+        }
+
+        /// <summary>A list reply {"total":n,...} has the total n.</summary>
+        public static void Total(int n, string json)
+        {
+            Assert.StartsWith("{\"total\":" + n + ",", json);
+        }
+
+        /// <summary>The first "ID" of a list reply.</summary>
+        public static string Id(string json)
+        {
+            return Regex.Match(json, "\"ID\":\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        /// <summary>CustomerManagement.Add: a private customer of the account's user.</summary>
+        public static string AddCustomer(Account a, string name)
+        {
+            return a.Session.Post("/Handlers/CustomerInformation/CustomerManagement/CustomerManagement.aspx?Method=Add", "Hkhdj", "", "Hkhly", "", "Hkhqy", "", "Hkhyxj", "", "Hdhlx", "", "Hkhzt", "潜在客户",
+                "Hkhxyd", "", "Hkhjl", "", "ADDKeHuMingCheng", name, "ADDKeHuDiZhi", "Road 1", "ADDYouBian", "", "ADDDianHuaHaoMa", "0371-5550001",
+                "ADDChuanZhen", "", "ADDQQ", "", "ADDMSN", "", "ADDYouXiang", "", "Huserid", a.UserId, "Hsrvid", a.Srvid, "ukhsex", "男", "ukhbeizhu", "");
         }
 
         private void Script(string name, params string[] env)
@@ -169,9 +203,18 @@ namespace CRMSYS.Tests
         public string Upload(string path, string fileField, string fileName, byte[] content, params string[] pairs)
         {
             var form = new MultipartFormDataContent();
-            foreach (var kv in Pairs(pairs)) form.Add(new StringContent(kv.Key == null ? "" : kv.Value), kv.Key);
+            foreach (var kv in Pairs(pairs)) form.Add(new StringContent(kv.Value), kv.Key);
             form.Add(new ByteArrayContent(content), fileField, fileName);
             return Text(http.PostAsync(path, form).Result);
+        }
+
+        /// <summary>A WebForms postback of the page's upload button (FileUpload1) with the file and more form fields.</summary>
+        public string PostBack(string url, byte[] file, params string[] more)
+        {
+            string page = Get(url);
+            var fields = Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\"").Cast<Match>()
+                .SelectMany(m => new[] { m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value) });
+            return Upload(url, "FileUpload1", "upload.xls", file, fields.Concat(more).Concat(new[] { "btnUpload", "Upload" }).ToArray());
         }
 
         public string Cookie(string name, string key = null)

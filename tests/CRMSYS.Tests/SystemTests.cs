@@ -1,9 +1,9 @@
 using System;
 using System.Data.SqlClient;
 using System.IO;
-using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
+using static CRMSYS.Tests.SiteFixture;
 
 namespace CRMSYS.Tests
 {
@@ -21,13 +21,6 @@ namespace CRMSYS.Tests
         private static string Total(string json)
         {
             return Regex.Match(json, "\"total\":(\\d+)").Groups[1].Value;
-        }
-
-        private string One(string sql, params object[] nameValues)
-        {
-            var p = new SqlParameter[nameValues.Length / 2];
-            for (int i = 0; i < p.Length; i++) p[i] = new SqlParameter((string)nameValues[2 * i], nameValues[2 * i + 1]);
-            return site.Query(sql, p).Rows[0][0].ToString();
         }
 
         [Fact] // J9
@@ -63,7 +56,7 @@ namespace CRMSYS.Tests
             string sales = Regex.Match(s.Get(unit + "loadunit"), "\"id\":\"([^\"]+)\",\"text\":\"Sales\"").Groups[1].Value;
             Assert.NotEqual("", sales);
             Assert.Equal("success", s.Post(unit + "edit", "txtName", "Sales 2", "txtID", sales));
-            string me = One("select ID from RENDATIX_User where userName=@u", "@u", a.UserId);
+            string me = site.Scalar("select ID from RENDATIX_User where userName=@u", new SqlParameter("@u", a.UserId));
             Assert.Equal("success", s.Get(unit + "adduser&userid=" + me + "&depid=" + sales));
             string people = s.Get(unit + "loadperson&page=1&rows=10&parentID=" + sales);
             Assert.Equal("1", Total(people));
@@ -85,12 +78,12 @@ namespace CRMSYS.Tests
                 "loginName", login, "loginpwd", "pw1", "txtemail", "z@x.test", "txtaddress", "here"));
             Assert.Equal("success", s.Get(user + "check&name=" + login));
             Assert.Contains("\"userName\":\"" + login + "\"", s.Get(user + "loaduser&page=1&rows=50"));
-            string id = One("select ID from RENDATIX_User where userName=@u", "@u", login);
+            string id = site.Scalar("select ID from RENDATIX_User where userName=@u", new SqlParameter("@u", login));
             Assert.Equal("success", s.Post(user + "updateUser", "txtUsersID", id, "loginName", login, "txtName", "Zhang San", "sex", "M",
                 "txtphone", "13900000001", "states", "1", "txtemail", "z@x.test", "txtaddress", "here"));
             Assert.Contains("Zhang San", s.Get(user + "searcher&page=1&rows=10&value=Zhang"));
             Assert.Equal("success", s.Get(user + "reset&id=" + id));
-            Assert.Equal(Common.DESEncrypt.Encrypt("123456"), One("select userMM from RENDATIX_User where ID=@i", "@i", id));
+            Assert.Equal(Common.DESEncrypt.Encrypt("123456"), site.Scalar("select userMM from RENDATIX_User where ID=@i", new SqlParameter("@i", id)));
             Assert.Equal("success", s.Get(user + "Del&id=" + id));
             Assert.Equal("failed", s.Get(user + "check&name=" + login));
         }
@@ -140,7 +133,7 @@ namespace CRMSYS.Tests
             times[1] = "09";
             Assert.Equal("success", s.Post(kq + "Update", times));
             Assert.Contains("\"KaoQinShiJian1\":\"09:30:00\"", s.Get(kq + "Load"));
-            Assert.Equal("1", One("select count(*) from RENDATIX_KaoQinSheZhi where ServiceID=@s", "@s", a.ServiceId));
+            Assert.Equal("1", site.Scalar("select count(*) from RENDATIX_KaoQinSheZhi where ServiceID=@s", new SqlParameter("@s", a.ServiceId)));
             site.Execute("insert into RENDATIX_KaoQinXiangXi(DKShiJian1,YongHuID,ServiceID) values (getdate(),@u,@s)",
                 new SqlParameter("@u", a.UserId), new SqlParameter("@s", a.ServiceId));
             Assert.Equal("1", Total(s.Get(kq + "LoadQd&page=1&rows=10")));
@@ -159,12 +152,12 @@ namespace CRMSYS.Tests
             Assert.Equal("2", Total(s.Get(gg + "Load")));
             Assert.Equal("1", Total(s.Get(gg + "LoadNews")));
             Assert.Equal("1", Total(s.Post(gg + "Load&where=1", "ggTitle", "Holi")));
-            string id = One("select ID from RENDATIX_GongGaoGuanLi where Title='Holiday' and ServiceID=@s", "@s", a.ServiceId);
+            string id = site.Scalar("select ID from RENDATIX_GongGaoGuanLi where Title='Holiday' and ServiceID=@s", new SqlParameter("@s", a.ServiceId));
             Assert.Equal("<p>Off</p>", s.Get(gg + "getCon&ID=" + id));
             Assert.Contains("\"Title\":\"Holiday\"", s.Get(gg + "get&ID=" + id));
             Assert.Equal("success", s.Post(gg + "edit", "EditHid", id, "eggTitle", "Holiday 2", "eggType", "notice", "etxtAddContent", "y", "eGgState", "1", "ehidfile", ""));
             Assert.Contains("\"Title\":\"Holiday 2\"", s.Get(gg + "getGG&ID=" + id));
-            string draft = One("select ID from RENDATIX_GongGaoGuanLi where Title='Draft' and ServiceID=@s", "@s", a.ServiceId);
+            string draft = site.Scalar("select ID from RENDATIX_GongGaoGuanLi where Title='Draft' and ServiceID=@s", new SqlParameter("@s", a.ServiceId));
             Assert.Equal("success", s.Get(gg + "del&ID=" + id));
             Assert.Equal("success", s.Get(gg + "Deletelist&IDS=" + draft));
             Assert.Equal("0", Total(s.Get(gg + "Load")));
@@ -196,7 +189,7 @@ namespace CRMSYS.Tests
             string fa = "/Handlers/system/FunctionApplication.aspx?page=1&rows=50&srvid=" + a.Srvid + "&Method=";
             string offered = s.Get(fa + "AllGn");
             Assert.NotEqual("0", Total(offered));
-            string module = Regex.Match(offered, "\"ID\":\"([^\"]+)\"").Groups[1].Value;
+            string module = Id(offered);
             Assert.Equal("success", s.Get(fa + "Add&userID=" + a.UserId + "&gn=" + module));
             string mine = s.Get(fa + "All");
             Assert.Equal("1", Total(mine));
@@ -222,12 +215,12 @@ namespace CRMSYS.Tests
         {
             Account a = site.NewPaidAccount();
             var s = a.Session;
-            string me = One("select ID from RENDATIX_User where userName=@u", "@u", a.UserId);
+            string me = site.Scalar("select ID from RENDATIX_User where userName=@u", new SqlParameter("@u", a.UserId));
             site.Execute("insert into RENDATIX_Position(UserID,Position,ServiceID) values (@u,'113.3,23.2',@s)", new SqlParameter("@u", me), new SqlParameter("@s", a.ServiceId));
             string dd = "/Handlers/system/DiaoDu.aspx?userid=" + a.UserId + "&srvid=" + a.Srvid + "&Method=";
             Assert.Contains("\"Position\":\"113.3,23.2\"", s.Get(dd + "Load"));
             Assert.Equal("success", s.Post(dd + "Send", "lbTel", "13900000002", "content", "Go to site B"));
-            string sent = Directory.GetFiles(Path.Combine(site.Site, "App_Data", "sms")).Select(File.ReadAllText).Single(t => t.Contains("Go to site B"));
+            string sent = File.ReadAllText(site.Newest("sms", "Go to site B"));
             Assert.Contains("mobiles: 13900000002\n", sent);
         }
     }

@@ -23,7 +23,9 @@ namespace CRMSYS.Tests
         {
             var s = site.NewSession();
             string history = s.Get("/Handlers/Registration/Registration.aspx?Method=czjl");
+            Assert.StartsWith("{\"total\":0,\"rows\":[{", history);
             Assert.Contains("\"Title\":\"V1.2\"", history);
+            Assert.True(history.IndexOf("\"Title\":\"V1.2\"") < history.IndexOf("\"Title\":\"V1.0\""), history); // newest first
             Assert.Equal(history, s.Get("/Handlers/Login.aspx?Method=Getupdate"));
         }
 
@@ -45,7 +47,7 @@ namespace CRMSYS.Tests
             string title = "Meeting " + a.ServiceId;
             Assert.Equal("success", a.Session.Post("/Handlers/system/GongGao.aspx?Method=Add&srvid=" + a.Srvid + "&userID=" + a.UserId,
                 "ggTitle", title, "ggType", "1", "txtAddContent", "at three", "GgState", "1", "hidfile", ""));
-            string id = site.Query("select ID from RENDATIX_GongGaoGuanLi where Title=@t", new SqlParameter("@t", title)).Rows[0][0].ToString();
+            string id = site.Scalar("select ID from RENDATIX_GongGaoGuanLi where Title=@t", new SqlParameter("@t", title));
             Assert.Contains(title, a.Session.Get("/Handlers/system/GongGao.aspx?Method=getGG&xt=xt&ID=" + id));
 
             string faq = a.Session.Get("/Handlers/system/SetInfo.aspx?Method=Commonproblem&where=1&name=" + Uri.EscapeDataString("备份"));

@@ -869,44 +869,12 @@ CREATE TABLE RENDATIX_WorkingLog (
 )
 GO
 
--- Daily reports (RENDATIX_M_Daily).
-CREATE TABLE RENDATIX_Daily (
-    ID nvarchar(36) NOT NULL DEFAULT (newid()) PRIMARY KEY,
-    AddUser nvarchar(50),
-    ContentStr nvarchar(max),
-    Type nvarchar(50),
-    Respond nvarchar(max),
-    Responder nvarchar(50),
-    serviceID nvarchar(50),
-    TimeStr datetime DEFAULT (getdate())
-)
-GO
-
 -- Module purchase requests (RENDATIX_M_FunctionApplication); ModularID = RENDATIX_Tree_Fun.ID.
 CREATE TABLE RENDATIX_FunctionApplication (
     ID nvarchar(36) NOT NULL DEFAULT (newid()) PRIMARY KEY,
     ModularID nvarchar(500),
     Money decimal(18,2),
     UnitPrice decimal(18,2),
-    Long int,
-    Entry nvarchar(50),
-    Beizhu nvarchar(500),
-    ApplicationTime datetime,
-    Approval nvarchar(50),
-    Remarks nvarchar(500),
-    ApprovalTime datetime,
-    State nvarchar(10),
-    ServiceID nvarchar(50),
-    TimeStr datetime DEFAULT (getdate())
-)
-GO
-
--- Extra-seat requests (RENDATIX_M_UserApplicationRecord).
-CREATE TABLE RENDATIX_UserApplicationRecord (
-    ID nvarchar(36) NOT NULL DEFAULT (newid()) PRIMARY KEY,
-    Number nvarchar(50),
-    Money decimal(18,2),
-    Unitprice decimal(18,2),
     Long int,
     Entry nvarchar(50),
     Beizhu nvarchar(500),

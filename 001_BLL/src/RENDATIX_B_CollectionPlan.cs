@@ -177,11 +177,12 @@ namespace BLL
             DataTable tab = dal.GetPlanData(id);
             if (tab != null)
             {
+                count = tab.Rows.Count;
                 return "{\"total\":" + count + ",\"rows\":" + JsonHelper.DataTableToJson(tab) + "}";
             }
             else
             {
-                return "{\"total\":" + count + ",\"rows\":}";
+                return "{\"total\":" + count + ",\"rows\":[]}";
             }
         }
 

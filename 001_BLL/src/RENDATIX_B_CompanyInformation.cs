@@ -60,7 +60,7 @@ namespace BLL
 
             else
             {
-                return "{\"total\":" + totalCout + ",\"rows\":}";
+                return "{\"total\":" + totalCout + ",\"rows\":[]}";
             }
 
 

@@ -195,7 +195,7 @@ namespace BLL
             }
             else
             {
-                return "{\"total\":" + recordCount + ",\"rows\":}";
+                return "{\"total\":" + recordCount + ",\"rows\":[]}";
             }
         }
 

@@ -56,7 +56,7 @@ namespace BLL
             }
             else
             {
-                return "{\"total\":" + total + ",\"rows\":}" ;
+                return "{\"total\":" + total + ",\"rows\":[]}" ;
             }
 		}
         public string GetTb(string ID)
@@ -68,7 +68,7 @@ namespace BLL
             }
             else
             {
-                return "{\"rows\":}";
+                return "{\"rows\":[]}";
             }
         }
 		#endregion  BasicMethod

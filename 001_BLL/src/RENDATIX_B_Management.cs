@@ -298,7 +298,7 @@ namespace BLL
             }
             else
             {
-                return "{\"total\":" + total + ",\"rows\":}";
+                return "{\"total\":" + total + ",\"rows\":[]}";
             }
         }
 
@@ -312,7 +312,7 @@ namespace BLL
             }
             else
             {
-                return "{\"total\":" + total + ",\"rows\":}";
+                return "{\"total\":" + total + ",\"rows\":[]}";
             }
         }
 

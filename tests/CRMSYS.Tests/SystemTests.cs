@@ -64,6 +64,8 @@ namespace CRMSYS.Tests
             Assert.Equal("1", Total(s.Get("/Handlers/system/user.aspx?Method=loadallperson&page=1&rows=10&srvid=" + a.Srvid + "&name=userName&value=" + a.UserId)));
             Assert.Equal("success", s.Get(unit + "del&id=" + sales));
             Assert.DoesNotContain("Sales 2", s.Get(unit + "loadunit"));
+            Assert.Equal("success", s.Get(unit + "del&id=" + root));
+            Assert.Equal("[]", s.Get(unit + "loadunit"));
         }
 
         [Fact] // J11

@@ -119,7 +119,7 @@ namespace BLL.common
 
                 string tree2 = FindChild(dr[i]["Id"].ToString(), dt, auth, serviceID, userID);
 
-                if (tree2 == "{}")
+                if (tree2 == "")
                 {
                     continue;
                 }
@@ -138,7 +138,7 @@ namespace BLL.common
             }
             else
             {
-                tree += "}]";
+                tree += "]";
             }
 
            

@@ -58,7 +58,7 @@ namespace BLL.system
             }
             else
             {
-                tree += "}]";
+                tree += "]";
             }
             return tree;
         }

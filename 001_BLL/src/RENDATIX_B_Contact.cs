@@ -174,10 +174,9 @@ namespace BLL
 		model.HunFou=HunFou;
 		model.DianHuaLeiXing=DianHuaLeiXing;
 		model.DianHuaHaoMa=DianHuaHaoMa;
-            // Convert.ToDateTime turns a null string into DateTime.MinValue but throws
-            // FormatException on empty or unparsable text, so a blank birth date fails the whole
-            // add before anything reaches the data layer.
-            model.ChuShengRiQi = Convert.ToDateTime(ChuShengRiQi);
+            // A blank birth date is optional and stays empty (null); other text goes through
+            // Convert.ToDateTime, which throws FormatException on unparsable text.
+            model.ChuShengRiQi = ChuShengRiQi == "" ? (DateTime?)null : Convert.ToDateTime(ChuShengRiQi);
 		model.ChuanZhen=ChuanZhen;
 		model.QQ=QQ;
 		model.MSN=MSN;
@@ -221,9 +220,9 @@ namespace BLL
 		model.HunFou=HunFou;
 		model.DianHuaLeiXing=DianHuaLeiXing;
 		model.DianHuaHaoMa=DianHuaHaoMa;
-            // Same conversion as in SelectAdd: a blank or bad date throws here and no update is
-            // sent.
-            model.ChuShengRiQi = Convert.ToDateTime(ChuShengRiQi);
+            // Same conversion as in SelectAdd: a blank date stays empty, a bad date throws here and
+            // no update is sent.
+            model.ChuShengRiQi = ChuShengRiQi == "" ? (DateTime?)null : Convert.ToDateTime(ChuShengRiQi);
 		model.ChuanZhen=ChuanZhen;
 		model.QQ=QQ;
 		model.MSN=MSN;

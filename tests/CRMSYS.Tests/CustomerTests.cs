@@ -221,6 +221,9 @@ namespace CRMSYS.Tests
             fields[1] = "Zhao";
             Assert.Equal("sucess", a.Session.Post(C + "?Method=Update&LxrId=" + lxr, fields));
             Total(1, a.Session.Get(C + "?Method=All&page=1&rows=10&ID=" + kh + "&value=Zhao"));
+            fields[13] = "";
+            Assert.Equal("sucess", a.Session.Post(C + "?Method=Update&LxrId=" + lxr, fields));
+            Assert.Contains("\"ChuShengRiQi\":\"\"", a.Session.Get(C + "?Method=All&page=1&rows=10&ID=" + kh));
             Assert.Contains("决策人", a.Session.Get(C + "?Method=jcdj"));
             Assert.Contains("在职", a.Session.Get(C + "?Method=lxrzt"));
             Assert.Equal("sucess", a.Session.Get(C + "?Method=Del&ID=" + lxr));

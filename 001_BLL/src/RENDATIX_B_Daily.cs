@@ -113,7 +113,11 @@ namespace BLL
         public string GetConById(string ID)
         {
             DataSet ds = dal.GetTbById(ID);
-            return ds.Tables[0].Rows[0]["ContentStr"].ToString();
+            if (ds.Tables[0].Rows.Count > 0)
+            {
+                return ds.Tables[0].Rows[0]["ContentStr"].ToString();
+            }
+            return "";
         }
 
         public string GetList(string strWhere, string orderby, int startIndex, int endIndex)

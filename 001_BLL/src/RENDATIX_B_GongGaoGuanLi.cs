@@ -85,7 +85,11 @@ namespace BLL
         public string GetConByID(string ID)
         {
             DataSet ds = dal.GetConByID(ID);
-            return ds.Tables[0].Rows[0][0].ToString();
+            if (ds.Tables[0].Rows.Count > 0)
+            {
+                return ds.Tables[0].Rows[0][0].ToString();
+            }
+            return "";
         }
 
         public string GetGg(string ID)

@@ -109,6 +109,7 @@ namespace CRMSYS.Tests
             Assert.Equal(file, a.Session.GetBytes(path.Substring(2)));
             Assert.Equal("sucess", a.Session.Get(Order + "?Method=Del&ID=" + id));
             Total(0, a.Session.Get(Order + "?Method=loadOrder&page=1&rows=10&srvid=" + a.Srvid));
+            Total(0, a.Session.Get(Order + "?Method=loadJL&page=1&rows=10&order=" + id));
         }
 
         [Fact]

@@ -477,6 +477,7 @@ namespace DAL.Order
         {
             string strSql = "delete from RENDATIX_Order where ID = @ID ";
             string strSql2 = "delete from RENDATIX_Order_ProductList where orderID = @ID";
+            string strSql3 = "delete from RENDATIX_Contract_Receivables where parentID = @ID";
             using (SqlConnection con = new SqlConnection(DBHelper.ConnectionString))
             {
                 if (con.State != ConnectionState.Open)
@@ -494,6 +495,8 @@ namespace DAL.Order
                         cmd.Parameters.Add(Param("@ID", ID));
                         cmd.ExecuteNonQuery();
                         cmd.CommandText = strSql2;
+                        cmd.ExecuteNonQuery();
+                        cmd.CommandText = strSql3;
                         cmd.ExecuteNonQuery();
                         tx.Commit();
                         con.Close();

@@ -79,9 +79,9 @@ namespace CRMSYS.Tests
             Assert.Contains("\"KeHuMingCheng\":\"郑州星辰科技\"", cloud);
             Assert.DoesNotContain("13912345678", cloud);
             Assert.Contains("\"total\":1", s.Get(Clound + "loadCloundLog&bid=" + bid + "&page=1&rows=10"));
+            Assert.Equal("0", site.Scalar("select KeHuSuoShu from RENDATIX_B_KeHuXinXi where ChuangJianRen=@u", new SqlParameter("@u", a.UserId)));
 
-            // backing up again with "same name" checked replaces the copy: a bulk copy on a second connection inserts
-            // while the first connection's transaction holds its delete
+            // backing up again with "same name" checked replaces the copy: the delete and the bulk copy run in one transaction
             string copy = "select LogID from RENDATIX_B_KeHuXinXi where ChuangJianRen=@u";
             object firstLog = site.Query(copy, new SqlParameter("@u", a.UserId)).Rows[0][0];
             Assert.Equal("success----", s.Post(Clound + "bk&uid=" + a.UserId + "&cb=checked", "txtOP", "1", "txtName", bid, "txtMM", "pw1"));

@@ -224,7 +224,7 @@ namespace DAL.system
                     trans = conn.BeginTransaction();
                     cmd.CommandType = CommandType.Text;
                     cmd.Transaction = trans;
-                    SqlBulkCopy bulkCopy = new SqlBulkCopy(DBHelper.ConnectionString, SqlBulkCopyOptions.UseInternalTransaction);
+                    SqlBulkCopy bulkCopy = new SqlBulkCopy(conn, SqlBulkCopyOptions.Default, trans);
                     try
                     {
                         string sql1 = string.Format("delete from RENDATIX_B_KeHuXinXi where ID in ({0})", idlist);
@@ -281,7 +281,7 @@ namespace DAL.system
                     DataTable dt = new DataTable();
                     dt = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(bid) + "'");
                     int bcount = 0;
-                    if (dt.Rows.Count > 0)
+                    if (dt.Rows.Count > 0 && dt.Rows[0]["BCount"] != DBNull.Value)
                     {
                         bcount = Convert.ToInt32(dt.Rows[0]["BCount"]);
                     }
@@ -290,7 +290,7 @@ namespace DAL.system
                         string sql2 = "";
                         for (int i = 0; i < insertdt.Rows.Count; i++)
                         {
-                            sql2 += "insert into RENDATIX_B_KeHuXinXi (ID,KeHuBianHao,KeHuDengJi,KeHuLaiYuan,KeHuMingCheng,KeHuDiZhi,KeHuQuYu,KeHuJingLi,KeHuYouXianJi,DianHuaLeiXing,DianHuaHaoMa,ChuanZhen,YouBian,QQ,MSN,YouXiang,ZhuangTai,KeHuXinYuDu,GongXiangRenYuan,ChuangJianRen,KeHuSuoShu,Contact,BID,LogID) values ('" + SqlEsc(insertdt.Rows[i]["ID"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuBianHao"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuDengJi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuLaiYuan"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuMingCheng"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuDiZhi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuQuYu"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuJingLi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuYouXianJi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["DianHuaLeiXing"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["DianHuaHaoMa"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["ChuanZhen"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["YouBian"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["QQ"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["MSN"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["YouXiang"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["ZhuangTai"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuXinYuDu"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["GongXiangRenYuan"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["ChuangJianRen"].ToString()) + "','" + SqlEsc(bid) + "','" + SqlEsc(insertdt.Rows[i]["Contact"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["BID"].ToString()) + "','" + id + "');";
+                            sql2 += "insert into RENDATIX_B_KeHuXinXi (ID,KeHuBianHao,KeHuDengJi,KeHuLaiYuan,KeHuMingCheng,KeHuDiZhi,KeHuQuYu,KeHuJingLi,KeHuYouXianJi,DianHuaLeiXing,DianHuaHaoMa,ChuanZhen,YouBian,QQ,MSN,YouXiang,ZhuangTai,KeHuXinYuDu,GongXiangRenYuan,ChuangJianRen,KeHuSuoShu,Contact,BID,LogID) values ('" + SqlEsc(insertdt.Rows[i]["ID"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuBianHao"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuDengJi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuLaiYuan"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuMingCheng"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuDiZhi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuQuYu"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuJingLi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuYouXianJi"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["DianHuaLeiXing"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["DianHuaHaoMa"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["ChuanZhen"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["YouBian"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["QQ"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["MSN"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["YouXiang"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["ZhuangTai"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuXinYuDu"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["GongXiangRenYuan"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["ChuangJianRen"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["KeHuSuoShu"].ToString()) + "','" + SqlEsc(insertdt.Rows[i]["Contact"].ToString()) + "','" + SqlEsc(bid) + "','" + id + "');";
                         }
 
 
@@ -335,7 +335,11 @@ namespace DAL.system
                     Guid id = Guid.NewGuid();
                     DataTable dt1 = new DataTable();
                     dt1 = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(bid) + "'");
-                    int bcount = Convert.ToInt32(dt1.Rows[0]["BCount"]);
+                    int bcount = 0;
+                    if (dt1.Rows.Count > 0 && dt1.Rows[0]["BCount"] != DBNull.Value)
+                    {
+                        bcount = Convert.ToInt32(dt1.Rows[0]["BCount"]);
+                    }
 
                     try
                     {
@@ -346,7 +350,7 @@ namespace DAL.system
                         string sql2 = "";
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
-                            sql2 += "insert into RENDATIX_B_KeHuXinXi (ID,KeHuBianHao,KeHuDengJi,KeHuLaiYuan,KeHuMingCheng,KeHuDiZhi,KeHuQuYu,KeHuJingLi,KeHuYouXianJi,DianHuaLeiXing,DianHuaHaoMa,ChuanZhen,YouBian,QQ,MSN,YouXiang,ZhuangTai,KeHuXinYuDu,GongXiangRenYuan,ChuangJianRen,KeHuSuoShu,Contact,BID,LogID) values ('" + SqlEsc(dt.Rows[i]["ID"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuBianHao"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuDengJi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuLaiYuan"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuMingCheng"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuDiZhi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuQuYu"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuJingLi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuYouXianJi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["DianHuaLeiXing"].ToString()) + "','" + SqlEsc(dt.Rows[i]["DianHuaHaoMa"].ToString()) + "','" + SqlEsc(dt.Rows[i]["ChuanZhen"].ToString()) + "','" + SqlEsc(dt.Rows[i]["YouBian"].ToString()) + "','" + SqlEsc(dt.Rows[i]["QQ"].ToString()) + "','" + SqlEsc(dt.Rows[i]["MSN"].ToString()) + "','" + SqlEsc(dt.Rows[i]["YouXiang"].ToString()) + "','" + SqlEsc(dt.Rows[i]["ZhuangTai"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuXinYuDu"].ToString()) + "','" + SqlEsc(dt.Rows[i]["GongXiangRenYuan"].ToString()) + "','" + SqlEsc(dt.Rows[i]["ChuangJianRen"].ToString()) + "','" + SqlEsc(bid) + "','" + SqlEsc(dt.Rows[i]["Contact"].ToString()) + "','" + SqlEsc(dt.Rows[i]["BID"].ToString()) + "','" + id + "');";
+                            sql2 += "insert into RENDATIX_B_KeHuXinXi (ID,KeHuBianHao,KeHuDengJi,KeHuLaiYuan,KeHuMingCheng,KeHuDiZhi,KeHuQuYu,KeHuJingLi,KeHuYouXianJi,DianHuaLeiXing,DianHuaHaoMa,ChuanZhen,YouBian,QQ,MSN,YouXiang,ZhuangTai,KeHuXinYuDu,GongXiangRenYuan,ChuangJianRen,KeHuSuoShu,Contact,BID,LogID) values ('" + SqlEsc(dt.Rows[i]["ID"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuBianHao"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuDengJi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuLaiYuan"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuMingCheng"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuDiZhi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuQuYu"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuJingLi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuYouXianJi"].ToString()) + "','" + SqlEsc(dt.Rows[i]["DianHuaLeiXing"].ToString()) + "','" + SqlEsc(dt.Rows[i]["DianHuaHaoMa"].ToString()) + "','" + SqlEsc(dt.Rows[i]["ChuanZhen"].ToString()) + "','" + SqlEsc(dt.Rows[i]["YouBian"].ToString()) + "','" + SqlEsc(dt.Rows[i]["QQ"].ToString()) + "','" + SqlEsc(dt.Rows[i]["MSN"].ToString()) + "','" + SqlEsc(dt.Rows[i]["YouXiang"].ToString()) + "','" + SqlEsc(dt.Rows[i]["ZhuangTai"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuXinYuDu"].ToString()) + "','" + SqlEsc(dt.Rows[i]["GongXiangRenYuan"].ToString()) + "','" + SqlEsc(dt.Rows[i]["ChuangJianRen"].ToString()) + "','" + SqlEsc(dt.Rows[i]["KeHuSuoShu"].ToString()) + "','" + SqlEsc(dt.Rows[i]["Contact"].ToString()) + "','" + SqlEsc(bid) + "','" + id + "');";
                         }
 
                         string sql5 = string.Format(sql2);

@@ -22,7 +22,6 @@ namespace DAL
 
             if (!string.IsNullOrEmpty(where.Trim()))
             {
-                strSql.Append(where);
                 strSql.Append(" " + where);
             }
             strSql.Append(" group by convert(nvarchar(7),ht.timeStr,120)  order by convert(nvarchar(7),ht.timeStr,120) ");

@@ -35,7 +35,7 @@ namespace DAL
             string sql = "SELECT ID as id,Name as text,belong as Belong FROM  " + TableName;
             if (v == "0")
             {
-                sql = "SELECT ID as id,Name as text,belong FROM  " + TableName + " where  Belong='0' union all SELECT ID as id,Name as text,belong as Belong  FROM  " + TableName + " where ServerID=@ServerID order by TimeStr desc";
+                sql = "SELECT ID as id,Name as text,belong,TimeStr FROM  " + TableName + " where  Belong='0' union all SELECT ID as id,Name as text,belong as Belong,TimeStr  FROM  " + TableName + " where ServerID=@ServerID order by TimeStr desc";
             }
             DataTable dt = new DataTable();
             dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];

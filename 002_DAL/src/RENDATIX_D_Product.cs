@@ -216,7 +216,7 @@ namespace DAL
 					new SqlParameter("@standard", SqlDbType.NVarChar,30),
 					new SqlParameter("@belongto", SqlDbType.NVarChar,36),
 					new SqlParameter("@productType", SqlDbType.NVarChar,10),
-					new SqlParameter("@unit", SqlDbType.NVarChar,10),
+					new SqlParameter("@unit", SqlDbType.NVarChar,36),
 					new SqlParameter("@price", SqlDbType.Float,8),
 					new SqlParameter("@priceUnit", SqlDbType.NVarChar,10),
 					new SqlParameter("@ServiceID", SqlDbType.NVarChar,50),

@@ -21,6 +21,7 @@ namespace CRMSYS.Tests
             string code = s.Captcha();
             Assert.Equal(4, code.Length);
             Assert.Equal("checkerror", s.Post("/Handlers/Login.aspx?Method=Login", "checkword", code == "0000" ? "1111" : "0000", "userName", "a", "passWord", "b"));
+            Assert.Equal("lost", s.Post("/Handlers/Login.aspx?Method=Login", "checkword", code, "userName", "a", "passWord", "b")); // each try takes a fresh captcha
         }
 
         // J1: a paid user gets the cookies; the remembered (encrypted) password logs in again; the bound phone logs in.

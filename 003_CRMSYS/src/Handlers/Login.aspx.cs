@@ -76,6 +76,7 @@ namespace CRMSYS.Handlers
                     {
                         Response.Write("lost");
                     }
+                    Session.Remove("CheckCodeKF");//验证码只用一次
                     Response.End();
                     break;
                 case "CheckName":

@@ -35,6 +35,7 @@ namespace CRMSYS.Tests
             Assert.Equal("exists", s.Get(Login + "CheckPhone&loginid=" + a.UserId + "&phone=13800000000"));
 
             Assert.Equal("null", s.Post(Login + "mailcode", "emailcode", ""));
+            Assert.Equal("failed", s.Post(Login + "resetPwd", "hidloginid", a.UserId, "pwdNew", "new-pw0")); // no code verified yet
             Assert.Equal("success", s.Get(Reg + "SendEmail&yyx=" + a.ServiceId + "@test.local"));
             Assert.Equal("failed", s.Post(Login + "mailcode", "emailcode", "000000"));
             Assert.Equal("success", s.Post(Login + "mailcode", "emailcode", Code(Mail(a.ServiceId + "@test.local"))));

@@ -131,8 +131,9 @@ namespace CRMSYS.Handlers
                     string username = Request.Form["hidloginid"].ToString();
                     string pwd2 = Request.Form["pwdNew"].ToString();
                     user = new RENDATIX_B_User();
-                    if (user.ResetPwd(username, pwd2))
+                    if (Session["codeok"] != null && user.ResetPwd(username, pwd2))//须先通过phonecode或mailcode验证
                     {
+                        Session.Remove("codeok");
                         Response.Write("success");
                     }
                     else
@@ -147,6 +148,7 @@ namespace CRMSYS.Handlers
                     {
                         if (Session["code"].ToString() == phonecode)
                         {
+                            Session["codeok"] = "1";
                             Response.Write("success");
                         }
                         else
@@ -166,6 +168,7 @@ namespace CRMSYS.Handlers
                     {
                         if (Session["code"].ToString() == mailcode)
                         {
+                            Session["codeok"] = "1";
                             Response.Write("success");
                         }
                         else

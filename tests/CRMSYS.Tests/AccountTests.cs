@@ -86,8 +86,10 @@ namespace CRMSYS.Tests
             Assert.Equal("sucess", s.Get(Reg + "shouji&phone=13900000001"));
             string zhuce = Reg + "zhuce&qymc=" + Uri.EscapeDataString("测试公司") + "&lxr=Zhang&sjh=13900000001&yx=&tjr=&yzm=";
             Assert.Equal("yzmcw", s.Get(zhuce + "000000"));
+            Assert.Equal("yzmcw", site.NewSession().Get(zhuce)); // no code asked for
             string reply = s.Get(zhuce + Code(Sms("13900000001")));
             Assert.StartsWith("sucess,", reply);
+            Assert.Equal("yzmcw", s.Get(zhuce + Code(Sms("13900000001")))); // a code serves once
             string srv = RegisterByLink(s, reply.Substring(7), "测试公司,Zhang");
 
             Assert.Contains("\"text\":\"制造业\"", s.Get(Company + "gshy"));

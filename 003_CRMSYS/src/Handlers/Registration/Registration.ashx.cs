@@ -21,7 +21,6 @@ namespace CRMSYS.Handlers.Registration
     public class Registration : System.Web.UI.Page
     {
         protected System.Web.UI.HtmlControls.HtmlForm form1;
-        private static string yanzhengma = "hnTCWLkjyxgsCRMxt2014*08-21/15:40.30";
         private static string EmailAddress = System.Configuration.ConfigurationManager.AppSettings["Email"];
         private static string EmailAllName = System.Configuration.ConfigurationManager.AppSettings["EmailAllName"];
         private static string EmailName = System.Configuration.ConfigurationManager.AppSettings["EmailName"];
@@ -127,12 +126,9 @@ namespace CRMSYS.Handlers.Registration
                         }
                         else
                         {
-                            if (Session["code"] == null)
+                            if (Session["code"] != null && Session["code"].ToString() == yzm)
                             {
-                                Session["code"] = "";
-                            }
-                            if (Session["code"].ToString() == yzm)
-                            {
+                                Session.Remove("code");//验证码只用一次
                                 string success = "True";
                                 Response.Clear();
                                 string Parameterbh = bh;
@@ -303,7 +299,7 @@ namespace CRMSYS.Handlers.Registration
                     DataTable dtShouji = Common.DBHelper.GetDataTable("select * from RENDATIX_All_TemplateManagement where State = '0' and Classification = '0' and Comprehensive = '" + VerificationPhone + "'");
                     string shouji = Request["phone"].ToString();                                        
                     int iRandomNumber = CreateVerificationCode();
-                    yanzhengma = iRandomNumber.ToString();
+                    string yanzhengma = iRandomNumber.ToString();
                     Session["code"] = yanzhengma;
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.Load(HttpContext.Current.Server.MapPath("../../XMLConfig/SMSConfig.xml"));

@@ -54,6 +54,7 @@ namespace CRMSYS.Tests
             string q = "&userid=" + a.UserId + "&srvid=" + Uri.EscapeDataString(a.Srvid);
             Assert.Equal("failed", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdCheck" + q, "pwdOld", "wrong"));
             Assert.Equal("success", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdCheck" + q, "pwdOld", "123456"));
+            Assert.Equal("failed", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdModify" + q, "pwdOld", "wrong", "pwdNew", "new-pw2"));
             Assert.Equal("success", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdModify" + q, "pwdOld", "123456", "pwdNew", "new-pw2"));
             Assert.Equal("success", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdCheck" + q, "pwdOld", "new-pw2"));
             Assert.NotEqual("success", site.NewSession().Login(a.UserId, "123456"));

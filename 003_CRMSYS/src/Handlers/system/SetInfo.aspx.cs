@@ -85,7 +85,7 @@ namespace CRMSYS.Handlers.system
                         string pwdOld = Request.Form["pwdOld"].ToString().Trim();
                         string pwdNew = Request.Form["pwdNew"].ToString().Trim();//新密码
                         string serviceID = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
-                        if (rendatix_B_CompanyInformation.ModifyPwd(serviceID, user, Edition, pwdNew))
+                        if (rendatix_B_CompanyInformation.GetPwd(serviceID, user, pwdOld, Edition) && rendatix_B_CompanyInformation.ModifyPwd(serviceID, user, Edition, pwdNew))
                         {
                             Response.Write("success");
                         }

@@ -69,7 +69,8 @@ namespace CRMSYS.Tests
             string phone = "137" + (DateTime.Now.Ticks % 100000000).ToString("D8");
             Assert.Equal("sucess", s.Get(Reg + "Bindingphone&phone=" + phone));
             Assert.Equal("success", s.Post(Login + "phonecode", "syzm", Code(Sms(phone))));
-            Assert.Equal("success", s.Get(User + "Binding&user=" + a.UserId + "&phone=" + phone));
+            Assert.Equal("failed", s.Get(User + "Binding&user=" + a.UserId + "&phone=" + phone + "&syzm=000000"));
+            Assert.Equal("success", s.Get(User + "Binding&user=" + a.UserId + "&phone=" + phone + "&syzm=" + Code(Sms(phone))));
             Assert.Contains("\"bindPhone\":\"" + phone + "\"", s.Get(User + "GetBinding&user=" + a.UserId));
             Assert.Equal("success", site.NewSession().Login(phone, "123456"));
 

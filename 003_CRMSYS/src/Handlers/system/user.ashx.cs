@@ -446,7 +446,14 @@ namespace CRMSYS.Handlers.system
                                 code = Session["code"].ToString();
                             }
                             Response.Clear();
-                            Response.Write(bl1.bindPhone(name, qq, qqs, sa));
+                            if (code != "" && code == Request["syzm"])//与phonecode一样核对手机验证码
+                            {
+                                Response.Write(bl1.bindPhone(name, qq, qqs, sa));
+                            }
+                            else
+                            {
+                                Response.Write("failed");
+                            }
                             Response.End();
                         break;
                     case "Unbundling":

@@ -26,7 +26,7 @@ namespace CRMSYS.Handlers.IndividualCenter
 
                     if (Edition == "0")
                     {
-                        serviceID = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
+                        serviceID = Common.DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
                     }
 
                     string where = "";

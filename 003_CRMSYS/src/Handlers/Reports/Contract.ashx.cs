@@ -39,7 +39,7 @@ namespace CRMSYS.Handlers.Reports
                     condition = "";
                     if (Edition == "0")
                     {
-                        serviceID = DESEncrypt.Decrypt(Request["srvid"].ToString());
+                        serviceID = DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
                         condition = condition + " and ht.ServiceID = '" + serviceID + "' ";
                     }
                     if (start.Length > 0)

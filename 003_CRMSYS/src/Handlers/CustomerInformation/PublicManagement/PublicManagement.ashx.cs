@@ -37,7 +37,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                             string where = "";
                             if (Edition == "0")
                             {
-                                where = " KeHuSuoShu = '1' and ServiceID = '" + srvid + "' ";
+                                where = " KeHuSuoShu = '1' and ServiceID = '" + SqlValue(srvid) + "' ";
                             }
                             else
                             {
@@ -53,7 +53,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                             string where = "";
                             if (Edition == "0")
                             {
-                                where = " KeHuSuoShu = '1' and ServiceID = '" + srvid + "' and " + SqlName(name) + " like '%" + SqlValue(value) + "%' ";
+                                where = " KeHuSuoShu = '1' and ServiceID = '" + SqlValue(srvid) + "' and " + SqlName(name) + " like '%" + SqlValue(value) + "%' ";
                             }
                             else
                             {
@@ -190,7 +190,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
 
                         if (Edition == "0")
                         {
-                            where1 = " KeHuMingCheng like '%" + SqlValue(Selectkhmc) + "%' and ZhuangTai like '%" + SqlValue(Selectkhzt) + "%' and KeHuJingLi like '%" + SqlValue(Selectkhjl) + "%' and DianHuaHaoMa like '%" + SqlValue(Selectkhdh) + "%'" + " and KeHuLaiYuan like '%" + SqlValue(Selectkhly) + "%' and KeHuYouXianJi like '%" + SqlValue(Selectyxj) + "%'" + " and KeHuSuoShu = '1' and ServiceID = '" + srvid1 + "' ";
+                            where1 = " KeHuMingCheng like '%" + SqlValue(Selectkhmc) + "%' and ZhuangTai like '%" + SqlValue(Selectkhzt) + "%' and KeHuJingLi like '%" + SqlValue(Selectkhjl) + "%' and DianHuaHaoMa like '%" + SqlValue(Selectkhdh) + "%'" + " and KeHuLaiYuan like '%" + SqlValue(Selectkhly) + "%' and KeHuYouXianJi like '%" + SqlValue(Selectyxj) + "%'" + " and KeHuSuoShu = '1' and ServiceID = '" + SqlValue(srvid1) + "' ";
                         }
                         else
                         {
@@ -218,7 +218,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                             {
                                 if (Edition == "0")
                                 {
-                                    where2 = " T.serviceID = '" + srvid2 + "' ";
+                                    where2 = " T.serviceID = '" + SqlValue(srvid2) + "' ";
                                 }                               
                                 
                                 Response.Write(bll.GetListByPage2Json(where2, "", (indexpage - 1) * size + 1, indexpage * size));
@@ -229,7 +229,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                                 string value = Request["value"].ToString();
                                 if (Edition == "0")
                                 {
-                                    where2 = " T.serviceID = '" + srvid2 + "' and " + SqlName(select) + " like '%" + SqlValue(value) + "%' ";
+                                    where2 = " T.serviceID = '" + SqlValue(srvid2) + "' and " + SqlName(select) + " like '%" + SqlValue(value) + "%' ";
                                 }
                                 else
                                 {
@@ -275,7 +275,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                         string WHWR="";
                         if (Edition == "0")
                         {
-                            WHWR = " KeHuSuoShu = '1' and ServiceID = '" + srvid3 + "' and TrueorFalse = '0'";
+                            WHWR = " KeHuSuoShu = '1' and ServiceID = '" + SqlValue(srvid3) + "' and TrueorFalse = '0'";
                         }
                         else
                         {

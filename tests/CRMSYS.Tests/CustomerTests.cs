@@ -242,6 +242,8 @@ namespace CRMSYS.Tests
             string id = SiteFixture.Id(list);
             Assert.Equal("sucess", a.Session.Post(R + "?Method=Update", "JwjlID", id, "sj", "2024-05-02 09:00", "dd", "Site", "gy", "Visit", "xxxx", "x"));
             Assert.Contains("\"GaiYao\":\"Visit\"", a.Session.Get(R + "?Method=All&page=1&rows=10&srvid=" + a.Srvid + "&ID=" + kh));
+            var b = site.NewPaidAccount();
+            Total(0, b.Session.Get(R + "?Method=All&where=1&page=1&rows=10&srvid=" + b.Srvid + "&name=GaiYao&value=Visit"));
             Assert.Equal("sucess", a.Session.Get(R + "?Method=Del&ID=" + id));
             Total(0, a.Session.Get(R + "?Method=All&page=1&rows=10&srvid=" + a.Srvid + "&ID=" + kh));
         }

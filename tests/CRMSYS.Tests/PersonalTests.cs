@@ -166,6 +166,9 @@ namespace CRMSYS.Tests
             Total(1, all);
             Assert.Contains("\"GaiYao\":\"Printer down\"", all);
             Assert.Contains("\"ChuLiZhuangTai\":\"未处理\"", all);
+            Total(1, s.Get(Svc + "All&where=1&page=1&rows=10&srvid=" + a.Srvid + "&name=GaiYao&value=Printer"));
+            var b = site.NewPaidAccount();
+            Total(0, b.Session.Get(Svc + "All&where=1&page=1&rows=10&srvid=" + b.Srvid + "&name=GaiYao&value=Printer"));
             Assert.Contains("\"userName\":\"" + a.UserId + "\"", s.Get(Svc + "User&page=1&rows=10&srvid=" + a.Srvid));
             string id = Id(all, "FuWuBianHao", "\\d+");
             Assert.Equal("sucess", s.Get(Svc + "Del&ID=" + id));

@@ -25,7 +25,7 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
                             pageindex = System.Convert.ToInt32(Request["page"].ToString());
                         }
                         pagesize = System.Convert.ToInt32(Request["rows"].ToString());
-                        srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
+                        srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
                         BLL.CustomerInformation.RENDATIX_B_CommunicationRecord allbll = new BLL.CustomerInformation.RENDATIX_B_CommunicationRecord();
                         Response.Clear();
                         if ((Request["where"] == null)) {
@@ -49,6 +49,10 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
                             string strWhere = (" T."
                                         + (name + (" like \'%"
                                         + (value + "%\' "))));
+                            if ((Edition == "0")) {
+                                strWhere = (strWhere + (" and T.ServiceID = \'" 
+                                            + (srvid + "\' ")));
+                            }
                             Response.Write(allbll.SelectAll(strWhere, "", (pageindex - 1) * pagesize + 1, pageindex * pagesize));
                         }
                         Response.End();
@@ -145,7 +149,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                     if ((Request["where"] == null)) {
                         string strWhere = "";
                         if ((Edition == "0")) {
-                            string srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
+                            string srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
                             strWhere = (" T.ServiceID = \'" 
                                         + (srvid + "\' "));
                         }
@@ -157,7 +161,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                         string srvid = "";
                         string strWhere = "";
                         if ((Edition == "0")) {
-                            srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
+                            srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
                             strWhere = (" T.ServiceID = \'" 
                                         + (srvid + ("\' and  T.contractNO like \'%" 
                                         + (htkhname + ("%\' and  T.customerName like \'%" 
@@ -523,7 +527,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                         BLL.RENDATIX_B_Services allbll = new BLL.RENDATIX_B_Services();
                         Response.Clear();
                         if ((Request["where"] == null)) {
-                            string srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
+                            string srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
                             string strWhere = "";
                             if ((Edition == "0")) {
                                 strWhere = (" T.ServiceID = \'" 
@@ -538,6 +542,11 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                             string strWhere = (" "
                                         + (name + (" like \'%"
                                         + (value + "%\' "))));
+                            if ((Edition == "0")) {
+                                string srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
+                                strWhere = (strWhere + (" and T.ServiceID = \'" 
+                                            + (srvid + "\' ")));
+                            }
                             Response.Write(allbll.SelectAll(strWhere, "", (pageindex - 1) * pagesize + 1, pageindex * pagesize));
                         }
                         Response.End();
@@ -594,7 +603,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                         pagesize = System.Convert.ToInt32(Request["rows"].ToString());
                         BLL.common.RENDATIX_B_UserLog logbll = new BLL.common.RENDATIX_B_UserLog();
                         Response.Clear();
-                        string hyid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
+                        string hyid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString()).Replace("'", "''");
                         string logWhere = "";
                         if ((Request["select"] == null)) {
                             if ((Edition == "0")) {

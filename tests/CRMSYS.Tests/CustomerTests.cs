@@ -85,6 +85,8 @@ namespace CRMSYS.Tests
                 "uQQ", "", "uMSN", "", "uYouXiang", "", "ukhsex", "", "ukhbeizhu", "", "ukhxyd", "" };
             Assert.Equal("sucess", a.Session.Post(CM + "?Method=Update&ID=" + id, update));
             Assert.Contains("New Road 9", a.Session.Get(CM + "?Method=SelectKH&ID=" + id));
+            Assert.Equal("success", a.Session.Post(PMg + "?method=UpdateKh", "Hukhid", id, "uKeHuMingCheng", "Gamma Ltd", "ulxr", "Li", "uDianHuaHaoMa", "",
+                "uKeHuDiZhi", "", "ukhguo", "", "ukhsheng", "", "ukhshi", "", "ukhqu", "", "uYouBian", "", "uChuanZhen", "", "uQQ", "", "uMSN", "", "uYouXiang", "")); // no drop-downs chosen
             Assert.Equal("sucess", a.Session.Get(CM + "?Method=Del&ID=" + id));
             Total(0, Mine(a));
             Assert.Equal("noexists", a.Session.Get(PMg + "?method=CheckName&name=Gamma%20Ltd&srvid=" + a.Srvid));

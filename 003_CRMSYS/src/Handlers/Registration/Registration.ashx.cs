@@ -63,7 +63,7 @@ namespace CRMSYS.Handlers.Registration
                     string yx = Request["yx"].ToString();// 邮箱
                     string yzm = Request["yzm"].ToString();// 验证码
                     string tjr = Request["tjr"].ToString();// 推荐人  
-                    string bh = "SVR"+DateTime.Now.ToString("yyyyMMddhhmmss");
+                    string bh = "SVR"+DateTime.Now.ToString("yyyyMMddHHmmss");
                     string Browser = Request.Browser.Browser;
                     string Version = Request.Browser.Version;
                     qymc = Server.UrlDecode(qymc);

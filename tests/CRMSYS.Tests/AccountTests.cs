@@ -35,6 +35,7 @@ namespace CRMSYS.Tests
             Assert.Equal("exists", s.Get(Login + "CheckPhone&loginid=" + a.UserId + "&phone=13800000000"));
 
             Assert.Equal("null", s.Post(Login + "mailcode", "emailcode", ""));
+            Assert.Equal("failed", s.Post(Login + "resetPwd", "hidloginid", a.UserId, "pwdNew", "new-pw0")); // no code verified yet
             Assert.Equal("success", s.Get(Reg + "SendEmail&yyx=" + a.ServiceId + "@test.local"));
             Assert.Equal("failed", s.Post(Login + "mailcode", "emailcode", "000000"));
             Assert.Equal("success", s.Post(Login + "mailcode", "emailcode", Code(Mail(a.ServiceId + "@test.local"))));
@@ -53,6 +54,7 @@ namespace CRMSYS.Tests
             string q = "&userid=" + a.UserId + "&srvid=" + Uri.EscapeDataString(a.Srvid);
             Assert.Equal("failed", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdCheck" + q, "pwdOld", "wrong"));
             Assert.Equal("success", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdCheck" + q, "pwdOld", "123456"));
+            Assert.Equal("failed", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdModify" + q, "pwdOld", "wrong", "pwdNew", "new-pw2"));
             Assert.Equal("success", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdModify" + q, "pwdOld", "123456", "pwdNew", "new-pw2"));
             Assert.Equal("success", a.Session.Post("/Handlers/system/SetInfo.aspx?Method=PwdCheck" + q, "pwdOld", "new-pw2"));
             Assert.NotEqual("success", site.NewSession().Login(a.UserId, "123456"));
@@ -67,7 +69,8 @@ namespace CRMSYS.Tests
             string phone = "137" + (DateTime.Now.Ticks % 100000000).ToString("D8");
             Assert.Equal("sucess", s.Get(Reg + "Bindingphone&phone=" + phone));
             Assert.Equal("success", s.Post(Login + "phonecode", "syzm", Code(Sms(phone))));
-            Assert.Equal("success", s.Get(User + "Binding&user=" + a.UserId + "&phone=" + phone));
+            Assert.Equal("failed", s.Get(User + "Binding&user=" + a.UserId + "&phone=" + phone + "&syzm=000000"));
+            Assert.Equal("success", s.Get(User + "Binding&user=" + a.UserId + "&phone=" + phone + "&syzm=" + Code(Sms(phone))));
             Assert.Contains("\"bindPhone\":\"" + phone + "\"", s.Get(User + "GetBinding&user=" + a.UserId));
             Assert.Equal("success", site.NewSession().Login(phone, "123456"));
 
@@ -85,8 +88,10 @@ namespace CRMSYS.Tests
             Assert.Equal("sucess", s.Get(Reg + "shouji&phone=13900000001"));
             string zhuce = Reg + "zhuce&qymc=" + Uri.EscapeDataString("测试公司") + "&lxr=Zhang&sjh=13900000001&yx=&tjr=&yzm=";
             Assert.Equal("yzmcw", s.Get(zhuce + "000000"));
+            Assert.Equal("yzmcw", site.NewSession().Get(zhuce)); // no code asked for
             string reply = s.Get(zhuce + Code(Sms("13900000001")));
             Assert.StartsWith("sucess,", reply);
+            Assert.Equal("yzmcw", s.Get(zhuce + Code(Sms("13900000001")))); // a code serves once
             string srv = RegisterByLink(s, reply.Substring(7), "测试公司,Zhang");
 
             Assert.Contains("\"text\":\"制造业\"", s.Get(Company + "gshy"));

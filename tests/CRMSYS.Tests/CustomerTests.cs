@@ -85,6 +85,8 @@ namespace CRMSYS.Tests
                 "uQQ", "", "uMSN", "", "uYouXiang", "", "ukhsex", "", "ukhbeizhu", "", "ukhxyd", "" };
             Assert.Equal("sucess", a.Session.Post(CM + "?Method=Update&ID=" + id, update));
             Assert.Contains("New Road 9", a.Session.Get(CM + "?Method=SelectKH&ID=" + id));
+            Assert.Equal("success", a.Session.Post(PMg + "?method=UpdateKh", "Hukhid", id, "uKeHuMingCheng", "Gamma Ltd", "ulxr", "Li", "uDianHuaHaoMa", "",
+                "uKeHuDiZhi", "", "ukhguo", "", "ukhsheng", "", "ukhshi", "", "ukhqu", "", "uYouBian", "", "uChuanZhen", "", "uQQ", "", "uMSN", "", "uYouXiang", "")); // no drop-downs chosen
             Assert.Equal("sucess", a.Session.Get(CM + "?Method=Del&ID=" + id));
             Total(0, Mine(a));
             Assert.Equal("noexists", a.Session.Get(PMg + "?method=CheckName&name=Gamma%20Ltd&srvid=" + a.Srvid));
@@ -245,6 +247,8 @@ namespace CRMSYS.Tests
             string id = SiteFixture.Id(list);
             Assert.Equal("sucess", a.Session.Post(R + "?Method=Update", "JwjlID", id, "sj", "2024-05-02 09:00", "dd", "Site", "gy", "Visit", "xxxx", "x"));
             Assert.Contains("\"GaiYao\":\"Visit\"", a.Session.Get(R + "?Method=All&page=1&rows=10&srvid=" + a.Srvid + "&ID=" + kh));
+            var b = site.NewPaidAccount();
+            Total(0, b.Session.Get(R + "?Method=All&where=1&page=1&rows=10&srvid=" + b.Srvid + "&name=GaiYao&value=Visit"));
             Assert.Equal("sucess", a.Session.Get(R + "?Method=Del&ID=" + id));
             Total(0, a.Session.Get(R + "?Method=All&page=1&rows=10&srvid=" + a.Srvid + "&ID=" + kh));
         }

@@ -351,7 +351,7 @@ namespace CRMSYS.Handlers.Order
                             }
                             if (Request["check"] != null)
                             {
-                                where = where + " orderID='" + SqlValue(Request["check"].ToString()) + "'";
+                                where = where + (where.Length > 0 ? " and" : "") + " orderID='" + SqlValue(Request["check"].ToString()) + "'";
                             }
                         }
                     }

@@ -171,11 +171,11 @@ namespace CRMSYS.Handlers.sellChance
                             {
                                 if (zt == "未指派")
                                 {
-                                    condition = " (KeHuMingCheng like '%" + khmc + "%' or LianXiRen like '%" + khmc + "%') and ZhiPaiRen like '%" + zpr + "%' ";
+                                    condition = " (KeHuMingCheng like '%" + khmc + "%' or LianXiRen like '%" + khmc + "%') and ZhiPaiRen like '%" + zpr + "%' and (JiHuiZhuangTai = '丢弃' or JiHuiZhuangTai is null) ";
                                 }
                                 else
                                 {
-                                    condition = " (KeHuMingCheng like '%" + khmc + "%' or LianXiRen like '%" + khmc + "%') and ZhiPaiRen like '%" + zpr + "%' ";
+                                    condition = " (KeHuMingCheng like '%" + khmc + "%' or LianXiRen like '%" + khmc + "%') and ZhiPaiRen like '%" + zpr + "%' and JiHuiZhuangTai = '" + zt + "' ";
                                 }
                             }
                         }

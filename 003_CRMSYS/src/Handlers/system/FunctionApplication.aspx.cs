@@ -51,6 +51,11 @@ namespace CRMSYS.Handlers.system
                             where = " T.ServiceID='" + serviceID + "' ";
                             wheresy = "  ServiceID='" + serviceID + "' ";
                         }
+                        else
+                        {
+                            where = " 1=1 ";
+                            wheresy = " 1=1 ";
+                        }
 
                         if (start.Length > 0)
                         {

@@ -355,6 +355,11 @@ namespace CRMSYS.Handlers.system
                                 wher = " T.ServiceID='" + sername + "' and T.doSomething='用户续费' and T.state='0' ";
                                 wh = "  ServiceID='" + sername + "' and doSomething='用户续费' and state='0' ";
                             }
+                            else
+                            {
+                                wher = " 1=1 ";
+                                wh = " 1=1 ";
+                            }
                             if (time.Length > 0)
                             {
                                 wher = wher + " and (CONVERT(nvarchar(11),T.timeStr,120)>='" + time + "'";
@@ -426,7 +431,7 @@ namespace CRMSYS.Handlers.system
                             }
                             else
                             {
-                                wr=" and "+who+" like '%'+@name+'%' and frees='0' ";
+                                wr=wr+" and "+who+" like '%'+@name+'%' and frees='0' ";
                             }
                             Response.Write(b16.User_Money(wr, "", (cur19 - 1) * size19 + 1, cur19 * size19, cki));
                         }

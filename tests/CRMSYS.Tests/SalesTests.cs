@@ -67,6 +67,7 @@ namespace CRMSYS.Tests
             Assert.Contains("Chance J32", a.Session.Get(SC + "?Method=loadapply&page=1&rows=10&srvid=" + a.Srvid));
             Assert.Equal("success", a.Session.Get(SC + "?Method=zpList&userID=" + a.UserId + "&ID=" + id));
             Total(0, a.Session.Get(CA + "?Method=loadapply&page=1&rows=10&srvid=" + a.Srvid));
+            Total(0, a.Session.Get(CA + "?Method=loadapply&page=1&rows=10&srvid=" + a.Srvid + "&stype=1&name=J32"));
         }
 
         [Fact]

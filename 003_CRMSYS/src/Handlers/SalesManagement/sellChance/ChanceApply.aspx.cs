@@ -49,7 +49,7 @@ namespace CRMSYS.Handlers.SalesManagement.sellChance
                         string name = Server.UrlDecode(Request["name"].ToString());
                         if (Edition == "0")
                         {
-                            where = " T.ServiceID='" + SqlEscape(srvid) + "' and T.KeHuMingCheng like '%" + SqlEscape(name) + "%'";
+                            where = " T.ServiceID='" + SqlEscape(srvid) + "' and T.KeHuMingCheng like '%" + SqlEscape(name) + "%' and (T.JiHuiZhuangTai <> '已指派' OR T.JiHuiZhuangTai IS NULL) ";
                         }
                         else
                         {

@@ -64,6 +64,7 @@ namespace CRMSYS.Tests
             Assert.Equal("1", Total(s.Get("/Handlers/system/user.aspx?Method=loadallperson&page=1&rows=10&srvid=" + a.Srvid + "&name=userName&value=" + a.UserId)));
             Assert.Equal("success", s.Get(unit + "del&id=" + sales));
             Assert.DoesNotContain("Sales 2", s.Get(unit + "loadunit"));
+            Assert.Contains("'services':{'name':'Services'", s.Get(unit + "ld"));
         }
 
         [Fact] // J11

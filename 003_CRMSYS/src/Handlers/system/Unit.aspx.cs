@@ -30,7 +30,7 @@ namespace CRMSYS.Handlers.system
 
                 #region 山寨ztree
                 case "ld":
-                      string strxml = "{'for-sale':{'name':'For Sale','type':'folder'},'vehicles':{name:'Vehicles','type':'folder'},'rentals':{'name':'Rentals','type': 'folder'},'real-estate':{'name':'Real Estate',type:'folder'},'pets':{'name':'Pets','type':'folder'},'tickets':{'name':'Tickets','type':'item'},'services :{'name':'Services','type':'item'},'personals':{'name':'Personals','type':'item'}}";
+                      string strxml = "{'for-sale':{'name':'For Sale','type':'folder'},'vehicles':{name:'Vehicles','type':'folder'},'rentals':{'name':'Rentals','type': 'folder'},'real-estate':{'name':'Real Estate',type:'folder'},'pets':{'name':'Pets','type':'folder'},'tickets':{'name':'Tickets','type':'item'},'services':{'name':'Services','type':'item'},'personals':{'name':'Personals','type':'item'}}";
 
                     Response.Clear(); 
                     Response.Write(strxml);

@@ -70,6 +70,9 @@ namespace CRMSYS.Tests
             Assert.Equal("sucess," + bid + ",pw1", s.Get(Clound + "loadCloundID&userID=" + a.UserId));
             Assert.Equal("False", s.Get(Clound + "pdbfid&id=" + bid + "&mm=wrong"));
             Assert.Equal("sucess", s.Get(Clound + "pdbfid&id=" + bid + "&mm=pw1"));
+            Account b = site.NewPaidAccount(); // a password with characters that mean something in a URL
+            string bid2 = b.Session.Get(Clound + "ShengCheng&userID=" + b.UserId + "&MM=p%26w%2B1").Substring("success----".Length);
+            Assert.Equal("sucess", b.Session.Get(Clound + "pdbfid&id=" + bid2 + "&mm=p%26w%2B1"));
 
             string sent = s.Get(Clound + "bfsj&page=1&rows=50&userid=" + a.UserId + "&srvid=" + a.Srvid + "&start=&end=&id=" + bid + "&mm=pw1&cb=&uid=" + a.UserId);
             Assert.StartsWith("sucess,1,", sent);

@@ -137,7 +137,7 @@ namespace CRMSYS.Handlers.system
                     string id1 = Request["id"].ToString();
                     string mm1 = Request["mm"].ToString();
                     link = ConfigurationManager.AppSettings["Link"];
-                    string urlSM = link + "/Handlers/system/Clound.aspx?Method=bfid&id=" + id1 + "&mm=" + mm1;
+                    string urlSM = link + "/Handlers/system/Clound.aspx?Method=bfid&id=" + Server.UrlEncode(id1) + "&mm=" + Server.UrlEncode(mm1);
                     HttpWebRequest PDreq = (HttpWebRequest)WebRequest.Create(new Uri(urlSM));
                     WebResponse PDres = PDreq.GetResponse();
                     Stream PDsm = PDres.GetResponseStream();

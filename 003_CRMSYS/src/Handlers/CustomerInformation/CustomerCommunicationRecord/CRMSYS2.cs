@@ -403,6 +403,7 @@ namespace CRMSYS.Handlers.Registration {
                         System.IO.Stream isvalue = response.GetResponseStream();
                         System.IO.StreamReader srvalue = new System.IO.StreamReader(isvalue);
                         string con = srvalue.ReadLine();
+                        response.Close();
                         Response.Clear();
                         Response.Write(con);
                         Response.End();

@@ -36,8 +36,9 @@ namespace CRMSYS.Tests
             var a = site.NewPaidAccount();
             Assert.Equal("sucess", AddCustomer(a, "Buyer J34"));
             string client = Id(a.Session.Get(CT + "?Method=khxx&page=1&rows=10&srvid=" + a.Srvid + "&select=KeHuMingCheng&value=Buyer"));
-            Assert.Equal("success", a.Session.Post(CT + "?Method=Add", "htmc", "Contract J34", "Hkhid", client, "Hxsry", a.UserId, "qdrq", "2026-02-01",
-                "Hqdry", a.UserId, "zje", "5000", "lxr", "Li", "lxdh", "139", "lxyx", "", "lxdz", "", "bz", "", "Hsrvid", a.Srvid));
+            string[] contract = { "htmc", "Contract J34", "Hkhid", client, "Hxsry", a.UserId, "qdrq", "2026-02-01",
+                "Hqdry", a.UserId, "zje", "5000", "lxr", "Li", "lxdh", "139", "lxyx", "", "lxdz", "", "bz", "", "Hsrvid", a.Srvid };
+            Assert.Equal("success", a.Session.Post(CT + "?Method=Add", contract));
             Assert.Equal("success", a.Session.Post(CMg + "?Method=Add", "ContractID", "HT-J34", "ContractName", "Frame J34", "ConCustom", client,
                 "ContrDate", "2026-02-02", "ContrType", "新建", "ContrCheck", "0", "ContrSum", "8000", "ContrLink", "Li", "ContrTel", "", "ContrEmail", "",
                 "ContrAddr", "", "ContrBz", "", "ContrSer", a.Srvid, "ContrPay", "", "ContrAttr", "", "ContrFp", "1", "ContrDD", "",
@@ -54,6 +55,9 @@ namespace CRMSYS.Tests
             var ids = Regex.Matches(list, "\"ID\":\"([^\"]+)\"");
             Assert.Equal("success", a.Session.Get(CMg + "?Method=Deletelist&IDS=" + ids[0].Groups[1].Value + "," + ids[1].Groups[1].Value));
             Total(0, a.Session.Get(CT + "?Method=All&page=1&rows=10&srvid=" + a.Srvid));
+            Assert.Equal("success", a.Session.Post(CT + "?Method=Add", contract)); // two contracts one right after the other
+            Assert.Equal("success", a.Session.Post(CT + "?Method=Add", contract));
+            Assert.Equal("0", site.Scalar("select count(*) - count(distinct contractNO) from RENDATIX_Contract where ServiceID=@s", new SqlParameter("@s", a.ServiceId)));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Data.SqlClient;
 using System.IO;
 using System.Text.RegularExpressions;
 using NPOI.HSSF.UserModel;
@@ -88,6 +89,9 @@ namespace CRMSYS.Tests
             Assert.Equal("sucess", a.Session.Get(CM + "?Method=Del&ID=" + id));
             Total(0, Mine(a));
             Assert.Equal("noexists", a.Session.Get(PMg + "?method=CheckName&name=Gamma%20Ltd&srvid=" + a.Srvid));
+            AddCustomer(a, "Numbered 1"); // customers added one right after the other get numbers of their own
+            AddCustomer(a, "Numbered 2");
+            Assert.Equal("0", site.Scalar("select count(*) - count(distinct KeHuBianHao) from RENDATIX_KeHuXinXi where ServiceID=@s", new SqlParameter("@s", a.ServiceId)));
         }
 
         [Fact]

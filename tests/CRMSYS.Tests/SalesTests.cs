@@ -89,7 +89,10 @@ namespace CRMSYS.Tests
                 "UpdateJiHuaZhuangTai", "进行中", "UpdateJHID", plan));
             Assert.Equal("sucess", a.Session.Get(DP + "?Method=UpdateJHZhuangTai&ZT=%E5%AE%8C%E6%88%90&ID=" + plan)); // 完成
             Assert.Contains("\"JiHuaZhuangTai\":\"完成\"", a.Session.Get(DP + "?Method=SelectPage&Page=1&rows=10&ID=" + no));
+            string other = AddChance(a, "Chance J33b");
             a.Session.Get(DP + "?Method=AddKH&name=Chance%20J33&lxr=Li&lxdh=1&srvid=" + a.Srvid + "&user=" + a.UserId + "&id=" + id);
+            a.Session.Get(DP + "?Method=AddKH&name=Chance%20J33b&lxr=Li&lxdh=1&srvid=" + a.Srvid + "&user=" + a.UserId + "&id=" + other); // right after: a number of its own
+            Assert.Equal("0", site.Scalar("select count(*) - count(distinct KeHuBianHao) from RENDATIX_KeHuXinXi where ServiceID=@s", new SqlParameter("@s", a.ServiceId)));
             Assert.Equal(1, site.Query("select ID from RENDATIX_KeHuXinXi where KeHuMingCheng='Chance J33' and ServiceID=@s",
                 new SqlParameter("@s", a.ServiceId)).Rows.Count);
             Assert.Equal("sucess", a.Session.Get(DP + "?Method=Del&ID=" + plan));

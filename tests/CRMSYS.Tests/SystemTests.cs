@@ -165,6 +165,8 @@ namespace CRMSYS.Tests
             string file = s.Upload("/Handlers/system/GongGao.aspx?Method=upload&srv=" + a.Srvid, "Filedata", "plan.txt", new byte[] { 65, 66 });
             Assert.StartsWith("../HNTCWLUploadFile/FileUpload/CompanyNews/Files/", file);
             Assert.Equal(new byte[] { 65, 66 }, s.GetBytes(file.Substring(2)));
+            s.Upload("/Handlers/system/GongGao.aspx?Method=upload&srv=" + a.Srvid, "Filedata", "plan2.txt", new byte[] { 67 }); // right after: a name of its own
+            Assert.Equal(new byte[] { 65, 66 }, s.GetBytes(file.Substring(2)));
         }
 
         [Fact] // J17

@@ -946,7 +946,7 @@ namespace CRMSYS.Handlers.Order
                             Directory.CreateDirectory(FilePath);
                         }
 
-                        string FileName = DateTime.Now.ToString("yyyyMMddhhmmss") + file.FileName.Substring(file.FileName.IndexOf("."));
+                        string FileName = PublicMethod.NewNumber() + (file.FileName.IndexOf(".") >= 0 ? file.FileName.Substring(file.FileName.IndexOf(".")) : "");
                         file.SaveAs(FilePath + FileName);
 
                         Response.Write("../BELRETECUploadFile/FileUpload/ContractInformation/Images/" + FileName);

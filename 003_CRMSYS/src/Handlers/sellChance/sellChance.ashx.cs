@@ -324,13 +324,7 @@ namespace CRMSYS.Handlers.sellChance
                 case "Add":
                     mOpp = new Model.RENDATIX_M_SalesOpportunities();
                     Model.RENDATIX_M_SalesOpportunities newChance = mOpp;
-                    string datePart = System.DateTime.Now.ToString("yyyyMMdd");
-                    int hour = System.DateTime.Now.Hour;
-                    string hourText = hour.ToString();
-                    int minute = System.DateTime.Now.Minute;
-                    string minuteText = minute.ToString();
-                    int second = System.DateTime.Now.Second;
-                    newChance.JiHuiBianHao = datePart + hourText + minuteText + second.ToString();
+                    newChance.JiHuiBianHao = Common.PublicMethod.NewNumber();
                     mOpp.JiHuiLeiXing = Server.UrlDecode(Request["jhlx"] == null ? "" : Request["jhlx"].ToString());
                     mOpp.KeHuMingCheng = Server.UrlDecode(Request["khmc"].ToString());
                     mOpp.JiHuiLaiYuan = Server.UrlDecode(Request["jhly"] == null ? "" : Request["jhly"].ToString());

@@ -254,7 +254,7 @@ namespace CRMSYS.Handlers.system
                             System.IO.Directory.CreateDirectory(filepath);//不存在这个目录就创建
                         }
                         int dot = file1.FileName.IndexOf(".");
-                        string report = DateTime.Now.ToString("yyyyMMddhhmmss") + (dot >= 0 ? file1.FileName.Substring(dot) : "");
+                        string report = PublicMethod.NewNumber() + (dot >= 0 ? file1.FileName.Substring(dot) : "");
                         file1.SaveAs(filepath + report);//在服务端保存
                         Response.Write("../HNTCWLUploadFile/FileUpload/CompanyNews/Files/" + report);
                         Response.End();

@@ -291,7 +291,7 @@ namespace CRMSYS.Handlers.system
                 }
 
                 //保存图片的名字
-                string NewName = System.DateTime.Now.ToString("yyyyMMddhhmmss") + Extension;
+                string NewName = Common.PublicMethod.NewNumber() + Extension;
 
 
                 //保存图片

@@ -71,8 +71,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     break;
                 case "Add"://添加
                     RENDATIX_M_Contract contractModel = new RENDATIX_M_Contract();
-                    contractModel.contractNO = DateTime.Now.ToString("yyyyMMdd") + DateTime.Now.Hour.ToString()
-                        + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString();//系统自动产生
+                    contractModel.contractNO = Common.PublicMethod.NewNumber();//系统自动产生
                     contractModel.contractName = Request.Form["htmc"].ToString();
                     contractModel.customerName = Request.Form["Hkhid"].ToString();
                     contractModel.salesMan = Request.Form["Hxsry"].ToString();

@@ -45,7 +45,7 @@ namespace CRMSYS.Handlers.CustomerInformation.Contact
                         break;
                     case "Add":
                         string khbh =Request["khbh"].ToString();
-                        string xuhao = System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString() + System.DateTime.Now.Second.ToString();
+                        string xuhao = Common.PublicMethod.NewNumber();
                         string LxrMingCheng = Request["lxrmc"].ToString();
                         string YwMingCheng = Request["ywmc"].ToString();
                         string SuoShuQuYu = "";

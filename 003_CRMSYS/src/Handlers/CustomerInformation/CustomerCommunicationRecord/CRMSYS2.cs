@@ -545,7 +545,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                         return;
                     case "Add":
                         Model.RENDATIX_M_Services model = new Model.RENDATIX_M_Services();
-                        model.FuWuBianHao = (System.DateTime.Now.ToString("yyyyMMdd") + (System.DateTime.Now.Hour.ToString() + (System.DateTime.Now.Minute.ToString() + System.DateTime.Now.Second.ToString())));
+                        model.FuWuBianHao = Common.PublicMethod.NewNumber();
                         model.GaiYao = Request.Form["gy"].ToString();
                         model.FuWuQingQiu = Request.Form["fwqq"].ToString();
                         model.FuWuLeiXing = Request.Form["Hfwlx"].ToString();

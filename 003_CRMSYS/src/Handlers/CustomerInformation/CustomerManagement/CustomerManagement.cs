@@ -128,7 +128,7 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
 
                 case "Add":
                     RENDATIX_M_Management model = new RENDATIX_M_Management();
-                    model.KeHuBianHao = DateTime.Now.ToString("yyyyMMdd") + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second;
+                    model.KeHuBianHao = Common.PublicMethod.NewNumber();
                     model.KeHuDengJi = Request.Form["Hkhdj"].ToString();
                     model.KeHuLaiYuan = Request.Form["Hkhly"].ToString();
                     model.KeHuQuYu = Request.Form["Hkhqy"].ToString();

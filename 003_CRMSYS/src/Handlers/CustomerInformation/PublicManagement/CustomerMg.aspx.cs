@@ -112,7 +112,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     base.Response.Clear();
                     strId = "";
                     strId = Common.DESEncrypt.Decrypt(Request["strid"].ToString());
-                    modle.KeHuBianHao = System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString() + System.DateTime.Now.Second.ToString();
+                    modle.KeHuBianHao = Common.PublicMethod.NewNumber();
                     modle.KeHuSuoShu = "1";
                     modle.KeHuMingCheng = (Request.Form["uKeHuMingCheng"] == null) ? "" : Request.Form["uKeHuMingCheng"].ToString();
                     modle.Contact = Request.Form["ulxr"].ToString();
@@ -158,7 +158,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     modle = new RENDATIX_M_Management();
                     strId = Common.DESEncrypt.Decrypt(Request["strid"].ToString());
                     creatorId = Request["userid"].ToString();
-                    modle.KeHuBianHao = System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString() + System.DateTime.Now.Second.ToString();
+                    modle.KeHuBianHao = Common.PublicMethod.NewNumber();
                     modle.KeHuSuoShu = "0";
                     modle.KeHuMingCheng = Request.Form["uKeHuMingCheng"].ToString();
                     modle.Contact = Request.Form["ulxr"].ToString();

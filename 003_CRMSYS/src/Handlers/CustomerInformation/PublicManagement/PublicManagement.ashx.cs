@@ -70,7 +70,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     case "Add"://Add
                         #region
                         Model.RENDATIX_M_Management model = new Model.RENDATIX_M_Management();
-                        model.KeHuBianHao = System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.Hour.ToString() + System.DateTime.Now.Minute.ToString() + System.DateTime.Now.Second.ToString();
+                        model.KeHuBianHao = Common.PublicMethod.NewNumber();
                         model.KeHuDengJi = Request.Form["Hkhdj"].ToString();
                         model.KeHuLaiYuan = Request.Form["Hkhly"].ToString();
                         model.KeHuQuYu = Request.Form["Hkhqy"].ToString();

@@ -173,10 +173,7 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                     person = Server.UrlDecode(person);
                     tel = Server.UrlDecode(tel);
                     Model.RENDATIX_M_Management rendatix_M_Management = new Model.RENDATIX_M_Management();
-                    rendatix_M_Management.KeHuBianHao = DateTime.Now.ToString("yyyyMMdd")
-                        + DateTime.Now.Hour.ToString()
-                        + DateTime.Now.Minute.ToString()
-                        + DateTime.Now.Second.ToString();
+                    rendatix_M_Management.KeHuBianHao = Common.PublicMethod.NewNumber();
                     rendatix_M_Management.KeHuMingCheng = name;
                     rendatix_M_Management.Contact = person;
                     rendatix_M_Management.DianHuaHaoMa = tel;

@@ -12,6 +12,10 @@ namespace Common
     {
         private const string UploadDir = "~/BELRETECUploadFile/PublicManagement/";
 
+        // 网站会当作服务端代码运行的扩展名，上传的文件不以这些扩展名保存
+        private static readonly string[] ServerExtensions = { ".aspx", ".ashx", ".asmx", ".asax", ".ascx", ".axd", ".svc", ".master",
+            ".config", ".cs", ".vb", ".asp", ".asa", ".cer", ".cshtml", ".vbhtml", ".shtml", ".stm" };
+
         private static readonly object NumberLock = new object();
         private static long lastNumber;
 
@@ -28,10 +32,22 @@ namespace Common
         }
 
         /// <summary>
-        /// 上传文件到服务器目录，返回保存的文件名
+        /// 文件名的扩展名是否为网站会当作服务端代码运行的类型
+        /// </summary>
+        public static bool IsServerFile(string fileName)
+        {
+            return Array.IndexOf(ServerExtensions, Path.GetExtension(fileName.TrimEnd('.', ' ')).ToLowerInvariant()) >= 0;
+        }
+
+        /// <summary>
+        /// 上传文件到服务器目录，返回保存的文件名（服务端代码类型的文件不保存，抛出异常）
         /// </summary>
         public static string UploadFileIntoDir(FileUpload upload, string fileName)
         {
+            if (IsServerFile(fileName))
+            {
+                throw new ArgumentException("file type not allowed: " + fileName);
+            }
             string dir = HttpContext.Current.Server.MapPath(UploadDir);
             Directory.CreateDirectory(dir);
             upload.PostedFile.SaveAs(Path.Combine(dir, fileName));

@@ -939,7 +939,7 @@ namespace CRMSYS.Handlers.Order
                     khmc = Request["kh"].ToString();
                     string FilePath = HttpContext.Current.Server.MapPath("../../") + "BELRETECUploadFile\\FileUpload\\ContractInformation\\Images//";
                     Response.Clear();
-                    if (file != null)
+                    if (file != null && !PublicMethod.IsServerFile(file.FileName))
                     {
                         if (!Directory.Exists(FilePath))
                         {

@@ -247,7 +247,7 @@ namespace CRMSYS.Handlers.system
                     string se = DESEncrypt.Decrypt(Request["srv"].ToString());
                     string filepath = System.Web.HttpContext.Current.Server.MapPath("../../") + "HNTCWLUploadFile\\FileUpload\\CompanyNews\\Files//";//服务端保存路径
                     Response.Clear();
-                    if (file1 != null)
+                    if (file1 != null && !PublicMethod.IsServerFile(file1.FileName))
                     {
                         if (!System.IO.Directory.Exists(filepath))
                         {

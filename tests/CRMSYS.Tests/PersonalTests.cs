@@ -132,6 +132,13 @@ namespace CRMSYS.Tests
             Total(2, mine);
             Assert.Contains("\"Name\":\"Wang\",\"Sex\":\"男\",\"Department\":\"Ops\",\"Phone\":\"139101\",\"Email\":\"w@x.test\",\"Remarks\":\"note\",\"State\":\"0\"", mine);
             Assert.Contains("TypeError();", a.Session.PostBack(url, Workbook(new[] { "Sun", "" }), "ss", "0")); // a row without a phone
+            var narrow = new HSSFWorkbook(); // a sheet of two columns only
+            ISheet sheet = narrow.CreateSheet("s");
+            sheet.CreateRow(0).CreateCell(1).SetCellValue("姓名");
+            sheet.CreateRow(1).CreateCell(1).SetCellValue("Sun");
+            var ms = new MemoryStream();
+            narrow.Write(ms);
+            Assert.Contains("TypeError();", a.Session.PostBack(url, ms.ToArray(), "ss", "0"));
         }
 
         [Fact]

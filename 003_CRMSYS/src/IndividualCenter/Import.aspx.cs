@@ -58,6 +58,7 @@ namespace CRMSYS.IndividualCenter
                     {
 
                         System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
+                        return;
 
                     }
 
@@ -66,7 +67,7 @@ namespace CRMSYS.IndividualCenter
                     {
                         for (int j = 1; j < 3; j++)
                         {
-                            if (dt.Rows[i][j].ToString() == "")
+                            if (j >= dt.Columns.Count || dt.Rows[i][j].ToString() == "")
                             {
                                 k = 1;
                             }

@@ -70,13 +70,14 @@ namespace CRMSYS.CustomerInformation.CustomerManagement
                     catch (Exception ex)
                     {
                         ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
+                        return;
                     }
                     int c = 0;
                     for (int i = 0; i < excelTable.Rows.Count; i++)
                     {
                         for (int j = 1; j < 4; j++)
                         {
-                            if (excelTable.Rows[i][j].ToString() == "")
+                            if (j >= excelTable.Columns.Count || excelTable.Rows[i][j].ToString() == "")
                             {
                                 c = 1;
                             }

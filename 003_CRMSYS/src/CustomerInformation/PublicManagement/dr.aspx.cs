@@ -48,6 +48,7 @@ namespace CRMSYS.CustomerInformation.PublicManagement
                     catch (Exception ex)
                     {
                         System.Web.UI.ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "call", "Error();", true);
+                        return;
                     }
 
                     #region 格式效验
@@ -57,7 +58,7 @@ namespace CRMSYS.CustomerInformation.PublicManagement
                     {
                         for (int j = 0; j < 4; j++)
                         {
-                            if (dt.Rows[i][j].ToString() == "")
+                            if (j >= dt.Columns.Count || dt.Rows[i][j].ToString() == "")
                             {
                                 intout = 1;
                             }

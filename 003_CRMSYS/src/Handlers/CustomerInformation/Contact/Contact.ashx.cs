@@ -13,7 +13,7 @@ namespace CRMSYS.Handlers.CustomerInformation.Contact
         protected HtmlForm form1;
         protected void Page_Load(object sender, EventArgs e)
         {
-            string method = Request.Params["Method"].ToString();
+            string method = Request.Params["Method"];
 
             if (method != null)
             {
@@ -110,7 +110,7 @@ namespace CRMSYS.Handlers.CustomerInformation.Contact
                         string MSN1 = Request["MSN"].ToString();
                         string YouXian = Request["yx"].ToString();
                         string AiHa = Request["ah"].ToString();
-                        string BeiZh = Request["bz"].ToString().Replace("\r\n", "");
+                        string BeiZh = Request["bz"].ToString();
 
                         LxrMingC=Server.UrlDecode(LxrMingC);
                         YwMingC=Server.UrlDecode(YwMingC);
@@ -126,7 +126,7 @@ namespace CRMSYS.Handlers.CustomerInformation.Contact
                         MSN1=Server.UrlDecode(MSN1);
                         YouXian=Server.UrlDecode(YouXian);
                         AiHa=Server.UrlDecode(AiHa);
-                        BeiZh=Server.UrlDecode(BeiZh);
+                        BeiZh=Server.UrlDecode(BeiZh).Replace("\r\n", "").Replace("\r", "").Replace("\n", "");
 
                         BLL.RENDATIX_B_Contact Bll2 = new BLL.RENDATIX_B_Contact();
                         string strup = Bll2.SelectUpdate(LxrID, LxrMingC, YwMingC, SuoShuQuY, XingB, ZhiW, JingChengDengJ, HunFo, DianHuaLeiXin, DianHuaHaoMa1, ChuShengRiQ, ChuanZhe, QQ1, MSN1, YouXian, AiHa, BeiZh);

@@ -11,7 +11,7 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
         private static string Edition = Common.DESEncrypt.Decrypt(System.Configuration.ConfigurationManager.AppSettings["Edition"]);
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            string method = Request.Params["Method"].ToString();
+            string method = Request.Params["Method"];
             if ((method != null)) {
                 switch (method) {
                     case "All":
@@ -392,7 +392,7 @@ namespace CRMSYS.Handlers.Registration {
         private static string YZTime = System.Configuration.ConfigurationManager.AppSettings["VerificationTime"];
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            string method = Request["Method"].ToString();
+            string method = Request["Method"];
             if ((method != null)) {
                 switch (method) {
                     case "gshy":
@@ -509,7 +509,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
         protected System.Web.UI.HtmlControls.HtmlForm form1;
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            string method = Request.Params["Method"].ToString();
+            string method = Request.Params["Method"];
             if ((method != null)) {
                 switch (method) {
                     case "All":

@@ -18,7 +18,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string method = Request.Params["Method"].ToString();
+            string method = Request.Params["Method"];
 
             if (method!=null)
             {

@@ -64,6 +64,7 @@ namespace CRMSYS.Tests
             Assert.Equal("1", Total(s.Get("/Handlers/system/user.aspx?Method=loadallperson&page=1&rows=10&srvid=" + a.Srvid + "&name=userName&value=" + a.UserId)));
             Assert.Equal("success", s.Get(unit + "del&id=" + sales));
             Assert.DoesNotContain("Sales 2", s.Get(unit + "loadunit"));
+            Assert.Contains("'services':{'name':'Services'", s.Get(unit + "ld"));
             Assert.Equal("success", s.Get(unit + "del&id=" + root));
             Assert.Equal("[]", s.Get(unit + "loadunit"));
         }
@@ -165,6 +166,8 @@ namespace CRMSYS.Tests
             Assert.Equal("0", Total(s.Get(gg + "Load")));
             string file = s.Upload("/Handlers/system/GongGao.aspx?Method=upload&srv=" + a.Srvid, "Filedata", "plan.txt", new byte[] { 65, 66 });
             Assert.StartsWith("../HNTCWLUploadFile/FileUpload/CompanyNews/Files/", file);
+            Assert.Equal(new byte[] { 65, 66 }, s.GetBytes(file.Substring(2)));
+            s.Upload("/Handlers/system/GongGao.aspx?Method=upload&srv=" + a.Srvid, "Filedata", "plan2.txt", new byte[] { 67 }); // right after: a name of its own
             Assert.Equal(new byte[] { 65, 66 }, s.GetBytes(file.Substring(2)));
         }
 

@@ -351,7 +351,7 @@ namespace CRMSYS.Handlers.Order
                             }
                             if (Request["check"] != null)
                             {
-                                where = where + " orderID='" + SqlValue(Request["check"].ToString()) + "'";
+                                where = where + (where.Length > 0 ? " and" : "") + " orderID='" + SqlValue(Request["check"].ToString()) + "'";
                             }
                         }
                     }
@@ -939,14 +939,14 @@ namespace CRMSYS.Handlers.Order
                     khmc = Request["kh"].ToString();
                     string FilePath = HttpContext.Current.Server.MapPath("../../") + "BELRETECUploadFile\\FileUpload\\ContractInformation\\Images//";
                     Response.Clear();
-                    if (file != null)
+                    if (file != null && !PublicMethod.IsServerFile(file.FileName))
                     {
                         if (!Directory.Exists(FilePath))
                         {
                             Directory.CreateDirectory(FilePath);
                         }
 
-                        string FileName = DateTime.Now.ToString("yyyyMMddhhmmss") + file.FileName.Substring(file.FileName.IndexOf("."));
+                        string FileName = PublicMethod.NewNumber() + (file.FileName.IndexOf(".") >= 0 ? file.FileName.Substring(file.FileName.IndexOf(".")) : "");
                         file.SaveAs(FilePath + FileName);
 
                         Response.Write("../BELRETECUploadFile/FileUpload/ContractInformation/Images/" + FileName);

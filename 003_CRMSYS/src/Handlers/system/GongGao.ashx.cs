@@ -247,14 +247,14 @@ namespace CRMSYS.Handlers.system
                     string se = DESEncrypt.Decrypt(Request["srv"].ToString());
                     string filepath = System.Web.HttpContext.Current.Server.MapPath("../../") + "HNTCWLUploadFile\\FileUpload\\CompanyNews\\Files//";//服务端保存路径
                     Response.Clear();
-                    if (file1 != null)
+                    if (file1 != null && !PublicMethod.IsServerFile(file1.FileName))
                     {
                         if (!System.IO.Directory.Exists(filepath))
                         {
                             System.IO.Directory.CreateDirectory(filepath);//不存在这个目录就创建
                         }
                         int dot = file1.FileName.IndexOf(".");
-                        string report = DateTime.Now.ToString("yyyyMMddhhmmss") + (dot >= 0 ? file1.FileName.Substring(dot) : "");
+                        string report = PublicMethod.NewNumber() + (dot >= 0 ? file1.FileName.Substring(dot) : "");
                         file1.SaveAs(filepath + report);//在服务端保存
                         Response.Write("../HNTCWLUploadFile/FileUpload/CompanyNews/Files/" + report);
                         Response.End();

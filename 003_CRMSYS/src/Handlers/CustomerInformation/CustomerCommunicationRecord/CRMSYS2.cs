@@ -11,7 +11,7 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
         private static string Edition = Common.DESEncrypt.Decrypt(System.Configuration.ConfigurationManager.AppSettings["Edition"]);
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            string method = Request.Params["Method"].ToString();
+            string method = Request.Params["Method"];
             if ((method != null)) {
                 switch (method) {
                     case "All":
@@ -396,7 +396,7 @@ namespace CRMSYS.Handlers.Registration {
         private static string YZTime = System.Configuration.ConfigurationManager.AppSettings["VerificationTime"];
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            string method = Request["Method"].ToString();
+            string method = Request["Method"];
             if ((method != null)) {
                 switch (method) {
                     case "gshy":
@@ -407,6 +407,7 @@ namespace CRMSYS.Handlers.Registration {
                         System.IO.Stream isvalue = response.GetResponseStream();
                         System.IO.StreamReader srvalue = new System.IO.StreamReader(isvalue);
                         string con = srvalue.ReadLine();
+                        response.Close();
                         Response.Clear();
                         Response.Write(con);
                         Response.End();
@@ -512,7 +513,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
         protected System.Web.UI.HtmlControls.HtmlForm form1;
         
         protected void Page_Load(object sender, System.EventArgs e) {
-            string method = Request.Params["Method"].ToString();
+            string method = Request.Params["Method"];
             if ((method != null)) {
                 switch (method) {
                     case "All":
@@ -553,7 +554,7 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                         return;
                     case "Add":
                         Model.RENDATIX_M_Services model = new Model.RENDATIX_M_Services();
-                        model.FuWuBianHao = (System.DateTime.Now.ToString("yyyyMMdd") + (System.DateTime.Now.Hour.ToString() + (System.DateTime.Now.Minute.ToString() + System.DateTime.Now.Second.ToString())));
+                        model.FuWuBianHao = Common.PublicMethod.NewNumber();
                         model.GaiYao = Request.Form["gy"].ToString();
                         model.FuWuQingQiu = Request.Form["fwqq"].ToString();
                         model.FuWuLeiXing = Request.Form["Hfwlx"].ToString();

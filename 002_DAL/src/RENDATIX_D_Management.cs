@@ -328,7 +328,7 @@ namespace DAL
                             continue;
                         }
                         SqlCommand cmd = new SqlCommand(sql, Conn, tx);
-                        cmd.Parameters.AddWithValue("@KeHuBianHao", DateTime.Now.ToString("yyyyMMdd") + DateTime.Now.Hour + DateTime.Now.Minute + DateTime.Now.Second);
+                        cmd.Parameters.AddWithValue("@KeHuBianHao", PublicMethod.NewNumber());
                         cmd.Parameters.AddWithValue("@KeHuSuoShu", suoshu);
                         cmd.Parameters.AddWithValue("@ChuangJianRen", user ?? "");
                         cmd.Parameters.AddWithValue("@ServiceID", ServiceID ?? "");

@@ -44,7 +44,7 @@ CREATE TABLE RENDATIX_Role (
 )
 GO
 
--- Departments (model RENDATIX_Ｍ＿Ｕnit). parentID '0' = top.
+-- Departments (model RENDATIX_M_Unit). parentID '0' = top.
 CREATE TABLE RENDATIX_Unit (
     ID nvarchar(36) NOT NULL DEFAULT (newid()) PRIMARY KEY,
     unitName nvarchar(100),

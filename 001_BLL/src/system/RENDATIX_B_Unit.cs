@@ -80,7 +80,7 @@ namespace BLL.system
         /// </summary>
         /// <param name="u"></param>
         /// <returns></returns>
-        public string editUnit(RENDATIX_Ｍ＿Ｕnit  u)
+        public string editUnit(RENDATIX_M_Unit  u)
         {
             return dal.edit(u);
         }
@@ -91,7 +91,7 @@ namespace BLL.system
         /// </summary>
         /// <param name="u"></param>
         /// <returns></returns>
-        public string addUnit(RENDATIX_Ｍ＿Ｕnit u)
+        public string addUnit(RENDATIX_M_Unit u)
         {
             return dal.Add(u);
         }

@@ -47,7 +47,7 @@ namespace DAL.system
         /// <summary>
         /// 编辑部门
         /// </summary>
-        public string edit(RENDATIX_Ｍ＿Ｕnit u)
+        public string edit(RENDATIX_M_Unit u)
         {
             try
             {
@@ -63,7 +63,7 @@ namespace DAL.system
         /// <summary>
         /// 增加部门
         /// </summary>
-        public string Add(RENDATIX_Ｍ＿Ｕnit u)
+        public string Add(RENDATIX_M_Unit u)
         {
             try
             {

@@ -40,7 +40,7 @@ namespace CRMSYS.Handlers.system
 
                 #region 添加部門
                 case "Add":
-                    Model.system.RENDATIX_Ｍ＿Ｕnit model1 = new Model.system.RENDATIX_Ｍ＿Ｕnit();
+                    Model.system.RENDATIX_M_Unit model1 = new Model.system.RENDATIX_M_Unit();
                     model1.unitName = Request.Form["txtName"].ToString();
                     model1.serviceID = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
                     model1.parentID = Request.Form["txtID"].ToString();
@@ -64,7 +64,7 @@ namespace CRMSYS.Handlers.system
 
                 #region 修改部門
                 case "edit":
-                    Model.system.RENDATIX_Ｍ＿Ｕnit model2 = new Model.system.RENDATIX_Ｍ＿Ｕnit();
+                    Model.system.RENDATIX_M_Unit model2 = new Model.system.RENDATIX_M_Unit();
                     model2.unitName = Request.Form["txtName"].ToString();
                     model2.ID = Request.Form["txtID"].ToString();                   
                     BLL.system.RENDATIX_B_Unit bll3 = new BLL.system.RENDATIX_B_Unit();

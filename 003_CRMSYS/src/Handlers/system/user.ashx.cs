@@ -200,7 +200,7 @@ namespace CRMSYS.Handlers.system
                         Response.End();
                         break;
                     case "Add":
-                        RENDATIX_Ｍ＿Ｕnit ItemUnit = new RENDATIX_Ｍ＿Ｕnit();
+                        RENDATIX_M_Unit ItemUnit = new RENDATIX_M_Unit();
                         ItemUnit.unitName = Request.Form["txtName"].ToString();
                         ItemUnit.serviceID = DESEncrypt.Decrypt(Request["srvid"].ToString());
                         ItemUnit.parentID = Request.Form["txtID"].ToString();
@@ -217,7 +217,7 @@ namespace CRMSYS.Handlers.system
                         Response.End();
                         break;
                     case "edit":
-                        RENDATIX_Ｍ＿Ｕnit unit = new RENDATIX_Ｍ＿Ｕnit();
+                        RENDATIX_M_Unit unit = new RENDATIX_M_Unit();
                         unit.unitName = Request.Form["txtName"].ToString();
                         unit.ID = Request.Form["txtID"].ToString();
                         RENDATIX_B_Unit b23 = new RENDATIX_B_Unit();

@@ -1,11 +1,10 @@
 namespace Model.system
 {
     /// <summary>
-    /// Organisational unit. The class name contains full-width letters and a full-width underscore,
-    /// so it must be referenced with exactly those characters. parentID links to another unit's ID
+    /// Organisational unit. parentID links to another unit's ID
     /// to form a hierarchy.
     /// </summary>
-    public class RENDATIX_Ｍ＿Ｕnit
+    public class RENDATIX_M_Unit
     {
         /// <summary>
         /// No "newid" default, so a new unit has a null ID.

@@ -53,10 +53,6 @@ namespace Model
         /// Bid is an unexplained string. This class never reads it itself.
         /// </summary>
         private string _Bid;
-        /// <summary>
-        /// Declared above the constructor and outside the Model region. Its behaviour is still the
-        /// same plain pass-through as the other properties.
-        /// </summary>
         public string Bid
         {
             get { return _Bid; }

@@ -33,10 +33,6 @@ namespace Model
         private DateTime _EndTime;
 
         #region Model
-        /// <summary>
-        /// There is no constructor here. The defaults above apply through the compiler-supplied
-        /// parameterless constructor.
-        /// </summary>
         public DateTime EndTime
         {
             set { _EndTime = value; }

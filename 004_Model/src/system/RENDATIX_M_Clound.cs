@@ -18,10 +18,6 @@ namespace Model.system
         private string _check;
         private string _ip;
 
-        /// <summary>
-        /// Expression-bodied accessors need C# 7 or later, newer than the language that shipped
-        /// with .NET Framework 4.0.
-        /// </summary>
         public string ID { get => id; set => id = value; }
         public string BID { get => bId; set => bId = value; }
         public string BMM { get => bMM; set => bMM = value; }

@@ -10,7 +10,7 @@ namespace Model
         private string _id;
         private string _name;
         /// <summary>
-        /// ParentID links to another region's ID to form a tree; a null ParentID can mark a
+        /// ParentID links to another region's ID to form a tree; ParentID '0' marks a
         /// top-level region.
         /// </summary>
         private string _parentid;

@@ -10,8 +10,7 @@ namespace Model
     public class RENDATIX_M_Services
     {
         /// <summary>
-        /// Holds the literal "newid" until a caller assigns a real key. Code that checks this
-        /// marker to decide between insert and update breaks if the default is changed.
+        /// Holds the literal "newid" until a caller assigns a real key.
         /// </summary>
         private string _id = "newid";
         private string _fuwubianhao;

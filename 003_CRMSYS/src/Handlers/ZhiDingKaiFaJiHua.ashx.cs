@@ -23,16 +23,16 @@ namespace CRMSYS.Handlers
             switch (method)
             {
                 case "All":
-                    RENDATIX_B_DevelopmentPlan rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string DevelopmentPlanST = rendatix_B_DevelopmentPlan.SelectAll("all");
+                    RENDATIX_B_DevelopmentPlan developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string DevelopmentPlanST = developmentPlan.SelectAll("all");
                     context.Response.Write(DevelopmentPlanST);
                     break;
                 case "Add":
                     string JHNeiRong = context.Request.Form["JHNeiRong"].ToString();
                     string JHRiQi = context.Request.Form["JHRiQi"].ToString();
                     string JiHuiBianHao = context.Request["JiHuiBianHao"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string selectadd = rendatix_B_DevelopmentPlan.SelectAdd(JHNeiRong, JHRiQi, JiHuiBianHao,"","");
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string selectadd = developmentPlan.SelectAdd(JHNeiRong, JHRiQi, JiHuiBianHao,"","");
                     if (selectadd == "True")
                     {
                         context.Response.Write("sucess");
@@ -47,8 +47,8 @@ namespace CRMSYS.Handlers
                     string UpdateJHRiQi = context.Request.Form["UpdateJHRiQi"].ToString();
                     string UpdateJiHuaZhuangTai = context.Request.Form["UpdateJiHuaZhuangTai"].ToString();
                     string JHID = context.Request.Form["UpdateJHID"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string Update = rendatix_B_DevelopmentPlan.SelectUpdate(UpdateJHNeiRong, UpdateJHRiQi, UpdateJiHuaZhuangTai, JHID);
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string Update = developmentPlan.SelectUpdate(UpdateJHNeiRong, UpdateJHRiQi, UpdateJiHuaZhuangTai, JHID);
                     if (Update == "True")
                     {
                         context.Response.Write("sucess");
@@ -60,8 +60,8 @@ namespace CRMSYS.Handlers
                     break;
                 case "Del":
                     string ID = context.Request["ID"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string Delete = rendatix_B_DevelopmentPlan.Delete(ID).ToString();
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string Delete = developmentPlan.Delete(ID).ToString();
                     if (Delete == "True")
                     {
                         context.Response.Write("sucess");
@@ -74,23 +74,23 @@ namespace CRMSYS.Handlers
                 case "SelectPage":
                     int pageNumb = context.Request["Page"].ToString() == "0" ? 1 : Convert.ToInt32(context.Request["Page"].ToString());
                     int rows = Convert.ToInt32(context.Request["rows"].ToString());
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
                     context.Response.Clear();
                     if (context.Request["ID"] == null)
                     {
-                        context.Response.Write(rendatix_B_DevelopmentPlan.GetListByPage2Json("", "", (pageNumb - 1) * rows + 1, pageNumb * rows));
+                        context.Response.Write(developmentPlan.GetListByPage2Json("", "", (pageNumb - 1) * rows + 1, pageNumb * rows));
                     }
                     else
                     {
                         string where = " JiHuiBianHao = '" + context.Request["ID"].ToString().Replace("'", "''") + "' ";
-                        context.Response.Write(rendatix_B_DevelopmentPlan.GetListByPage2Json(where, "", (pageNumb - 1) * rows + 1, pageNumb * rows));
+                        context.Response.Write(developmentPlan.GetListByPage2Json(where, "", (pageNumb - 1) * rows + 1, pageNumb * rows));
                     }
                     break;
                 case "UpdateJHZhuangTai":
                     string ZT = context.Request["ZT"].ToString();
                     string ID2 = context.Request["ID"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string UpdateJHZhuangTai = rendatix_B_DevelopmentPlan.UpdateJHZhuangTai(ZT, ID2).ToString();
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string UpdateJHZhuangTai = developmentPlan.UpdateJHZhuangTai(ZT, ID2).ToString();
                     if (UpdateJHZhuangTai == "True")
                     {
                         context.Response.Write("sucess");

@@ -43,11 +43,11 @@ namespace CRMSYS.CustomerInformation.CustomerManagement
         protected void ImageButton2_Click(object sender, EventArgs e)
         {
             serviceID = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
-            string xml = DateTime.Now.Ticks.ToString();
+            string fileName = DateTime.Now.Ticks.ToString();
             string userid = userlist.SelectedValue.ToString();
             if (System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName).ToString() != "")
             {
-                string FilesUrl = xml + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
+                string FilesUrl = fileName + System.IO.Path.GetExtension(FileUpload1.PostedFile.FileName);
                 string filePath = "";
                 try
                 {

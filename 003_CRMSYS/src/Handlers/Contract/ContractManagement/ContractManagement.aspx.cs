@@ -33,7 +33,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
 
             RENDATIX_B_Contract BLL;
 
-            string str;
+            string customerName;
 
             string method = Request.Params["Method"].ToString();
             switch (method)
@@ -264,12 +264,12 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     rownum = Convert.ToInt32(Request["rows"].ToString());
                     BLL = new RENDATIX_B_Contract();
                     Response.Clear();
-                    str = Request["kh"].ToString();
-                    string condition1 = " T.customerName = '" + SqlValue(str) + "' ";
+                    customerName = Request["kh"].ToString();
+                    string condition1 = " T.customerName = '" + SqlValue(customerName) + "' ";
                     if (Request["where"] != null && Request["value"] != null)
                     {
                         value = Request["value"].ToString();
-                        condition1 = " T.customerName = '" + SqlValue(str) + "' and contractNO like '%" + SqlValue(value) + "%'";
+                        condition1 = " T.customerName = '" + SqlValue(customerName) + "' and contractNO like '%" + SqlValue(value) + "%'";
                     }
                     Response.Write(BLL.SelectAll(condition1, "", (pagenum - 1) * rownum + 1, (pagenum) * rownum));
                     Response.End();

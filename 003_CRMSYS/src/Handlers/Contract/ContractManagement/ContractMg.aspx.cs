@@ -152,8 +152,8 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                 case "Del":
                     id = Request["ID"].ToString();
                     contractBll = new BLL.RENDATIX_B_Contract();
-                    string str1 = contractBll.Delete(id).ToString();
-                    if ((str1 == "True")) {
+                    string result = contractBll.Delete(id).ToString();
+                    if ((result == "True")) {
                         Response.Write("sucess");
                     }
                     else {

@@ -70,8 +70,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
                         com = Server.UrlDecode(com);
                         content = Server.UrlDecode(content).Replace("\r\n", "").Replace("\r", "").Replace("\n", "");
                         BLL.CustomerInformation.RENDATIX_B_CommunicationRecord bll = new BLL.CustomerInformation.RENDATIX_B_CommunicationRecord();
-                        string str1 = bll.SelectAdd(kehuxxid, id, time, addr, com, content, reserved);
-                        if ((str1 
+                        string result = bll.SelectAdd(kehuxxid, id, time, addr, com, content, reserved);
+                        if ((result 
                                     == "True")) {
                             Response.Write("sucess");
                         }
@@ -92,8 +92,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
                         com = Server.UrlDecode(com);
                         content = Server.UrlDecode(content);
                         bll = new BLL.CustomerInformation.RENDATIX_B_CommunicationRecord();
-                        str1 = bll.SelectUpdate(jlid, time, addr, com, content, reserved);
-                        if ((str1 == "True")) {
+                        result = bll.SelectUpdate(jlid, time, addr, com, content, reserved);
+                        if ((result == "True")) {
                             Response.Write("sucess");
                         }
                         else {
@@ -104,8 +104,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
                     case "Del":
                         id = Request["ID"].ToString();
                         bll = new BLL.CustomerInformation.RENDATIX_B_CommunicationRecord();
-                        str1 = bll.Delete(id).ToString();
-                        if ((str1 == "True")) {
+                        result = bll.Delete(id).ToString();
+                        if ((result == "True")) {
                             Response.Write("sucess");
                         }
                         else {

@@ -207,8 +207,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                     //将ID码保存
                     string id2 = Request["ID"].ToString();
                     BLL.RENDATIX_B_Management delCustomer = new BLL.RENDATIX_B_Management();
-                    string result2 = delCustomer.Delete(id2, Edition).ToString();
-                    if (result2 == "True")
+                    string delResult = delCustomer.Delete(id2, Edition).ToString();
+                    if (delResult == "True")
                     {
                         Response.Write("sucess");
                     }
@@ -223,8 +223,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                     //将ID码保存
                     string id3 = Request["ID"].ToString();
                     BLL.RENDATIX_B_Management delCustomer2 = new BLL.RENDATIX_B_Management();
-                    string result3 = delCustomer2.ToGongHai(id3).ToString();
-                    if (result3 == "True")
+                    string gongHaiResult = delCustomer2.ToGongHai(id3).ToString();
+                    if (gongHaiResult == "True")
                     {
                         Response.Write("sucess");
                     }

@@ -24,8 +24,8 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
             switch (Request.Params["Method"].ToString())
             {
                 case "All":
-                    RENDATIX_B_DevelopmentPlan rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string DevelopmentPlanST = rendatix_B_DevelopmentPlan.SelectAll("all");
+                    RENDATIX_B_DevelopmentPlan developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string DevelopmentPlanST = developmentPlan.SelectAll("all");
                     Response.Write(DevelopmentPlanST);
                     Response.End();
                     break;
@@ -35,8 +35,8 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                     string JiHuiBianHao = Request["JiHuiBianHao"].ToString();
                     string ServiceID = Common.DESEncrypt.Decrypt(Request.Form["Hsrvid"].ToString());
                     string username = Request.Form["Huserid"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string selectadd = rendatix_B_DevelopmentPlan.SelectAdd(JHNeiRong, JHRiQi, JiHuiBianHao, ServiceID, username);
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string selectadd = developmentPlan.SelectAdd(JHNeiRong, JHRiQi, JiHuiBianHao, ServiceID, username);
                     if (selectadd == "True")
                     {
                         Response.Write("sucess");
@@ -52,8 +52,8 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                     string UpdateJHRiQi = Request.Form["UpdateJHRiQi"].ToString();
                     string UpdateJiHuaZhuangTai = Request.Form["UpdateJiHuaZhuangTai"].ToString();
                     string JHID = Request.Form["UpdateJHID"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string Update = rendatix_B_DevelopmentPlan.SelectUpdate(UpdateJHNeiRong, UpdateJHRiQi, UpdateJiHuaZhuangTai, JHID);
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string Update = developmentPlan.SelectUpdate(UpdateJHNeiRong, UpdateJHRiQi, UpdateJiHuaZhuangTai, JHID);
                     if (Update == "True")
                     {
                         Response.Write("sucess");
@@ -66,8 +66,8 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                     break;
                 case "Del":
                     string ID = Request["ID"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string Delete = rendatix_B_DevelopmentPlan.Delete(ID).ToString();
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string Delete = developmentPlan.Delete(ID).ToString();
                     if (Delete == "True")
                     {
                         Response.Write("sucess");
@@ -81,16 +81,16 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                 case "SelectPage":
                     int pageNumb = Request["Page"].ToString() == "0" ? 1 : Convert.ToInt32(Request["Page"].ToString());
                     int rows = Convert.ToInt32(Request["rows"].ToString());
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
                     Response.Clear();
                     if (Request["ID"] == null)
                     {
-                        Response.Write(rendatix_B_DevelopmentPlan.GetListByPage2Json("", "", (pageNumb - 1) * rows + 1, pageNumb * rows));
+                        Response.Write(developmentPlan.GetListByPage2Json("", "", (pageNumb - 1) * rows + 1, pageNumb * rows));
                     }
                     else
                     {
                         string where = " JiHuiBianHao = '" + Request["ID"].ToString().Replace("'", "''") + "' ";
-                        Response.Write(rendatix_B_DevelopmentPlan.GetListByPage2Json(where, "", (pageNumb - 1) * rows + 1, pageNumb * rows));
+                        Response.Write(developmentPlan.GetListByPage2Json(where, "", (pageNumb - 1) * rows + 1, pageNumb * rows));
                     }
                     Response.End();
                     break;
@@ -98,8 +98,8 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                     string ZT = Request["ZT"].ToString();
                     ZT = Server.UrlDecode(ZT);
                     string ID2 = Request["ID"].ToString();
-                    rendatix_B_DevelopmentPlan = new RENDATIX_B_DevelopmentPlan();
-                    string UpdateJHZhuangTai = rendatix_B_DevelopmentPlan.UpdateJHZhuangTai(ZT, ID2).ToString();
+                    developmentPlan = new RENDATIX_B_DevelopmentPlan();
+                    string UpdateJHZhuangTai = developmentPlan.UpdateJHZhuangTai(ZT, ID2).ToString();
                     if (UpdateJHZhuangTai == "True")
                     {
                         Response.Write("sucess");
@@ -118,7 +118,7 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                         ServiceID2 = (Common.DESEncrypt.Decrypt(Request["srvid"].ToString()) ?? "").Replace("'", "''");
                     string Username = Request["Userid"].ToString().Replace("'", "''");
 
-                    BLL.KaiFaJiHua.RENDATIX_B_SalesOpportunities rendatix_B_SalesOpportunities = new RENDATIX_B_SalesOpportunities();
+                    BLL.KaiFaJiHua.RENDATIX_B_SalesOpportunities salesOpportunities = new RENDATIX_B_SalesOpportunities();
                     Response.Clear();
                     if (Request["where"] == null)
                     {
@@ -134,7 +134,7 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                             where = "  username = '" + Username + "' ";
                             where2 = "  T.ZhiPaiRen = '" + Username + "' ";
                         }
-                        Response.Write(rendatix_B_SalesOpportunities.getListByPage2Json(where, "", (page - 1) * row + 1, page * row,where2));
+                        Response.Write(salesOpportunities.getListByPage2Json(where, "", (page - 1) * row + 1, page * row,where2));
                     }
                     else
                     {
@@ -153,7 +153,7 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                             where = " " + column + " like '%" + column2 + "%' and  username = '" + Username + "' ";
                             where2 = " T." + column + " like '%" + column2 + "%' and T.ZhiPaiRen = '" + Username + "' ";
                         }
-                        Response.Write(rendatix_B_SalesOpportunities.getListByPage2Json(where, "", (page - 1) * row + 1, page * row, where2));
+                        Response.Write(salesOpportunities.getListByPage2Json(where, "", (page - 1) * row + 1, page * row, where2));
 
                     }
 
@@ -172,18 +172,18 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                     name = Server.UrlDecode(name);
                     person = Server.UrlDecode(person);
                     tel = Server.UrlDecode(tel);
-                    Model.RENDATIX_M_Management rendatix_M_Management = new Model.RENDATIX_M_Management();
-                    rendatix_M_Management.KeHuBianHao = Common.PublicMethod.NewNumber();
-                    rendatix_M_Management.KeHuMingCheng = name;
-                    rendatix_M_Management.Contact = person;
-                    rendatix_M_Management.DianHuaHaoMa = tel;
-                    rendatix_M_Management.KeHuDiZhi = "";
-                    rendatix_M_Management.ZhuangTai = "潜在客户";
-                    rendatix_M_Management.ChuangJianRen = user;
-                    rendatix_M_Management.ServiceID = ServiceID2;
-                    rendatix_M_Management.KeHuSuoShu = "0";
-                    BLL.RENDATIX_B_Management rendatix_B_Management = new BLL.RENDATIX_B_Management();
-                    string result = rendatix_B_Management.GenerateACustomer(rendatix_M_Management, id);
+                    Model.RENDATIX_M_Management customer = new Model.RENDATIX_M_Management();
+                    customer.KeHuBianHao = Common.PublicMethod.NewNumber();
+                    customer.KeHuMingCheng = name;
+                    customer.Contact = person;
+                    customer.DianHuaHaoMa = tel;
+                    customer.KeHuDiZhi = "";
+                    customer.ZhuangTai = "潜在客户";
+                    customer.ChuangJianRen = user;
+                    customer.ServiceID = ServiceID2;
+                    customer.KeHuSuoShu = "0";
+                    BLL.RENDATIX_B_Management management = new BLL.RENDATIX_B_Management();
+                    string result = management.GenerateACustomer(customer, id);
                     Response.Write(result);
                     Response.End();
                     break;

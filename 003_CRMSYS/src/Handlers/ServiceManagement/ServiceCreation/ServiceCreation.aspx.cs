@@ -86,8 +86,8 @@ namespace CRMSYS.Handlers.ServiceManagement.ServiceCreation {
                     case "Del":
                         string id = Request["ID"].ToString();
                         bll = new BLL.RENDATIX_B_Services();
-                        string str1 = bll.Delete(id).ToString();
-                        if ((str1 == "True")) {
+                        string result = bll.Delete(id).ToString();
+                        if ((result == "True")) {
                             Response.Write("sucess");
                         }
                         else {

@@ -22,7 +22,7 @@ namespace CRMSYS.Handlers.Contract.CollectionPlan
         {
             int pagenum;
             int rownum;
-            string where;
+            string column;
             string value;
             string condition;
 
@@ -52,10 +52,10 @@ namespace CRMSYS.Handlers.Contract.CollectionPlan
                     }
                     else
                     {
-                        where = Request["name"].ToString();
+                        column = Request["name"].ToString();
                         value = Request["value"].ToString();
                         value = Server.UrlDecode(value);
-                        condition = " " + SqlColumn(where) + " like '%" + SqlValue(value) + "%' ";
+                        condition = " " + SqlColumn(column) + " like '%" + SqlValue(value) + "%' ";
                         Response.Write(BLL.SelectAll(condition, "", (pagenum - 1) * rownum + 1, (pagenum) * rownum));
                     }
                     Response.End();

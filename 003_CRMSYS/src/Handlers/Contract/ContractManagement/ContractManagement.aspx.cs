@@ -27,7 +27,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
         {
             int pagenum;
             int rownum;
-            string where;
+            string column;
             string value;
             string condition;
 
@@ -61,10 +61,10 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     }
                     else
                     {
-                        where = Request["name"].ToString();
+                        column = Request["name"].ToString();
                         value = Request["value"].ToString();
                         value = Server.UrlDecode(value);
-                        condition = " " + SqlColumn(where) + " like '%" + SqlValue(value) + "%' ";
+                        condition = " " + SqlColumn(column) + " like '%" + SqlValue(value) + "%' ";
                         Response.Write(BLL.SelectAll(condition, "", (pagenum - 1) * rownum + 1, (pagenum) * rownum));
                     }
                     Response.End();
@@ -100,7 +100,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     Response.End();
                     break;
                 case "Update"://修改
-                    string uId = Request.Form["uhtmc"].ToString();
+                    string uhtmc = Request.Form["uhtmc"].ToString();
                     string ukhid = Request.Form["uHkhid"].ToString();
                     string uxsry = Request.Form["uHxsry"].ToString();
                     string uqdrq = Request.Form["uqdrq"].ToString();
@@ -115,7 +115,7 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     string uhtid = Request.Form["ID"].ToString();
 
                     BLL = new RENDATIX_B_Contract();
-                    string UpdateOK = BLL.SelectUpdate(uId, ukhid, uxsry, uqdrq, uqdry, uzt, uzje, ulxr, ulxdh, ulxyx, ulxdz, ubz, uhtid);
+                    string UpdateOK = BLL.SelectUpdate(uhtmc, ukhid, uxsry, uqdrq, uqdry, uzt, uzje, ulxr, ulxdh, ulxyx, ulxdz, ubz, uhtid);
 
 
                     if (UpdateOK == "True")
@@ -200,12 +200,12 @@ namespace CRMSYS.Handlers.Contract.ContractManagement
                     }
                     else
                     {
-                        where = Request["select"].ToString();
+                        column = Request["select"].ToString();
                         value = Request["value"].ToString();
                         if (Edition == "0") {
-                            conditionUser = " T.serviceID = '" + SqlValue(serviceID1) + "' and " + SqlColumn(where) + " like '%" + SqlValue(value) + "%' ";
+                            conditionUser = " T.serviceID = '" + SqlValue(serviceID1) + "' and " + SqlColumn(column) + " like '%" + SqlValue(value) + "%' ";
                         } else {
-                            conditionUser = " " + SqlColumn(where) + " like '%" + SqlValue(value) + "%' ";
+                            conditionUser = " " + SqlColumn(column) + " like '%" + SqlValue(value) + "%' ";
                         }
                         Response.Write(BLL_UserLog.GetListByPage2Json(conditionUser, "", (pagenum - 1) * rownum + 1, (pagenum) * rownum));
                     }

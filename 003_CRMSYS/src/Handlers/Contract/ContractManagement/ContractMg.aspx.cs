@@ -73,10 +73,10 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                     int fp = System.Convert.ToInt32(Request.Form["ContrFp"].ToString());
                     model.FaPiao = System.Convert.ToBoolean(fp);
                     model.DdId = Request.Form["ContrDD"].ToString();
-                    string fapiao = Request.Form["ContrPlan"].ToString();
+                    string planData = Request.Form["ContrPlan"].ToString();
                     BLL.RENDATIX_B_Contract bll = new BLL.RENDATIX_B_Contract();
                     Response.Clear();
-                    if (bll.AddHT(model, fapiao)) {
+                    if (bll.AddHT(model, planData)) {
                         Response.Write("success");
                     }
                     else {

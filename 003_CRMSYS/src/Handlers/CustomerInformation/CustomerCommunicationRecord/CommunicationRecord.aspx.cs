@@ -59,7 +59,7 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
                         return;
                     case "Add":
                         string id = Request["khbh"].ToString();
-                        string kehuxxid = Common.DESEncrypt.Decrypt(Request["serviceid"].ToString());
+                        string serviceID = Common.DESEncrypt.Decrypt(Request["serviceid"].ToString());
                         string time = Request["sj"].ToString();
                         string addr = Request["dd"].ToString();
                         string com = Request["gy"].ToString();
@@ -70,7 +70,7 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerCommunicationRecord {
                         com = Server.UrlDecode(com);
                         content = Server.UrlDecode(content).Replace("\r\n", "").Replace("\r", "").Replace("\n", "");
                         BLL.CustomerInformation.RENDATIX_B_CommunicationRecord bll = new BLL.CustomerInformation.RENDATIX_B_CommunicationRecord();
-                        string result = bll.SelectAdd(kehuxxid, id, time, addr, com, content, reserved);
+                        string result = bll.SelectAdd(serviceID, id, time, addr, com, content, reserved);
                         if ((result 
                                     == "True")) {
                             Response.Write("sucess");

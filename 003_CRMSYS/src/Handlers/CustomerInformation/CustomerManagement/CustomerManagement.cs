@@ -222,8 +222,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                 case "ZhuanGH":
                     //将ID码保存
                     string id3 = Request["ID"].ToString();
-                    BLL.RENDATIX_B_Management delCustomer2 = new BLL.RENDATIX_B_Management();
-                    string gongHaiResult = delCustomer2.ToGongHai(id3).ToString();
+                    BLL.RENDATIX_B_Management toGongHai = new BLL.RENDATIX_B_Management();
+                    string gongHaiResult = toGongHai.ToGongHai(id3).ToString();
                     if (gongHaiResult == "True")
                     {
                         Response.Write("sucess");
@@ -273,8 +273,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                             servID = DESEncrypt.Decrypt(Request["srvID"].ToString());
                         }
                         Response.Clear();
-                        BLL.RENDATIX_B_DataDictionary INSERTDictionary = new BLL.RENDATIX_B_DataDictionary();
-                        Response.Write(INSERTDictionary.GetCallType(servID));
+                        BLL.RENDATIX_B_DataDictionary dictionary = new BLL.RENDATIX_B_DataDictionary();
+                        Response.Write(dictionary.GetCallType(servID));
                         Response.End();
                     }
                     break;
@@ -287,8 +287,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                             servID = DESEncrypt.Decrypt(Request["srvID"].ToString());
                         }
                         Response.Clear();
-                        BLL.RENDATIX_B_DataDictionary INSERTDictionary = new BLL.RENDATIX_B_DataDictionary();
-                        Response.Write(INSERTDictionary.GetCustomerCreditDegree(servID));
+                        BLL.RENDATIX_B_DataDictionary dictionary = new BLL.RENDATIX_B_DataDictionary();
+                        Response.Write(dictionary.GetCustomerCreditDegree(servID));
                         Response.End();
                     }
                     break;
@@ -301,8 +301,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                             servID = DESEncrypt.Decrypt(Request["srvID"].ToString());
                         }
                         Response.Clear();
-                        BLL.RENDATIX_B_DataDictionary INSERTDictionary = new BLL.RENDATIX_B_DataDictionary();
-                        Response.Write(INSERTDictionary.GetCustomerStatus(servID));
+                        BLL.RENDATIX_B_DataDictionary dictionary = new BLL.RENDATIX_B_DataDictionary();
+                        Response.Write(dictionary.GetCustomerStatus(servID));
                         Response.End();
                     }
                     break;
@@ -315,8 +315,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                             servID = DESEncrypt.Decrypt(Request["srvID"].ToString());
                         }
                         Response.Clear();
-                        BLL.RENDATIX_B_DataDictionary INSERTDictionary = new BLL.RENDATIX_B_DataDictionary();
-                        Response.Write(INSERTDictionary.GetCustomerLevel(servID));
+                        BLL.RENDATIX_B_DataDictionary dictionary = new BLL.RENDATIX_B_DataDictionary();
+                        Response.Write(dictionary.GetCustomerLevel(servID));
                         Response.End();
                     }
                     break;
@@ -329,8 +329,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                             servID = DESEncrypt.Decrypt(Request["srvID"].ToString());
                         }
                         Response.Clear();
-                        BLL.RENDATIX_B_DataDictionary INSERTDictionary = new BLL.RENDATIX_B_DataDictionary();
-                        Response.Write(INSERTDictionary.GetClientBase(servID));
+                        BLL.RENDATIX_B_DataDictionary dictionary = new BLL.RENDATIX_B_DataDictionary();
+                        Response.Write(dictionary.GetClientBase(servID));
                         Response.End();
                     }
                     break;
@@ -343,8 +343,8 @@ namespace CRMSYS.Handlers.CustomerInformation.CustomerManagement
                             servID = DESEncrypt.Decrypt(Request["srvID"].ToString());
                         }
                         Response.Clear();
-                        BLL.RENDATIX_B_DataDictionary INSERTDictionary = new BLL.RENDATIX_B_DataDictionary();
-                        Response.Write(INSERTDictionary.GetCustomerPriority(servID));
+                        BLL.RENDATIX_B_DataDictionary dictionary = new BLL.RENDATIX_B_DataDictionary();
+                        Response.Write(dictionary.GetCustomerPriority(servID));
                         Response.End();
                     }
                     break;

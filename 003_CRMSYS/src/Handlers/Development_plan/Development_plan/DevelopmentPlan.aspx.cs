@@ -139,19 +139,19 @@ namespace CRMSYS.Handlers.Development_plan.Development_plan
                     else
                     {
                         string column = Regex.Replace(Request["name"].ToString(), "[^A-Za-z0-9_]", "");
-                        string column2 = Request["value"].ToString();
-                        column2 = Server.UrlDecode(column2).Replace("'", "''");
+                        string value = Request["value"].ToString();
+                        value = Server.UrlDecode(value).Replace("'", "''");
                         string where = "";
                         string where2 = "";
                         if (Edition == "0")
                         {
-                            where = " " + column + " like '%" + column2 + "%' and ServiceID='" + ServiceID2 + "' and username = '" + Username + "' ";
-                            where2 = " T." + column + " like '%" + column2 + "%' and T.ServiceID='" + ServiceID2 + "' and T.ZhiPaiRen = '" + Username + "' ";
+                            where = " " + column + " like '%" + value + "%' and ServiceID='" + ServiceID2 + "' and username = '" + Username + "' ";
+                            where2 = " T." + column + " like '%" + value + "%' and T.ServiceID='" + ServiceID2 + "' and T.ZhiPaiRen = '" + Username + "' ";
                         }
                         else
                         {
-                            where = " " + column + " like '%" + column2 + "%' and  username = '" + Username + "' ";
-                            where2 = " T." + column + " like '%" + column2 + "%' and T.ZhiPaiRen = '" + Username + "' ";
+                            where = " " + column + " like '%" + value + "%' and  username = '" + Username + "' ";
+                            where2 = " T." + column + " like '%" + value + "%' and T.ZhiPaiRen = '" + Username + "' ";
                         }
                         Response.Write(salesOpportunities.getListByPage2Json(where, "", (page - 1) * row + 1, page * row, where2));
 

@@ -34,25 +34,20 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
             string provinceName;
             string cityName;
             string districtName;
-            RENDATIX_B_Management management2;
             string creatorId;
             string name;
             bool flag;
             string strGh;
-            string useriD;
             RENDATIX_B_GhApply apply;
             string customerId;
             string applyUser;
             string applyText;
             string applyResult;
-            RENDATIX_B_GhApply apply2;
             string mobilePhone;
             string telephone;
-            RENDATIX_B_Management management3;
             string ids;
             string id;
             RENDATIX_B_DataDictionary dictionary;
-            RENDATIX_B_DataDictionary dictionary2;
             string method = Request["method"].ToString();
             switch (method)
             {
@@ -138,12 +133,12 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     modle.ServiceID = strId;
                     modle.Sex = Request.Form["ukhsex"].ToString();
                     modle.Beizhu = Request.Form["ukhbeizhu"].ToString();
-                    management2 = new RENDATIX_B_Management();
-                    if (management2.CheckName(modle.KeHuMingCheng, Edition, strId))
+                    management = new RENDATIX_B_Management();
+                    if (management.CheckName(modle.KeHuMingCheng, Edition, strId))
                     {
                         base.Response.Write("exists");
                     }
-                    else if (management2.Add(modle))
+                    else if (management.Add(modle))
                     {
                         base.Response.Write("success");
                     }
@@ -185,12 +180,12 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     modle.ChuangJianRen = creatorId;
                     modle.Sex = Request.Form["ukhsex"].ToString();
                     modle.Beizhu = Request.Form["ukhbeizhu"].ToString();
-                    management2 = new RENDATIX_B_Management();
-                    if (management2.CheckName(modle.KeHuMingCheng, Edition, strId))
+                    management = new RENDATIX_B_Management();
+                    if (management.CheckName(modle.KeHuMingCheng, Edition, strId))
                     {
                         base.Response.Write("exists");
                     }
-                    else if (management2.Add(modle))
+                    else if (management.Add(modle))
                     {
                         base.Response.Write("success");
                     }
@@ -230,8 +225,8 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     break;
                 case "Update":
                     modle = new RENDATIX_M_Management();
-                    management2 = new RENDATIX_B_Management();
-                    modle = management2.GetModel(Request.Form["Hukhid"].ToString());
+                    management = new RENDATIX_B_Management();
+                    modle = management.GetModel(Request.Form["Hukhid"].ToString());
                     modle.KeHuSuoShu = "1";
                     modle.KeHuMingCheng = Request.Form["uKeHuMingCheng"].ToString();
                     modle.Contact = Request.Form["ulxr"].ToString();
@@ -257,7 +252,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     modle.Sex = Request.Form["ukhsex"].ToString();
                     modle.Beizhu = Request.Form["ukhbeizhu"].ToString();
                     flag = false;
-                    flag = management2.UpdateGh(modle);
+                    flag = management.UpdateGh(modle);
                     base.Response.Clear();
                     if (flag)
                     {
@@ -271,9 +266,9 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     break;
                 case "ToKh":
                     strGh = Request["ID"].ToString();
-                    useriD = Request["User"].ToString();
+                    userId = Request["User"].ToString();
                     management = new RENDATIX_B_Management();
-                    if (management.ToKehu(strGh, useriD))
+                    if (management.ToKehu(strGh, userId))
                     {
                         base.Response.Write("sucess");
                     }
@@ -285,9 +280,9 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     break;
                 case "MoreToKh":
                     strGh = Request["IDS"].ToString();
-                    useriD = Request["User"].ToString();
+                    userId = Request["User"].ToString();
                     management = new RENDATIX_B_Management();
-                    if (management.MoreToKehu(strGh, useriD))
+                    if (management.MoreToKehu(strGh, userId))
                     {
                         base.Response.Write("success");
                     }
@@ -299,9 +294,9 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     break;
                 case "MoreToGh":
                     strGh = Request["IDS"].ToString();
-                    useriD = Request["User"].ToString();
+                    userId = Request["User"].ToString();
                     management = new RENDATIX_B_Management();
-                    if (management.MoreToGh(strGh, useriD))
+                    if (management.MoreToGh(strGh, userId))
                     {
                         base.Response.Write("success");
                     }
@@ -370,14 +365,14 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     strGh = base.Server.UrlDecode(strGh);
                     applyText = base.Server.UrlDecode(applyText);
                     applyUser = base.Server.UrlDecode(applyUser);
-                    apply2 = new RENDATIX_B_GhApply();
-                    if (apply2.Apply_check(strGh, applyUser))
+                    apply = new RENDATIX_B_GhApply();
+                    if (apply.Apply_check(strGh, applyUser))
                     {
                         base.Response.Write("exists");
                     }
                     else
                     {
-                        applyResult = apply2.Add_SQ(strGh, applyText, applyUser).ToString();
+                        applyResult = apply.Add_SQ(strGh, applyText, applyUser).ToString();
                         if (applyResult == "True")
                         {
                             base.Response.Write("sucess");
@@ -391,8 +386,8 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     break;
                 case "UpdateKh":
                     modle = new RENDATIX_M_Management();
-                    management2 = new RENDATIX_B_Management();
-                    modle = management2.GetModel(Request.Form["Hukhid"].ToString());
+                    management = new RENDATIX_B_Management();
+                    modle = management.GetModel(Request.Form["Hukhid"].ToString());
                     modle.KeHuSuoShu = "1";
                     modle.KeHuMingCheng = Request.Form["uKeHuMingCheng"].ToString();
                     modle.Contact = Request.Form["ulxr"].ToString();
@@ -416,7 +411,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     modle.KeHuYouXianJi = (Request.Form["ukhyxj"] == null) ? "" : Request.Form["ukhyxj"].ToString();
                     modle.KeHuXinYuDu = (Request.Form["ukhxyd"] == null) ? "" : Request.Form["ukhxyd"].ToString();
                     flag = false;
-                    flag = management2.UpdateGh(modle);
+                    flag = management.UpdateGh(modle);
                     base.Response.Clear();
                     if (flag)
                     {
@@ -429,10 +424,10 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     base.Response.End();
                     break;
                 case "CheckName":
-                    management3 = new RENDATIX_B_Management();
+                    management = new RENDATIX_B_Management();
                     name = Request["name"].ToString();
                     serviceId = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
-                    if (management3.CheckName(name, Edition, serviceId))
+                    if (management.CheckName(name, Edition, serviceId))
                     {
                         base.Response.Write("exists");
                     }
@@ -443,11 +438,11 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     base.Response.End();
                     break;
                 case "CheckPhone":
-                    management3 = new RENDATIX_B_Management();
+                    management = new RENDATIX_B_Management();
                     mobilePhone = (Request["mbphone"].ToString() == "") ? "" : Request["mbphone"].ToString();
                     telephone = Request["telephone"].ToString();
                     serviceId = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
-                    if (management3.CheckPhone(mobilePhone, telephone, Edition, serviceId))
+                    if (management.CheckPhone(mobilePhone, telephone, Edition, serviceId))
                     {
                         base.Response.Write("exists");
                     }
@@ -470,9 +465,9 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     base.Response.End();
                     break;
                 case "Deletelist":
-                    management2 = new RENDATIX_B_Management();
+                    management = new RENDATIX_B_Management();
                     ids = Request["IDS"].ToString();
-                    if (management2.DeGhList(ids))
+                    if (management.DeGhList(ids))
                     {
                         base.Response.Write("success");
                     }
@@ -528,8 +523,8 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     base.Response.Clear();
                     name = Request["name"].ToString();
                     serviceId = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
-                    dictionary2 = new RENDATIX_B_DataDictionary();
-                    base.Response.Write(dictionary2.addPosition(name, serviceId, Edition));
+                    dictionary = new RENDATIX_B_DataDictionary();
+                    base.Response.Write(dictionary.addPosition(name, serviceId, Edition));
                     base.Response.End();
                     break;
             }

@@ -27,7 +27,6 @@ namespace CRMSYS.Handlers
                     int pageIndex = context.Request["page"].ToString() == "0" ? 1 : Convert.ToInt32(context.Request["page"].ToString());
                     int pageSize = Convert.ToInt32(context.Request["rows"].ToString());
                     RENDATIX_B_SalesOpportunities bll = new RENDATIX_B_SalesOpportunities();
-                    string data = bll.getListByPage2Json("", "", (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, "");
                     context.Response.Write(bll.getListByPage2Json("", "", (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, ""));
                    break;
             }

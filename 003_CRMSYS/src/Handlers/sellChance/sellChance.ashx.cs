@@ -323,8 +323,7 @@ namespace CRMSYS.Handlers.sellChance
                     break;
                 case "Add":
                     mOpp = new Model.RENDATIX_M_SalesOpportunities();
-                    Model.RENDATIX_M_SalesOpportunities newChance = mOpp;
-                    newChance.JiHuiBianHao = Common.PublicMethod.NewNumber();
+                    mOpp.JiHuiBianHao = Common.PublicMethod.NewNumber();
                     mOpp.JiHuiLeiXing = Server.UrlDecode(Request["jhlx"] == null ? "" : Request["jhlx"].ToString());
                     mOpp.KeHuMingCheng = Server.UrlDecode(Request["khmc"].ToString());
                     mOpp.JiHuiLaiYuan = Server.UrlDecode(Request["jhly"] == null ? "" : Request["jhly"].ToString());

@@ -14,7 +14,6 @@ using BLL.common;
 using BLL.KaiFaJiHua;
 using Model;
 using Common;
-using System.Data;
 
 namespace CRMSYS.Handlers.Contract.ContractManagement
 {

@@ -58,10 +58,10 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                     model.contractNO = Request.Form["ContractID"].ToString();
                     model.contractName = Request.Form["ContractName"].ToString();
                     model.customerName = Request.Form["ConCustom"].ToString();
-                    model.signingDate = new System.Nullable<System.DateTime>(System.Convert.ToDateTime(Request.Form["ContrDate"].ToString()));
+                    model.signingDate = System.Convert.ToDateTime(Request.Form["ContrDate"].ToString());
                     model.State = Request.Form["ContrType"].ToString();
                     model.CheckState = Request.Form["ContrCheck"].ToString();
-                    model.AmountMoney = new System.Nullable<decimal>(System.Convert.ToDecimal(Request.Form["ContrSum"].ToString()));
+                    model.AmountMoney = System.Convert.ToDecimal(Request.Form["ContrSum"].ToString());
                     model.Contacts = Request.Form["ContrLink"].ToString();
                     model.ContactTelephone = Request.Form["ContrTel"].ToString();
                     model.ContactEmail = Request.Form["ContrEmail"].ToString();
@@ -87,8 +87,8 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                 case "AddPlan":
                     Model.RENDATIX_M_CollectionPlan pmodel = new Model.RENDATIX_M_CollectionPlan();
                     pmodel.parentID = Request.Form["PAddHtID"].ToString();
-                    pmodel.dueDates = new System.Nullable<System.DateTime>(System.Convert.ToDateTime(Request.Form["PDate"].ToString()));
-                    pmodel.receivedAmount = new System.Nullable<decimal>(System.Convert.ToDecimal(Request.Form["PMoney"].ToString()));
+                    pmodel.dueDates = System.Convert.ToDateTime(Request.Form["PDate"].ToString());
+                    pmodel.receivedAmount = System.Convert.ToDecimal(Request.Form["PMoney"].ToString());
                     pmodel.Percentage = Request.Form["PPercent"].ToString();
                     pmodel.ServiceID = Common.DESEncrypt.Decrypt(Request.Form["PAddSerID"].ToString());
                     pmodel.State = Request.Form["PState"].ToString();
@@ -125,10 +125,10 @@ namespace CRMSYS.Handlers.Contract.ContractManagement {
                     model.contractName = Request.Form["ContractName"].ToString();
                     model.customerName = Request.Form["ConCustom"].ToString();
                     model.salesMan = Request.Form["ConSaler"].ToString();
-                    model.signingDate = new System.Nullable<System.DateTime>(System.Convert.ToDateTime(Request.Form["ContrDate"].ToString()));
+                    model.signingDate = System.Convert.ToDateTime(Request.Form["ContrDate"].ToString());
                     model.signingStaff = Request.Form["ContrQd"].ToString();
                     model.State = "新建";
-                    model.AmountMoney = new System.Nullable<decimal>(System.Convert.ToDecimal(Request.Form["ContrSum"].ToString()));
+                    model.AmountMoney = System.Convert.ToDecimal(Request.Form["ContrSum"].ToString());
                     model.Contacts = Request.Form["ContrLink"].ToString();
                     model.ContactTelephone = Request.Form["ContrTel"].ToString();
                     model.ContactEmail = Request.Form["ContrEmail"].ToString();

@@ -22,8 +22,8 @@ namespace BLL
             strSql.Append("SELECT ContentStr,Row FROM ( ");
             strSql.Append(" SELECT ROW_NUMBER() OVER (order by TimeStr desc) AS Row,ContentStr from RENDATIX_Caution C");
             strSql.Append(" ) TT");
-            DataSet ds38 = DBHelper.Query(strSql.ToString());
-            int count = ds38.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString());
+            int count = ds.Tables[0].Rows.Count;
 
             if (count > 0)
             {

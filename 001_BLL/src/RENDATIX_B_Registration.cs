@@ -137,8 +137,8 @@ namespace BLL
         {
             string Name = model.Name; string Contacts = model.Contacts; string Email = model.Email; string Phone = model.Phone; string ServiceID = model.ServiceID;
             string sql = "insert into RENDATIX_All_CompanyInformation(Name,Contacts,Email,phone,ServiceID,sort) values ('" + EscapeSql(Name) + "','" + EscapeSql(Contacts) + "','" + EscapeSql(Email) + "','" + EscapeSql(Phone) + "','" + EscapeSql(ServiceID) + "','注册' )";
-            string sql1 = "insert into RENDATIX_Unit(unitName,parentID,serviceID) values('"+EscapeSql(Name)+"','0','"+EscapeSql(ServiceID)+"')";
-            return dal.Addzhuce(sql,ServiceID,sql1,Contacts,Email,Phone);
+            string unitSql = "insert into RENDATIX_Unit(unitName,parentID,serviceID) values('"+EscapeSql(Name)+"','0','"+EscapeSql(ServiceID)+"')";
+            return dal.Addzhuce(sql,ServiceID,unitSql,Contacts,Email,Phone);
         }
         private static string EscapeSql(string value)
         {

@@ -181,8 +181,7 @@ namespace BLL
             model.ContactAddress = ContactAddress;
             model.Remarks = Remarks;
             model.ID = ID;
-            string PDstr = dal.SelectHTUpdate(model).ToString();
-            return PDstr;
+            return dal.SelectHTUpdate(model).ToString();
         }
 
         public string GetByID(string id)

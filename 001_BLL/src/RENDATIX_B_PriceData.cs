@@ -163,8 +163,7 @@ namespace BLL
             model.state = Convert.ToBoolean(state);
             model.memon = memon;
             model.ID = ID;
-            string PDstr = dal.SelectUpdate(model).ToString();
-            return PDstr;
+            return dal.SelectUpdate(model).ToString();
         }
     }
 }

@@ -56,7 +56,7 @@ namespace BLL
         public string GetListByType()
         {
             DataTable dt = dal.GetListByType();
-            return Common.JsonHelper.DataTableToJson(dt).ToString();
+            return Common.JsonHelper.DataTableToJson(dt);
         }
         #endregion  ExtensionMethod
     }

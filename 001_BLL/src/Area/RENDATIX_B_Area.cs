@@ -28,7 +28,7 @@ namespace BLL.Area
         public string GetList(string strWhere, string id)
         {
             DataTable dt= dal.GetList(strWhere, id);
-            return JsonHelper.DataTableToJson(dt).ToString();
+            return JsonHelper.DataTableToJson(dt);
         }
         /// <summary>
         /// 得到地区名字

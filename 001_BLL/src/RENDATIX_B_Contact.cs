@@ -229,8 +229,8 @@ namespace BLL
 		model.YouXiang=YouXiang;
 		model.AiHao=AiHao;
 		model.BeiZhu=BeiZhu;
-		// Only ID picks the record; KeHuBianHao, LianXiRenBianHao and ServiceID are never set on
-		// this model, so the update carries whatever defaults the model gives them.
+		// Only ID picks the record; KeHuBianHao, LianXiRenBianHao and ServiceID are not set on
+		// this model, and the update leaves those columns as they are.
 		model.ID=ID;
         // Returns the bool result as the text "True" or "False" for the caller to pass back to the
         // form.

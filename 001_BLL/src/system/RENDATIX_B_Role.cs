@@ -21,7 +21,7 @@ namespace BLL.system
         {
             return dal.addRole(name,srvid);
         }
-        public string deklRole(string id)
+        public string delRole(string id)
         {
             return dal.delRole(id);
         }

@@ -91,7 +91,7 @@ namespace CRMSYS.Handlers.system
                  
                     string roleID1 = Request["ID"];
                     Response.Clear();
-                    Response.Write(role1.deklRole(roleID1));
+                    Response.Write(role1.delRole(roleID1));
                     Response.End();
                     break;
                 case "addRole":

@@ -339,7 +339,7 @@ namespace CRMSYS.Handlers.system {
                     BLL.system.RENDATIX_B_Role roleb3 = new BLL.system.RENDATIX_B_Role();
                     did = Request["ID"];
                     Response.Clear();
-                    Response.Write(roleb3.deklRole(did));
+                    Response.Write(roleb3.delRole(did));
                     Response.End();
                     break;
                 case "addRole":

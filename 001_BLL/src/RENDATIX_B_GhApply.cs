@@ -91,8 +91,8 @@ namespace BLL
         }
         public string distributeGh(string userid,string id)
         {
-            bool des = dal.distributeGh(userid, id);
-            if (des)
+            bool distributed = dal.distributeGh(userid, id);
+            if (distributed)
             {
                 return "success";
             }

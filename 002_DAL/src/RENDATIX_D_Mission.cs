@@ -342,8 +342,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString());
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString());
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString()).Tables[0];
         }
@@ -370,8 +370,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key));
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key));
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key)).Tables[0];
         }
@@ -398,8 +398,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString(), new SqlParameter("@userid", userid ?? ""));
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString(), new SqlParameter("@userid", userid ?? ""));
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString(), new SqlParameter("@userid", userid ?? "")).Tables[0];
         }
@@ -427,8 +427,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key), new SqlParameter("@userid", userid ?? ""));
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key), new SqlParameter("@userid", userid ?? ""));
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key), new SqlParameter("@userid", userid ?? "")).Tables[0];
         }

@@ -152,8 +152,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString());
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString());
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString()).Tables[0];
         }
@@ -186,8 +186,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString());
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString());
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString()).Tables[0];
         }
@@ -216,8 +216,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString());
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString());
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString()).Tables[0];
         }

@@ -25,9 +25,7 @@ namespace DAL
             {
                 sql = "select * from (SELECT ID as id,Familiar as text,belong,TimeStr FROM  " + TableName + " where  Belong='0' union all SELECT ID as id,Familiar as text,belong as Belong,TimeStr  FROM  " + TableName + " where ServerID=@ServerID) T order by TimeStr";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         public DataTable GetaDataGongSihangye(string srvID, string v, string TableName)
@@ -37,9 +35,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Name as text,belong,TimeStr FROM  " + TableName + " where  Belong='0' union all SELECT ID as id,Name as text,belong as Belong,TimeStr  FROM  " + TableName + " where ServerID=@ServerID order by TimeStr desc";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         /// <summary>
@@ -137,9 +133,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_CallType where  Belong='0' union all SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_CallType where ServerID=@ServerID";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         /// <summary>
@@ -183,9 +177,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_CustomerCreditDegree where  Belong='0' union all SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_CustomerCreditDegree where ServerID=@ServerID order by Paixu desc";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         /// <summary>
@@ -229,9 +221,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_CustomerStatus where  Belong='0' union all SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_CustomerStatus where ServerID=@ServerID";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         /// <summary>
@@ -275,9 +265,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_CustomerLevel where  Belong='0' union all SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_CustomerLevel where ServerID=@ServerID order by Paixu desc";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         /// <summary>
@@ -321,9 +309,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_ClientBase where  Belong='0' union all SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_ClientBase where ServerID=@ServerID order by Paixu desc";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         public DataTable GetCustomerPriority(string srvID)
@@ -333,9 +319,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_CustomerPriority where  Belong='0' union all SELECT ID as id,Familiar as text,Paixu FROM  RENDATIX_All_Dic_CustomerPriority where ServerID=@ServerID order by Paixu desc";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         /// <summary>
@@ -348,9 +332,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_Position where  Belong='0' union all SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_Position where ServerID=@ServerID";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
         /// <summary>
         /// 新增数据字典
@@ -422,9 +404,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_OpportunityType where  Belong='0' union all SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_OpportunityType where ServerID=@ServerID";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
         /// <summary>
         /// 获取商机机会数据
@@ -436,9 +416,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_ChancesOf where  Belong='0' union all SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_ChancesOf where ServerID=@ServerID";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
         /// <summary>
         /// 获取商机从线索升级数据
@@ -450,9 +428,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_ChanceToGrade where  Belong='0' union all SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_ChanceToGrade where ServerID=@ServerID";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
         /// <summary>
         /// 获取商机阶段数据
@@ -464,9 +440,7 @@ namespace DAL
             {
                 sql = "SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_SalesStage where  Belong='0' union all SELECT ID as id,Familiar as text FROM  RENDATIX_All_Dic_SalesStage where ServerID=@ServerID";
             }
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
-            return dt;
+            return DBHelper.Query(sql, CreateParameters(null, srvID, null)).Tables[0];
         }
 
         public RENDATIX_D_DataDictionary()

@@ -240,9 +240,7 @@ namespace DAL
             SqlParameter[] parameters = {
 					new SqlParameter("@ID", SqlDbType.NVarChar,36)			};
             parameters[0].Value = ID;
-            Model.RENDATIX_M_Mission model = new Model.RENDATIX_M_Mission();
-            DataSet ds = DBHelper.Query(strSql.ToString(), parameters);
-            return ds;
+            return DBHelper.Query(strSql.ToString(), parameters);
         }
 
 		/// <summary>

@@ -593,8 +593,7 @@ namespace DAL.Order
         }
         public bool UpdateQR(RENDATIX_M_Order model, string jllist)
         {
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query("select ID,actualMoney,totalMoney from RENDATIX_Order where ID = @ID ", new SqlParameter[] { Param("@ID", model.ID) }).Tables[0];
+            DataTable dt = DBHelper.Query("select ID,actualMoney,totalMoney from RENDATIX_Order where ID = @ID ", new SqlParameter[] { Param("@ID", model.ID) }).Tables[0];
             decimal actualMoney = Convert.ToDecimal(dt.Rows[0]["actualMoney"].ToString());
             decimal totalMoney = Convert.ToDecimal(dt.Rows[0]["totalMoney"].ToString());
             decimal newActual = 0;
@@ -729,8 +728,7 @@ namespace DAL.Order
         }
         public bool UpdateJ(string ID, string money, string bh, string user, string fp)
         {
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query("select ID,actualMoney,totalMoney from RENDATIX_Order where ID = @ID ", new SqlParameter[] { Param("@ID", bh) }).Tables[0];
+            DataTable dt = DBHelper.Query("select ID,actualMoney,totalMoney from RENDATIX_Order where ID = @ID ", new SqlParameter[] { Param("@ID", bh) }).Tables[0];
             decimal actualMoney = Convert.ToDecimal(dt.Rows[0]["actualMoney"].ToString());
             decimal totalMoney = Convert.ToDecimal(dt.Rows[0]["totalMoney"].ToString());
             decimal newActual = Convert.ToDecimal(actualMoney) + Convert.ToDecimal(money);

@@ -267,7 +267,7 @@ namespace DAL.common
         /// </summary>
         public System.Data.DataTable LoadAllMenu(string serviceID)
         {
-            System.Data.DataTable dr = DBHelper.GetDataTable(
+            return DBHelper.GetDataTable(
                 string.Format("with cte as(select Id,ParentID,0 as lvl,textshow,functionlist,NavigateUrl,ValueStr,sorter,icon " +
                 " from rendatix_tree where ParentID = '0'" +
                 " union all " +
@@ -275,9 +275,6 @@ namespace DAL.common
                 " from cte c inner join rendatix_tree d on c.Id = d.ParentID " +
                 " ) select * from cte order by sorter"
                 ));
-
-            return dr;
-
         }
 
         public string loadByUserMenu(string serviceID, string userID)
@@ -359,12 +356,10 @@ namespace DAL.common
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            string sql = strSql.ToString();
-            DataSet dsTotal = DBHelper.Query(sql, new SqlParameter("@name", key));
+            DataSet dsTotal = DBHelper.Query(strSql.ToString(), new SqlParameter("@name", key));
             total = dsTotal.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
-            string sql2 = strSql.ToString();
-            return DBHelper.Query(sql2, new SqlParameter("@name", key)).Tables[0];
+            return DBHelper.Query(strSql.ToString(), new SqlParameter("@name", key)).Tables[0];
         }
 
         /// <summary>

@@ -27,8 +27,7 @@ namespace DAL.system
             try
             {
                 string strSql = string.Format(@"SELECT [ID],[KeHuBianHao],[KeHuDengJi],[KeHuLaiYuan],[KeHuMingCheng],[KeHuDiZhi],[KeHuQuYu],[KeHuJingLi],[KeHuYouXianJi],[DianHuaLeiXing],[DianHuaHaoMa],[ChuanZhen],[YouBian],[QQ],[MSN],[YouXiang],[ZhuangTai],[KeHuXinYuDu],[GongXiangRenYuan],[ChuangJianRen],[KeHuSuoShu],[GongSiID],[ServiceID],[TimeStr],[Contact],[TrueorFalse],'0' as ApplyNum,[Sex],[Beizhu],'' as BID from RENDATIX_KeHuXinXi where ChuangJianRen='{0}' and TrueorFalse='0' ", SqlEsc(uid));
-                DataTable dt = DBHelper.GetDataTable(strSql);
-                return dt;
+                return DBHelper.GetDataTable(strSql);
             }
             catch (Exception ex)
             {
@@ -90,8 +89,7 @@ namespace DAL.system
             try
             {
                 string strSql = string.Format("select * from RENDATIX_B_Lg where BID='{0}'", SqlEsc(bid));
-                DataTable dt = DBHelper.GetDataTable(strSql);
-                return dt;
+                return DBHelper.GetDataTable(strSql);
             }
             catch (Exception ex)
             {
@@ -108,8 +106,7 @@ namespace DAL.system
             try
             {
                 string strSql = string.Format("select * from RENDATIX_B_Lg where BID='{0}'", SqlEsc(bid));
-                DataTable dt = DBHelper.GetDataTable(strSql);
-                return dt;
+                return DBHelper.GetDataTable(strSql);
             }
             catch (Exception ex)
             {
@@ -118,10 +115,8 @@ namespace DAL.system
         }
         public string createCInf(string uid, string mm, string bid)
         {
-            DataTable dt = new DataTable();
-
             //创建云服务时先判断用户下是否已经有云服务了
-            dt = DBHelper.GetDataTable(" select * from RENDATIX_B_Lg where UID = '" + SqlEsc(uid) + "'");
+            DataTable dt = DBHelper.GetDataTable(" select * from RENDATIX_B_Lg where UID = '" + SqlEsc(uid) + "'");
             if (dt.Rows.Count > 0)
             {
                 return "exist";
@@ -211,8 +206,7 @@ namespace DAL.system
                 {
                     Guid id = Guid.NewGuid();
 
-                    DataTable dt = new DataTable();
-                    dt = insertdt;
+                    DataTable dt = insertdt;
                     dt.Columns.Add("LogID");
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
@@ -258,9 +252,7 @@ namespace DAL.system
         }
         public DataTable IDorPWD(string id, string mm)
         {
-            DataTable dt = new DataTable();
-            dt = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(id) + "' and BMM = '" + SqlEsc(mm) + "'");
-            return dt;
+            return DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(id) + "' and BMM = '" + SqlEsc(mm) + "'");
 
         }
         public string insertOverid_D(DataTable insertdt, string uid, string bid, string ip)
@@ -278,8 +270,7 @@ namespace DAL.system
                     cmd.Transaction = trans;
 
                     Guid id = Guid.NewGuid();
-                    DataTable dt = new DataTable();
-                    dt = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(bid) + "'");
+                    DataTable dt = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(bid) + "'");
                     int bcount = 0;
                     if (dt.Rows.Count > 0 && dt.Rows[0]["BCount"] != DBNull.Value)
                     {
@@ -333,8 +324,7 @@ namespace DAL.system
                     SqlBulkCopy bulkCopy = new SqlBulkCopy(DBHelper.ConnectionString, SqlBulkCopyOptions.UseInternalTransaction);
 
                     Guid id = Guid.NewGuid();
-                    DataTable dt1 = new DataTable();
-                    dt1 = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(bid) + "'");
+                    DataTable dt1 = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID = '" + SqlEsc(bid) + "'");
                     int bcount = 0;
                     if (dt1.Rows.Count > 0 && dt1.Rows[0]["BCount"] != DBNull.Value)
                     {
@@ -441,8 +431,7 @@ namespace DAL.system
         /// <returns></returns>
         public string DengLu(string userID, string name, string MM)
         {
-            DataTable dt = new DataTable();
-            dt = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID= '" + SqlEsc(name) + "' and BMM = '" + SqlEsc(MM) + "' ");
+            DataTable dt = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where BID= '" + SqlEsc(name) + "' and BMM = '" + SqlEsc(MM) + "' ");
             if (dt.Rows.Count > 0)
             {
                 return "sucess";
@@ -459,9 +448,7 @@ namespace DAL.system
         /// <returns></returns>
         public DataTable CloundID(string userID)
         {
-            DataTable dt = new DataTable();
-            dt = DBHelper.GetDataTable("select * from RENDATIX_B_Lg where UID= '" + SqlEsc(userID) + "'");
-            return dt;
+            return DBHelper.GetDataTable("select * from RENDATIX_B_Lg where UID= '" + SqlEsc(userID) + "'");
         }
     }
 

@@ -95,10 +95,7 @@ namespace DAL.system
                     sql = string.Format("select id, parentID, [ValueStr], [TextShow], functionList,sorter,'' as op from RENDATIX_Tree where  v='0'  group by parentID ,sorter,functionList,[TextShow],[ValueStr] ,id");
                 }
 
-                System.Data.DataTable dt = DBHelper.GetDataTable(sql);
-
-
-                return dt;
+                return DBHelper.GetDataTable(sql);
             }
             catch (Exception e)
             {
@@ -111,11 +108,9 @@ namespace DAL.system
         {
             try
             {
-                string sql = "";
-                sql = string.Format("select permission from RENDATIX_Role where  ID='{0}'", EscapeSql(id));
+                string sql = string.Format("select permission from RENDATIX_Role where  ID='{0}'", EscapeSql(id));
 
-                System.Data.DataTable dt = DBHelper.GetDataTable(sql);
-                return dt;
+                return DBHelper.GetDataTable(sql);
             }
             catch (Exception e)
             {

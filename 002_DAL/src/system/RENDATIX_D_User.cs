@@ -56,8 +56,7 @@ namespace DAL.system
                     }
                 }
 
-                string[] arr = new string[list.Count];
-                arr = (string[])list.ToArray(typeof(string));
+                string[] arr = (string[])list.ToArray(typeof(string));
                 return DBHelper.ExecuteSQL(arr);
             }
             catch (Exception ex)
@@ -212,8 +211,7 @@ T.belongRole as belongRole1,state as state1,(case T.state when '0' then '禁用'
             try
             {
                 string sql = "select count(0) from RENDATIX_User where userName=@name";
-                bool i = Exists(sql, new SqlParameter[] { Param("@name", name) });
-                return i;
+                return Exists(sql, new SqlParameter[] { Param("@name", name) });
             }
 
             catch (Exception)
@@ -285,8 +283,7 @@ T.belongRole as belongRole1,state as state1,(case T.state when '0' then '禁用'
             try
             {
                 string sql = "select count(0) from RENDATIX_User where userName=@name and Email=@email";
-                bool i = Exists(sql, new SqlParameter[] { Param("@name", name), Param("@email", email) });
-                return i;
+                return Exists(sql, new SqlParameter[] { Param("@name", name), Param("@email", email) });
             }
             catch (Exception)
             {
@@ -302,8 +299,7 @@ T.belongRole as belongRole1,state as state1,(case T.state when '0' then '禁用'
             try
             {
                 string sql = "select count(0) from RENDATIX_User where userName=@name and phone=@phone";
-                bool i = Exists(sql, new SqlParameter[] { Param("@name", name), Param("@phone", phone) });
-                return i;
+                return Exists(sql, new SqlParameter[] { Param("@name", name), Param("@phone", phone) });
             }
             catch (Exception)
             {
@@ -551,9 +547,7 @@ u.userXM,T.state,T.memo,T.fanchong,(select isnull(sum(money),0) as total from RE
         /// </summary>
         public DataTable GetBinding(string user)
         {
-            DataTable dt = new DataTable();
-            dt = DBHelper.Query("select * from RENDATIX_User where userName=@user", new SqlParameter[] { Param("@user", user) }).Tables[0];
-            return dt;
+            return DBHelper.Query("select * from RENDATIX_User where userName=@user", new SqlParameter[] { Param("@user", user) }).Tables[0];
         }
 
         private static SqlParameter Param(string name, object value)

@@ -200,9 +200,9 @@ namespace DAL
                                 string val = j + 1 < dt.Columns.Count ? dt.Rows[i][j + 1].ToString().Trim() : "";
                                 command.Parameters.Add(new SqlParameter(names[j], SqlDbType.NVarChar, 500)).Value = val;
                             }
-                            command.Parameters.Add(new SqlParameter("@State", SqlDbType.NVarChar, 10)).Value = (object)state ?? "";
-                            command.Parameters.Add(new SqlParameter("@FounderUser", SqlDbType.NVarChar, 50)).Value = (object)userID ?? "";
-                            command.Parameters.Add(new SqlParameter("@serviceID", SqlDbType.NVarChar, 50)).Value = (object)serviceID ?? "";
+                            command.Parameters.Add(new SqlParameter("@State", SqlDbType.NVarChar, 10)).Value = state ?? "";
+                            command.Parameters.Add(new SqlParameter("@FounderUser", SqlDbType.NVarChar, 50)).Value = userID ?? "";
+                            command.Parameters.Add(new SqlParameter("@serviceID", SqlDbType.NVarChar, 50)).Value = serviceID ?? "";
                             command.ExecuteNonQuery();
                         }
                     }

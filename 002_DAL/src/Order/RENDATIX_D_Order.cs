@@ -622,7 +622,7 @@ namespace DAL.Order
                     jlParams.Add(Param(p + "0", s2[0]));
                     if (i == 0)
                     {
-                        newActual = Convert.ToDecimal(actualMoney) + Convert.ToDecimal(s2[2]);
+                        newActual = actualMoney + Convert.ToDecimal(s2[2]);
                     }
                     else
                     {
@@ -631,7 +631,7 @@ namespace DAL.Order
                 }
             }
             List<SqlParameter> ztParams = new List<SqlParameter>();
-            if (Convert.ToDecimal(totalMoney) == newActual || Convert.ToDecimal(totalMoney) < newActual)
+            if (totalMoney == newActual || totalMoney < newActual)
             {
                 zt = "Update RENDATIX_Order set actualMoney = @actualMoney,state='4' where ID = @ID";
                 ztParams.Add(Param("@actualMoney", totalMoney));
@@ -731,11 +731,11 @@ namespace DAL.Order
             DataTable dt = DBHelper.Query("select ID,actualMoney,totalMoney from RENDATIX_Order where ID = @ID ", new SqlParameter[] { Param("@ID", bh) }).Tables[0];
             decimal actualMoney = Convert.ToDecimal(dt.Rows[0]["actualMoney"].ToString());
             decimal totalMoney = Convert.ToDecimal(dt.Rows[0]["totalMoney"].ToString());
-            decimal newActual = Convert.ToDecimal(actualMoney) + Convert.ToDecimal(money);
+            decimal newActual = actualMoney + Convert.ToDecimal(money);
             string zt = "";
             string fpa = "";
             List<SqlParameter> ztParams = new List<SqlParameter>();
-            if (Convert.ToDecimal(totalMoney) == newActual || Convert.ToDecimal(totalMoney) < newActual)
+            if (totalMoney == newActual || totalMoney < newActual)
             {
                 zt = "Update RENDATIX_Order set actualMoney = @actualMoney,state='4' where ID = @ID";
                 ztParams.Add(Param("@actualMoney", totalMoney));

@@ -461,10 +461,10 @@ namespace DAL
             return SetByIds("ChuangJianRen=@v,KeHuSuoShu='0'", ID, User);
         }
 
-        //批量删除：置删除标记 TrueorFalse=p1
-        public bool DelList(string IDlist, int p1)
+        //批量删除：置删除标记 TrueorFalse
+        public bool DelList(string IDlist, int trueorFalse)
         {
-            return SetByIds("TrueorFalse=@v", IDlist, p1.ToString());
+            return SetByIds("TrueorFalse=@v", IDlist, trueorFalse.ToString());
         }
 
         //批量转换公海客户

@@ -185,9 +185,9 @@ T.belongRole as belongRole1,state as state1,(case T.state when '0' then '禁用'
                     Param("@serviceID", u.serviceID),
                     Param("@Email", u.Email)
                 };
-                int tatol = DBHelper.ExecuteSql(sql, parameters);
+                int rows = DBHelper.ExecuteSql(sql, parameters);
 
-                if (tatol > 0)
+                if (rows > 0)
                 {
                     return "success";
                 }
@@ -502,8 +502,8 @@ u.userXM,T.state,T.memo,T.fanchong,(select isnull(sum(money),0) as total from RE
 
             try
             {
-                int cha = DBHelper.ExecuteSql(sql, new SqlParameter[] { Param("@phone", phone), Param("@bindflag", bindflag), Param("@userName", bindUserId) });
-                if (cha > 0)
+                int rows = DBHelper.ExecuteSql(sql, new SqlParameter[] { Param("@phone", phone), Param("@bindflag", bindflag), Param("@userName", bindUserId) });
+                if (rows > 0)
                 {
                     return "success";
                 }

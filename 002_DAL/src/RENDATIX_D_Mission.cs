@@ -240,9 +240,7 @@ namespace DAL
             SqlParameter[] parameters = {
 					new SqlParameter("@ID", SqlDbType.NVarChar,36)			};
             parameters[0].Value = ID;
-            Model.RENDATIX_M_Mission model = new Model.RENDATIX_M_Mission();
-            DataSet ds = DBHelper.Query(strSql.ToString(), parameters);
-            return ds;
+            return DBHelper.Query(strSql.ToString(), parameters);
         }
 
 		/// <summary>
@@ -342,8 +340,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString());
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString());
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString()).Tables[0];
         }
@@ -370,8 +368,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key));
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key));
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key)).Tables[0];
         }
@@ -398,8 +396,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString(), new SqlParameter("@userid", userid ?? ""));
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString(), new SqlParameter("@userid", userid ?? ""));
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString(), new SqlParameter("@userid", userid ?? "")).Tables[0];
         }
@@ -427,8 +425,8 @@ namespace DAL
                 strSql.Append(" WHERE " + strWhere);
             }
             strSql.Append(" ) TT");
-            DataSet ds111 = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key), new SqlParameter("@userid", userid ?? ""));
-            total = ds111.Tables[0].Rows.Count;
+            DataSet ds = DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key), new SqlParameter("@userid", userid ?? ""));
+            total = ds.Tables[0].Rows.Count;
             strSql.AppendFormat(" WHERE TT.Row between {0} and {1}", startIndex, endIndex);
             return DBHelper.Query(strSql.ToString(), new SqlParameter("@title", key), new SqlParameter("@userid", userid ?? "")).Tables[0];
         }

@@ -33,7 +33,7 @@ namespace CRMSYS.Handlers.system
         protected void Page_Load(object sender, EventArgs e)
         {
 
-                string _StartPage = DESEncrypt.Decrypt(System.Configuration.ConfigurationManager.AppSettings["Edition"]);
+                string Edition = DESEncrypt.Decrypt(System.Configuration.ConfigurationManager.AppSettings["Edition"]);
 
                 switch (Request["Method"].ToString())
                 {
@@ -52,7 +52,7 @@ namespace CRMSYS.Handlers.system
                         string SeviceId = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
                         string order = "";
                         string where2 = "";
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                         {
                             order = string.Format(" T.serviceID='{0}'", SeviceId);
                             where2 = string.Format(" State = '0' and doSomething='用户续费' and serviceID='" + SeviceId + "' ");
@@ -78,7 +78,7 @@ namespace CRMSYS.Handlers.system
                         string ser = (Request["user"] == null) ? "" : Request["user"].ToString();
                         RENDATIX_B_User user15 = new RENDATIX_B_User();
                         Response.Clear();
-                        if (user15.ImportAll(sid, _StartPage, arrs, ser))
+                        if (user15.ImportAll(sid, Edition, arrs, ser))
                         {
                             Response.Write("1");
                         }
@@ -179,7 +179,7 @@ namespace CRMSYS.Handlers.system
                         string SeviceId2 = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
                         string order2 = "";
                         string where3 = "";
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                         {
                             order2 = string.Format(" T.serviceID='{0}' and (T.userName like '%{1}%' or T.userXM like '%{2}%' )", SeviceId2, seccher, seccher);
                             where3 = string.Format(" State = '0' and doSomething='用户续费' and serviceID='" + SeviceId2 + "' ");
@@ -251,12 +251,12 @@ namespace CRMSYS.Handlers.system
                         RENDATIX_B_Unit bl3q = new RENDATIX_B_Unit();
 
                         var wherr88 = "";
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                             wherr88 = "  T.ServiceID='" + SrvID + "'   and T.belongDeparment like '%" + parentId + "%'";
                         else
                             wherr88 = " T.belongDeparment like '%" + parentId + "%'";
 
-                        Response.Write(bl3q.getClientByUnit2json(wherr88, "", (cur8 - 1) * size8 + 1, cur8 * size8, "0", _StartPage));
+                        Response.Write(bl3q.getClientByUnit2json(wherr88, "", (cur8 - 1) * size8 + 1, cur8 * size8, "0", Edition));
                         Response.End();
                         break;
                     case "loadallperson":
@@ -283,15 +283,15 @@ namespace CRMSYS.Handlers.system
                             break;
                         }
 
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                         {
                             wherr44 = "  T.ServiceID='" + SrvID2 + "' and " + column44 + "  like '%" + SqlText(Request["value"].ToString()) + "%'";
-                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1", _StartPage));
+                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1", Edition));
                         }
                         else
                         {
                             wherr44 = "  " + column44 + "  like '%" + SqlText(Request["value"].ToString()) + "%'";
-                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1",_StartPage));
+                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1",Edition));
                         }
                         Response.End();
                         break;
@@ -328,7 +328,7 @@ namespace CRMSYS.Handlers.system
                         int cur12 = pageindex12;
                         int size12 = Convert.ToInt32(Request["rows"].ToString());
                         string sername = "";
-                        if (_StartPage=="0")
+                        if (Edition=="0")
                         {
                             sername = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
                         }
@@ -338,7 +338,7 @@ namespace CRMSYS.Handlers.system
                         if (Request["where"] == null)
                         {
 
-                            if (_StartPage == "0")
+                            if (Edition == "0")
                             {
                                 wher = "  T.ServiceID='" + sername + "' and T.doSomething='用户续费' and T.state='0' ";
 
@@ -349,7 +349,7 @@ namespace CRMSYS.Handlers.system
                         {
                             var time = SqlText(Request["start"].ToString());
                             var times = SqlText(Request["end"].ToString());
-                            if (_StartPage=="0")
+                            if (Edition=="0")
                             {
 
                                 wher = " T.ServiceID='" + sername + "' and T.doSomething='用户续费' and T.state='0' ";
@@ -410,7 +410,7 @@ namespace CRMSYS.Handlers.system
                         string wr = " T.state=1 ";
                         if (Request["select"] == null)
                         {
-                            if (_StartPage=="0")
+                            if (Edition=="0")
                             {
                                 wr = wr + " and T.serviceID = '" + sids + "' and frees='0' ";
                             }
@@ -425,7 +425,7 @@ namespace CRMSYS.Handlers.system
                                 break;
                             }
                             string cki = Server.UrlDecode(Request["value"].ToString());
-                            if (_StartPage=="0")
+                            if (Edition=="0")
                             {
                                 wr = wr + " and T.serviceID = '" + sids + "' and " + who + " like '%'+@name+'%' and frees='0' ";
                             }

@@ -50,18 +50,18 @@ namespace CRMSYS.Handlers.system
                         int cur = pageindex;
                         int size = Convert.ToInt32(Request["rows"].ToString());
                         string SeviceId = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
-                        string order = "";
+                        string userWhere = "";
                         string where2 = "";
                         if (Edition == "0")
                         {
-                            order = string.Format(" T.serviceID='{0}'", SeviceId);
+                            userWhere = string.Format(" T.serviceID='{0}'", SeviceId);
                             where2 = string.Format(" State = '0' and doSomething='用户续费' and serviceID='" + SeviceId + "' ");
 
                         }
 
                         RENDATIX_B_User b = new RENDATIX_B_User();
                         Response.Clear();
-                        Response.Write(b.getUser2Json(order, "", (cur - 1) * size + 1, cur * size, where2));
+                        Response.Write(b.getUser2Json(userWhere, "", (cur - 1) * size + 1, cur * size, where2));
                         Response.End();
 
                         break;
@@ -177,20 +177,20 @@ namespace CRMSYS.Handlers.system
                         int cur2 = pageindex2;
                         int size2 = Convert.ToInt32(Request["rows"].ToString());
                         string SeviceId2 = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
-                        string order2 = "";
+                        string userWhere2 = "";
                         string where3 = "";
                         if (Edition == "0")
                         {
-                            order2 = string.Format(" T.serviceID='{0}' and (T.userName like '%{1}%' or T.userXM like '%{2}%' )", SeviceId2, seccher, seccher);
+                            userWhere2 = string.Format(" T.serviceID='{0}' and (T.userName like '%{1}%' or T.userXM like '%{2}%' )", SeviceId2, seccher, seccher);
                             where3 = string.Format(" State = '0' and doSomething='用户续费' and serviceID='" + SeviceId2 + "' ");
                         }
                         else {
-                            order2 = string.Format(" T.userName like '%{0}%' or T.userXM like '%{1}%' ", seccher, seccher);
+                            userWhere2 = string.Format(" T.userName like '%{0}%' or T.userXM like '%{1}%' ", seccher, seccher);
                             where3 = string.Format(" State = '0' and doSomething='用户续费' ");
                         }
                         RENDATIX_B_User bl2 = new RENDATIX_B_User();
                         Response.Clear();
-                        Response.Write(bl2.getUser2Json(order2, "", (cur2 - 1) * size2 + 1, cur2 * size2,where3));
+                        Response.Write(bl2.getUser2Json(userWhere2, "", (cur2 - 1) * size2 + 1, cur2 * size2,where3));
                         Response.End();
                         break;
                     case "ld":
@@ -309,10 +309,10 @@ namespace CRMSYS.Handlers.system
                         int size13 = Convert.ToInt32(Request["rows"].ToString());
                         var username = SqlText(Request["user"].ToString());
                         string where4 = "T.userName = '" + username + "'";
-                        string order4 = " State = '0' and doSomething='用户续费' ";
+                        string logWhere = " State = '0' and doSomething='用户续费' ";
                         RENDATIX_B_User b5 = new RENDATIX_B_User();
                         Response.Clear();
-                        Response.Write(b5.getUser2Json(where4, "", (cur13 - 1) * size13 + 1, cur13 * size13,order4));
+                        Response.Write(b5.getUser2Json(where4, "", (cur13 - 1) * size13 + 1, cur13 * size13,logWhere));
                         Response.End();
                         break;
                     case "GetAddUser_Money_Log":

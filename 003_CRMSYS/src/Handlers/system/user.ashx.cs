@@ -69,12 +69,11 @@ namespace CRMSYS.Handlers.system
                     case "ImportAll":
 
                         string sid = DESEncrypt.Decrypt(Request["srvid"].ToString());
-                        string arrID001 = "";
+                        string arrs = "";
                         if (Request["IDS"]!=null)
                         {
-                            arrID001 = Request["IDS"].ToString();
+                            arrs = Request["IDS"].ToString();
                         }
-                        string arrs = arrID001;
                         string ser = (Request["user"] == null) ? "" : Request["user"].ToString();
                         RENDATIX_B_User user15 = new RENDATIX_B_User();
                         Response.Clear();

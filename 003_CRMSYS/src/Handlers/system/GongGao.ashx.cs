@@ -146,8 +146,8 @@ namespace CRMSYS.Handlers.system
                 case "Deletelist":
                     Response.Clear();
                     RENDATIX_B_GongGaoGuanLi gg4 = new RENDATIX_B_GongGaoGuanLi();
-                    string jsons4 = Request["IDS"].ToString();
-                    if (gg4.DeleteList(jsons4))
+                    string IDlist = Request["IDS"].ToString();
+                    if (gg4.DeleteList(IDlist))
                     {
                         Response.Write("success");
                     }

@@ -41,7 +41,7 @@ namespace CRMSYS.Handlers.system
                         string where = "";
                         if (Edition == "0")
                         {
-                            where = " G.ServiceID = '" + sid.ToString().Replace("'", "''") + "'";
+                            where = " G.ServiceID = '" + sid.Replace("'", "''") + "'";
                         }
                         Response.Write(gonggao.GetGGList(where, "", (pageIndex - 1) * pageSize + 1, pageIndex * pageSize));
                         Response.End();
@@ -53,7 +53,7 @@ namespace CRMSYS.Handlers.system
                         string where = " Title like '%'+@title+'%' ";
                         if (Edition == "0")
                         {
-                            where += " and G.ServiceID = '" + sid.ToString().Replace("'", "''") + "'";
+                            where += " and G.ServiceID = '" + sid.Replace("'", "''") + "'";
                         }
                         Response.Write(gonggao.GetGGList(where, "", (pageIndex - 1) * pageSize + 1, pageIndex * pageSize, Title));
                         Response.End();
@@ -81,7 +81,7 @@ namespace CRMSYS.Handlers.system
                     string where1 = " G.State=1";
                     if (Edition == "0")
                     {
-                        where1 += " and G.ServiceID = '" + sid1.ToString().Replace("'", "''") + "'";
+                        where1 += " and G.ServiceID = '" + sid1.Replace("'", "''") + "'";
                     }
                     Response.Write(gonggao1.GetGGList(where1, "", (pageIndex1 - 1) * pageSize + 1, pageIndex1 * pageSize));
                     Response.End();

@@ -63,10 +63,10 @@ namespace CRMSYS.Handlers.system
                     string smskey = Common.DESEncrypt.Decrypt(xmlelesms.ChildNodes[1].InnerText);
                     string smstail = Common.DESEncrypt.Decrypt(xmlelesms.ChildNodes[2].InnerText);
                     string smspwd = CRMTCWLMobileSMS.getMD5(smsuid + smskey);
-                    string fileName = Request.Form["lbTel"].ToString();
+                    string mobiles = Request.Form["lbTel"].ToString();
                     string content = Request.Form["content"].ToString();
 
-                    string result = CRMTCWLMobileSMS.Mt(smsuid, smspwd, fileName, content + smstail, "", "", "");
+                    string result = CRMTCWLMobileSMS.Mt(smsuid, smspwd, mobiles, content + smstail, "", "", "");
                     if (result == "发送失败！参数错误，请检测所有参数。返回值是：-6")
                     {
                         Response.Write("failed");

@@ -26,8 +26,6 @@ namespace CRMSYS.Handlers.system
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            string edition = DESEncrypt.Decrypt(ConfigurationManager.AppSettings["Edition"]);
-           
             switch (Request["Method"].ToString())
             {
                 case "loadC"://加载客户信息
@@ -106,7 +104,7 @@ namespace CRMSYS.Handlers.system
                     RENDATIX_B_Role role3 = new RENDATIX_B_Role();
                     string srvid3 = DESEncrypt.Decrypt(Request["srvid"].ToString());
                     Response.Clear();
-                    Response.Write(role3.loadAllRole(edition, srvid3));
+                    Response.Write(role3.loadAllRole(Edition, srvid3));
                     Response.End();
                     break;
                 case "roleAu":
@@ -114,7 +112,7 @@ namespace CRMSYS.Handlers.system
                     string srvid4 = DESEncrypt.Decrypt(Request["srvid"].ToString());
                     string ID = Request["ID"];
                     Response.Clear();
-                    Response.Write(role4.getAuByRole(edition, ID, srvid4));
+                    Response.Write(role4.getAuByRole(Edition, ID, srvid4));
                     Response.End();
                     break;
                 case "setau":

@@ -76,7 +76,7 @@ namespace CRMSYS.IndividualCenter
                     }
 
                     bool result = false;
-                    BLL.RENDATIX_B_PhoneBook model = new RENDATIX_B_PhoneBook();
+                    BLL.RENDATIX_B_PhoneBook bll = new RENDATIX_B_PhoneBook();
                     Response.Clear();
                     if (k == 0)
                     {
@@ -85,7 +85,7 @@ namespace CRMSYS.IndividualCenter
 
                         try
                         {
-                            result = model.ImportCous(dt, serviceID, selectVal, userID);
+                            result = bll.ImportCous(dt, serviceID, selectVal, userID);
                         }
                         catch (Exception ex)
                         {

@@ -96,9 +96,9 @@ namespace CRMSYS.Handlers.IndividualCenter
                         }
 
                     }
-                    BLL.RENDATIX_B_PhoneBook log = new BLL.RENDATIX_B_PhoneBook();
+                    BLL.RENDATIX_B_PhoneBook phoneBook = new BLL.RENDATIX_B_PhoneBook();
                      Response.Clear();
-                    Response.Write(log.GetListByPage(where, "", (m - 1) * n + 1, m * n));
+                    Response.Write(phoneBook.GetListByPage(where, "", (m - 1) * n + 1, m * n));
                     Response.End();
                     break;
                 #endregion 查詢號碼

@@ -217,7 +217,7 @@ namespace CRMSYS.Handlers.Registration
 
                     if (dtGongsi.Rows[0]["phone"].ToString() == "")
                     {
-                        string HTM2L = "";
+                        string HTML1 = "";
                         string cont = dtUseryx.Rows[0]["Content"].ToString();
                         string[] conte = cont.Split('|');
                         for (int i = 0; i < conte.Length; i++)
@@ -242,9 +242,9 @@ namespace CRMSYS.Handlers.Registration
                             {
                                 conte[i] = dtTw.Rows[0]["userMM"].ToString();
                             }
-                            HTM2L += conte[i];
+                            HTML1 += conte[i];
                         }
-                        Pop3ForJmail.SendMail(Common.DESEncrypt.Decrypt(Common.DESEncrypt.Decrypt(EmailName)), Common.DESEncrypt.Decrypt(Common.DESEncrypt.Decrypt(EmailMM)), Common.DESEncrypt.Decrypt(EmailService), dtUseryx.Rows[0]["Name"].ToString(), HTM2L, Common.DESEncrypt.Decrypt(EmailAllName), dtGongsi.Rows[0]["Email"].ToString(), "");
+                        Pop3ForJmail.SendMail(Common.DESEncrypt.Decrypt(Common.DESEncrypt.Decrypt(EmailName)), Common.DESEncrypt.Decrypt(Common.DESEncrypt.Decrypt(EmailMM)), Common.DESEncrypt.Decrypt(EmailService), dtUseryx.Rows[0]["Name"].ToString(), HTML1, Common.DESEncrypt.Decrypt(EmailAllName), dtGongsi.Rows[0]["Email"].ToString(), "");
 
                     }
                     else

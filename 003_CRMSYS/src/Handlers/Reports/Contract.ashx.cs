@@ -61,10 +61,6 @@ namespace CRMSYS.Handlers.Reports
                             condition = condition + " and CONVERT(nvarchar(11),ht.timeStr,120)<='" + end + "'";
                         }
                     }
-                    if (!(condition.Length > 0))
-                    {
-                        condition = "";
-                    }
                     Response.Clear();
                     BLL.RENDATIX_B_ContractStatic cs = new BLL.RENDATIX_B_ContractStatic();
                     Response.Write(cs.selectHTTime(condition, types));

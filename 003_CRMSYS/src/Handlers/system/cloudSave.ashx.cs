@@ -28,8 +28,8 @@ namespace CRMSYS.Handlers.system
             string cb = Request.Headers["cb"].ToString();
             string uid = Request.Headers["uid"].ToString();
             string ip = Request.Headers["ip"].ToString();
-            int FilseSize = int.Parse(Request.Headers["FileSize"].ToString());
-            Byte[] bytes = Request.BinaryRead(FilseSize);                          //读取文件所占的字节，也就是长度，然后放入字节里
+            int FileSize = int.Parse(Request.Headers["FileSize"].ToString());
+            Byte[] bytes = Request.BinaryRead(FileSize);                          //读取文件所占的字节，也就是长度，然后放入字节里
             System.Text.Encoding encoding = System.Text.Encoding.GetEncoding("GB2312");
             string CusData = encoding.GetString(bytes);                            //转化成字符串
             List<RENDATIX_M_Management> ListLogin = new List<RENDATIX_M_Management>();

@@ -32,9 +32,9 @@ namespace CRMSYS.Handlers.system
             Byte[] bytes = Request.BinaryRead(FileSize);                          //读取文件所占的字节，也就是长度，然后放入字节里
             System.Text.Encoding encoding = System.Text.Encoding.GetEncoding("GB2312");
             string CusData = encoding.GetString(bytes);                            //转化成字符串
-            List<RENDATIX_M_Management> ListLogin = new List<RENDATIX_M_Management>();
+            List<RENDATIX_M_Management> ListCus = new List<RENDATIX_M_Management>();
             System.Web.Script.Serialization.JavaScriptSerializer js = new System.Web.Script.Serialization.JavaScriptSerializer();
-            ListLogin = js.Deserialize(CusData, typeof(List<RENDATIX_M_Management>)) as List<RENDATIX_M_Management>;
+            ListCus = js.Deserialize(CusData, typeof(List<RENDATIX_M_Management>)) as List<RENDATIX_M_Management>;
             DataTable dt = new DataTable();                                       //定义一个Table用于向存储过程插入备份的数据
             //客户经理表
             dt.Columns.Add("ID");//0
@@ -62,31 +62,31 @@ namespace CRMSYS.Handlers.system
             //本次备份特有的字段
             dt.Columns.Add("BID");
             dt.Columns.Add("LogID");            //23
-            for (int i = 0; i < ListLogin.Count; i++)  //将数据放入表中，地址和电话加密
+            for (int i = 0; i < ListCus.Count; i++)  //将数据放入表中，地址和电话加密
             {
                 DataRow StrRow = dt.NewRow();
-                StrRow[0] = ListLogin[i].ID;
-                StrRow[1] = ListLogin[i].KeHuBianHao;
-                StrRow[2] = ListLogin[i].KeHuDengJi;
-                StrRow[3] = ListLogin[i].KeHuLaiYuan;
-                StrRow[4] = ListLogin[i].KeHuMingCheng;
-                StrRow[5] = Common.DESEncrypt.CusEncrypt(ListLogin[i].KeHuDiZhi);
-                StrRow[6] = ListLogin[i].KeHuQuYu;
-                StrRow[7] = ListLogin[i].KeHuJingLi;
-                StrRow[8] = ListLogin[i].KeHuYouXianJi;
-                StrRow[9] = ListLogin[i].DianHuaLeiXing;
-                StrRow[10] = Common.DESEncrypt.CusEncrypt(ListLogin[i].DianHuaHaoMa);
-                StrRow[11] = ListLogin[i].ChuanZhen;
-                StrRow[12] = ListLogin[i].YouBian;
-                StrRow[13] = ListLogin[i].QQ;
-                StrRow[14] = ListLogin[i].MSN;
-                StrRow[15] = ListLogin[i].YouXiang;
-                StrRow[16] = ListLogin[i].ZhuangTai;
-                StrRow[17] = ListLogin[i].KeHuXinYuDu;
-                StrRow[18] = ListLogin[i].GongXiangRenYuan;
-                StrRow[19] = ListLogin[i].ChuangJianRen;
-                StrRow[20] = ListLogin[i].KeHuSuoShu;
-                StrRow[21] = ListLogin[i].Contact;
+                StrRow[0] = ListCus[i].ID;
+                StrRow[1] = ListCus[i].KeHuBianHao;
+                StrRow[2] = ListCus[i].KeHuDengJi;
+                StrRow[3] = ListCus[i].KeHuLaiYuan;
+                StrRow[4] = ListCus[i].KeHuMingCheng;
+                StrRow[5] = Common.DESEncrypt.CusEncrypt(ListCus[i].KeHuDiZhi);
+                StrRow[6] = ListCus[i].KeHuQuYu;
+                StrRow[7] = ListCus[i].KeHuJingLi;
+                StrRow[8] = ListCus[i].KeHuYouXianJi;
+                StrRow[9] = ListCus[i].DianHuaLeiXing;
+                StrRow[10] = Common.DESEncrypt.CusEncrypt(ListCus[i].DianHuaHaoMa);
+                StrRow[11] = ListCus[i].ChuanZhen;
+                StrRow[12] = ListCus[i].YouBian;
+                StrRow[13] = ListCus[i].QQ;
+                StrRow[14] = ListCus[i].MSN;
+                StrRow[15] = ListCus[i].YouXiang;
+                StrRow[16] = ListCus[i].ZhuangTai;
+                StrRow[17] = ListCus[i].KeHuXinYuDu;
+                StrRow[18] = ListCus[i].GongXiangRenYuan;
+                StrRow[19] = ListCus[i].ChuangJianRen;
+                StrRow[20] = ListCus[i].KeHuSuoShu;
+                StrRow[21] = ListCus[i].Contact;
                 StrRow[22] = name; //备份账户   
                 StrRow[23] = "";
                 dt.Rows.Add(StrRow);

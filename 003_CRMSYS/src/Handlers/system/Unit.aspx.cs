@@ -30,10 +30,10 @@ namespace CRMSYS.Handlers.system
 
                 #region 山寨ztree
                 case "ld":
-                      string strxml = "{'for-sale':{'name':'For Sale','type':'folder'},'vehicles':{name:'Vehicles','type':'folder'},'rentals':{'name':'Rentals','type': 'folder'},'real-estate':{'name':'Real Estate',type:'folder'},'pets':{'name':'Pets','type':'folder'},'tickets':{'name':'Tickets','type':'item'},'services':{'name':'Services','type':'item'},'personals':{'name':'Personals','type':'item'}}";
+                      string strjson = "{'for-sale':{'name':'For Sale','type':'folder'},'vehicles':{name:'Vehicles','type':'folder'},'rentals':{'name':'Rentals','type': 'folder'},'real-estate':{'name':'Real Estate',type:'folder'},'pets':{'name':'Pets','type':'folder'},'tickets':{'name':'Tickets','type':'item'},'services':{'name':'Services','type':'item'},'personals':{'name':'Personals','type':'item'}}";
 
                     Response.Clear(); 
-                    Response.Write(strxml);
+                    Response.Write(strjson);
                      Response.End();
                     break;
                 #endregion 山寨ztree

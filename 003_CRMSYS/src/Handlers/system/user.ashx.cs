@@ -33,7 +33,7 @@ namespace CRMSYS.Handlers.system
         protected void Page_Load(object sender, EventArgs e)
         {
 
-                string _StartPage = DESEncrypt.Decrypt(System.Configuration.ConfigurationManager.AppSettings["Edition"]);
+                string Edition = DESEncrypt.Decrypt(System.Configuration.ConfigurationManager.AppSettings["Edition"]);
 
                 switch (Request["Method"].ToString())
                 {
@@ -50,18 +50,18 @@ namespace CRMSYS.Handlers.system
                         int cur = pageindex;
                         int size = Convert.ToInt32(Request["rows"].ToString());
                         string SeviceId = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
-                        string order = "";
+                        string userWhere = "";
                         string where2 = "";
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                         {
-                            order = string.Format(" T.serviceID='{0}'", SeviceId);
+                            userWhere = string.Format(" T.serviceID='{0}'", SeviceId);
                             where2 = string.Format(" State = '0' and doSomething='用户续费' and serviceID='" + SeviceId + "' ");
 
                         }
 
                         RENDATIX_B_User b = new RENDATIX_B_User();
                         Response.Clear();
-                        Response.Write(b.getUser2Json(order, "", (cur - 1) * size + 1, cur * size, where2));
+                        Response.Write(b.getUser2Json(userWhere, "", (cur - 1) * size + 1, cur * size, where2));
                         Response.End();
 
                         break;
@@ -69,16 +69,15 @@ namespace CRMSYS.Handlers.system
                     case "ImportAll":
 
                         string sid = DESEncrypt.Decrypt(Request["srvid"].ToString());
-                        string arrID001 = "";
+                        string arrs = "";
                         if (Request["IDS"]!=null)
                         {
-                            arrID001 = Request["IDS"].ToString();
+                            arrs = Request["IDS"].ToString();
                         }
-                        string arrs = arrID001;
                         string ser = (Request["user"] == null) ? "" : Request["user"].ToString();
                         RENDATIX_B_User user15 = new RENDATIX_B_User();
                         Response.Clear();
-                        if (user15.ImportAll(sid, _StartPage, arrs, ser))
+                        if (user15.ImportAll(sid, Edition, arrs, ser))
                         {
                             Response.Write("1");
                         }
@@ -177,20 +176,20 @@ namespace CRMSYS.Handlers.system
                         int cur2 = pageindex2;
                         int size2 = Convert.ToInt32(Request["rows"].ToString());
                         string SeviceId2 = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
-                        string order2 = "";
+                        string userWhere2 = "";
                         string where3 = "";
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                         {
-                            order2 = string.Format(" T.serviceID='{0}' and (T.userName like '%{1}%' or T.userXM like '%{2}%' )", SeviceId2, seccher, seccher);
+                            userWhere2 = string.Format(" T.serviceID='{0}' and (T.userName like '%{1}%' or T.userXM like '%{2}%' )", SeviceId2, seccher, seccher);
                             where3 = string.Format(" State = '0' and doSomething='用户续费' and serviceID='" + SeviceId2 + "' ");
                         }
                         else {
-                            order2 = string.Format(" T.userName like '%{0}%' or T.userXM like '%{1}%' ", seccher, seccher);
+                            userWhere2 = string.Format(" T.userName like '%{0}%' or T.userXM like '%{1}%' ", seccher, seccher);
                             where3 = string.Format(" State = '0' and doSomething='用户续费' ");
                         }
                         RENDATIX_B_User bl2 = new RENDATIX_B_User();
                         Response.Clear();
-                        Response.Write(bl2.getUser2Json(order2, "", (cur2 - 1) * size2 + 1, cur2 * size2,where3));
+                        Response.Write(bl2.getUser2Json(userWhere2, "", (cur2 - 1) * size2 + 1, cur2 * size2,where3));
                         Response.End();
                         break;
                     case "ld":
@@ -251,12 +250,12 @@ namespace CRMSYS.Handlers.system
                         RENDATIX_B_Unit bl3q = new RENDATIX_B_Unit();
 
                         var wherr88 = "";
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                             wherr88 = "  T.ServiceID='" + SrvID + "'   and T.belongDeparment like '%" + parentId + "%'";
                         else
                             wherr88 = " T.belongDeparment like '%" + parentId + "%'";
 
-                        Response.Write(bl3q.getClientByUnit2json(wherr88, "", (cur8 - 1) * size8 + 1, cur8 * size8, "0", _StartPage));
+                        Response.Write(bl3q.getClientByUnit2json(wherr88, "", (cur8 - 1) * size8 + 1, cur8 * size8, "0", Edition));
                         Response.End();
                         break;
                     case "loadallperson":
@@ -283,15 +282,15 @@ namespace CRMSYS.Handlers.system
                             break;
                         }
 
-                        if (_StartPage == "0")
+                        if (Edition == "0")
                         {
                             wherr44 = "  T.ServiceID='" + SrvID2 + "' and " + column44 + "  like '%" + SqlText(Request["value"].ToString()) + "%'";
-                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1", _StartPage));
+                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1", Edition));
                         }
                         else
                         {
                             wherr44 = "  " + column44 + "  like '%" + SqlText(Request["value"].ToString()) + "%'";
-                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1",_StartPage));
+                            Response.Write(bl4q.getClientByUnit2json(wherr44, "", (cur9 - 1) * size9 + 1, cur9 * size9, "1",Edition));
                         }
                         Response.End();
                         break;
@@ -309,10 +308,10 @@ namespace CRMSYS.Handlers.system
                         int size13 = Convert.ToInt32(Request["rows"].ToString());
                         var username = SqlText(Request["user"].ToString());
                         string where4 = "T.userName = '" + username + "'";
-                        string order4 = " State = '0' and doSomething='用户续费' ";
+                        string logWhere = " State = '0' and doSomething='用户续费' ";
                         RENDATIX_B_User b5 = new RENDATIX_B_User();
                         Response.Clear();
-                        Response.Write(b5.getUser2Json(where4, "", (cur13 - 1) * size13 + 1, cur13 * size13,order4));
+                        Response.Write(b5.getUser2Json(where4, "", (cur13 - 1) * size13 + 1, cur13 * size13,logWhere));
                         Response.End();
                         break;
                     case "GetAddUser_Money_Log":
@@ -328,7 +327,7 @@ namespace CRMSYS.Handlers.system
                         int cur12 = pageindex12;
                         int size12 = Convert.ToInt32(Request["rows"].ToString());
                         string sername = "";
-                        if (_StartPage=="0")
+                        if (Edition=="0")
                         {
                             sername = SqlText(DESEncrypt.Decrypt(Request["srvid"].ToString()));
                         }
@@ -338,7 +337,7 @@ namespace CRMSYS.Handlers.system
                         if (Request["where"] == null)
                         {
 
-                            if (_StartPage == "0")
+                            if (Edition == "0")
                             {
                                 wher = "  T.ServiceID='" + sername + "' and T.doSomething='用户续费' and T.state='0' ";
 
@@ -349,7 +348,7 @@ namespace CRMSYS.Handlers.system
                         {
                             var time = SqlText(Request["start"].ToString());
                             var times = SqlText(Request["end"].ToString());
-                            if (_StartPage=="0")
+                            if (Edition=="0")
                             {
 
                                 wher = " T.ServiceID='" + sername + "' and T.doSomething='用户续费' and T.state='0' ";
@@ -410,7 +409,7 @@ namespace CRMSYS.Handlers.system
                         string wr = " T.state=1 ";
                         if (Request["select"] == null)
                         {
-                            if (_StartPage=="0")
+                            if (Edition=="0")
                             {
                                 wr = wr + " and T.serviceID = '" + sids + "' and frees='0' ";
                             }
@@ -425,7 +424,7 @@ namespace CRMSYS.Handlers.system
                                 break;
                             }
                             string cki = Server.UrlDecode(Request["value"].ToString());
-                            if (_StartPage=="0")
+                            if (Edition=="0")
                             {
                                 wr = wr + " and T.serviceID = '" + sids + "' and " + who + " like '%'+@name+'%' and frees='0' ";
                             }

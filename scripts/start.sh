@@ -3,7 +3,7 @@
 # stand-in, fastcgi-mono-server4 with the site, and nginx in front of it. Stop with scripts/stop.sh.
 set -e
 ROOT=$(cd "$(dirname "$0")/.." && pwd)
-SITE=${SITE:-$ROOT/003_CRMSYS/src}
+SITE=${SITE:-$ROOT/CRMSYS/src}
 RUN=${RUN_DIR:-/tmp/crmsys-run}
 WEB_PORT=${WEB_PORT:-8080}
 FCGI_PORT=${FCGI_PORT:-9101}
@@ -22,7 +22,7 @@ wait_for() { # file, text, pid
     echo "$1: not started" >&2; cat "$1" >&2; exit 1
 }
 dotnet "$ROOT/stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll" --port "$SQL_PORT" --db "$RUN/crmsys.db" \
-    --schema "$ROOT/002_DAL/sql/CRMSYS.sql" > "$RUN/sql.log" 2>&1 &
+    --schema "$ROOT/DAL/sql/CRMSYS.sql" > "$RUN/sql.log" 2>&1 &
 echo $! > "$RUN/sql.pid"
 wait_for "$RUN/sql.log" listening "$(cat "$RUN/sql.pid")"
 if [ -f "$ROOT/stubs/Vendor/bin/Vendor.exe" ]; then

@@ -1,5 +1,5 @@
 // Stand-in for the jmail component's Message class (w3 JMail, a Windows COM server that can't run here).
-// It implements the project's own declaration jmail.IMessage (003_CRMSYS/src/jmail/IMessage.cs) and hands the
+// It implements the project's own declaration jmail.IMessage (CRMSYS/src/jmail/IMessage.cs) and hands the
 // message to System.Net.Mail, which, with no mail server here, writes it as an .eml file into the pickup folder
 // named by the appSetting "MailPickupDir" (relative paths are under the site root).
 using System;

@@ -32,7 +32,7 @@ namespace CRMSYS.Tests
             while (!File.Exists(Path.Combine(Root, "CRMSYS.sln"))) Root = Path.GetDirectoryName(Root);
             Run = Path.Combine(Path.GetTempPath(), "crmsys-test-" + Guid.NewGuid().ToString("N"));
             Site = Path.Combine(Run, "site");
-            Copy(Path.Combine(Root, "003_CRMSYS", "src"), Site);
+            Copy(Path.Combine(Root, "CRMSYS", "src"), Site);
             int web = FreePort(), fcgi = FreePort(), sql = FreePort(), vendor = FreePort();
             string config = Path.Combine(Site, "Web.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1,14330", "127.0.0.1," + sql)

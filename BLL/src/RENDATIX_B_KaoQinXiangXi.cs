@@ -22,17 +22,17 @@ namespace BLL
 		}
 
         /// <summary>
-        /// 查询更换服务器列表
+        /// 获得数据列表-考勤统计
         /// </summary>
         /// <param name="strWhere"></param>
         /// <param name="orderby"></param>
         /// <param name="startIndex"></param>
         /// <param name="endIndex"></param>
         /// <returns></returns>
-        public string GetGhListByPage(string strWhere, string orderby, int startIndex, int endIndex)
+        public string GetListByPage(string strWhere, string orderby, int startIndex, int endIndex)
         {
             int recordCount = 0;
-            DataTable dt = dal.GetGhListByPage(strWhere, orderby, startIndex, endIndex, out recordCount);
+            DataTable dt = dal.GetListByPage(strWhere, orderby, startIndex, endIndex, out recordCount);
             return "{\"total\":" + recordCount + ",\"rows\":" + Common.JsonHelper.DataTableToJson(dt) + "}";
         }
 

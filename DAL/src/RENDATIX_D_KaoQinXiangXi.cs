@@ -32,7 +32,7 @@ namespace DAL
         /// <summary>
         /// 获得数据列表-考勤统计
         /// </summary>
-        public DataTable GetGhListByPage(string strWhere, string orderby, int startIndex, int endIndex, out int total)
+        public DataTable GetListByPage(string strWhere, string orderby, int startIndex, int endIndex, out int total)
         {
             StringBuilder strSql=new StringBuilder();
             strSql.Append("SELECT Row,ID,DKShiJian1,DKDiDian1,DKShiJian2,DKDiDian2,DKShiJian3,DKDiDian3,DKShiJian4,DKDiDian4,YongHuID,GongSiID,ServiceID,CONVERT(varchar(100), TimeStr, 23) as TimeStr,userXM,KaoQinShiJian1,KaoQinShiJian2,KaoQinShiJian3,KaoQinShiJian4,Setting FROM ( ");

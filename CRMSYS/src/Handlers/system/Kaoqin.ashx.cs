@@ -100,11 +100,11 @@ namespace CRMSYS.Handlers.system
                     {
                         string srvid2 = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
                         where = "K.ServiceID='" + srvid2 + "' and YongHuID='" + SqlValue(UserId1) + "'";
-                        Response.Write(bll2.GetGhListByPage(where, "", (page - 1) * rows + 1, page * rows));
+                        Response.Write(bll2.GetListByPage(where, "", (page - 1) * rows + 1, page * rows));
                     }
                     else
                     {
-                        Response.Write(bll2.GetGhListByPage(where, "", (page - 1) * rows + 1, page * rows));
+                        Response.Write(bll2.GetListByPage(where, "", (page - 1) * rows + 1, page * rows));
                     }
                         Response.End();
                     break;
@@ -122,11 +122,11 @@ namespace CRMSYS.Handlers.system
                     {
                         string srvid3 = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
                         where1 = where1 + " and K.ServiceID='" + srvid3 + "'";
-                        Response.Write(bll3.GetGhListByPage(where1, "", (page1 - 1) * rows1 + 1, page1 * rows1));
+                        Response.Write(bll3.GetListByPage(where1, "", (page1 - 1) * rows1 + 1, page1 * rows1));
                     }
                     else
                     {
-                        Response.Write(bll3.GetGhListByPage(where1, "", (page1 - 1) * rows1 + 1, page1 * rows1));
+                        Response.Write(bll3.GetListByPage(where1, "", (page1 - 1) * rows1 + 1, page1 * rows1));
                     }
                     Response.End();
                     break;

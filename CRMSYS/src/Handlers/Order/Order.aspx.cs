@@ -620,10 +620,10 @@ namespace CRMSYS.Handlers.Order
                         regvalue = Request["value"].ToString();
                         where = "  clientID='" + SqlValue(dd) + "' and orderID like '%" + SqlValue(regvalue) + "%'";
                     }
-                    RENDATIX_B_Order cpcp7 = new RENDATIX_B_Order();
+                    RENDATIX_B_Order cpOrderK = new RENDATIX_B_Order();
 
                     Response.Clear();
-                    Response.Write(cpcp7.getOrder2json(where, "", ((page - 1) * rows + 1), (page * rows)));
+                    Response.Write(cpOrderK.getOrder2json(where, "", ((page - 1) * rows + 1), (page * rows)));
                     Response.End();
 
                     break;
@@ -876,9 +876,9 @@ namespace CRMSYS.Handlers.Order
                     bh2 = Server.UrlDecode(bh2);
                     user3 = Server.UrlDecode(user3);
                     fp = Server.UrlDecode(fp);
-                    RENDATIX_B_Order cpcpCPUpdateJJJ = new RENDATIX_B_Order();
+                    RENDATIX_B_Order cpUpdateJ = new RENDATIX_B_Order();
                     flag = false;
-                    flag = cpcpCPUpdateJJJ.UpdateJ(ID, je2, bh2, user3, fp);
+                    flag = cpUpdateJ.UpdateJ(ID, je2, bh2, user3, fp);
                     Response.Clear();
                     if (flag)
                     {
@@ -891,13 +891,13 @@ namespace CRMSYS.Handlers.Order
                     Response.End();
                     break;
                 case "UpdateJN":
-                    RENDATIX_B_Order cpcpCPUpdateJNNN = new RENDATIX_B_Order();
+                    RENDATIX_B_Order cpUpdateJN = new RENDATIX_B_Order();
                     ID = Request["ID"].ToString();
                     string U = Request["User"].ToString();
                     ID = Server.UrlDecode(ID);
                     U = Server.UrlDecode(U);
                     flag = false;
-                    flag = cpcpCPUpdateJNNN.UpdateJN(ID, U);
+                    flag = cpUpdateJN.UpdateJN(ID, U);
                     Response.Clear();
                     if (flag)
                     {
@@ -910,13 +910,13 @@ namespace CRMSYS.Handlers.Order
                     Response.End();
                     break;
                 case "UpdateS_N":
-                    RENDATIX_B_Order cpcpCPUpdateJNNNS = new RENDATIX_B_Order();
+                    RENDATIX_B_Order cpUpdateS_N = new RENDATIX_B_Order();
                     ID = Request["ID"].ToString();
                     string S = Request["bz"].ToString();
                     ID = Server.UrlDecode(ID);
                     S = Server.UrlDecode(S);
                     flag = false;
-                    flag = cpcpCPUpdateJNNNS.UpdateS_N(ID, S);
+                    flag = cpUpdateS_N.UpdateS_N(ID, S);
                     Response.Clear();
                     if (flag)
                     {

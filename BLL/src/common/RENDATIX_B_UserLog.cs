@@ -280,8 +280,7 @@ namespace BLL.common
         /// <returns></returns>
         public string GetLog_ID(string user)
         {
-            DataTable dt = new DataTable();
-            dt = dal.GetLog_ID(user);
+            DataTable dt = dal.GetLog_ID(user);
 
             if (dt.Rows.Count > 0)
             {

@@ -158,8 +158,7 @@ namespace BLL.system
             id = Common.DESEncrypt.Encrypt(id);
             mm = Common.DESEncrypt.Encrypt(Common.DESEncrypt.Encrypt(mm));
 
-            DataTable dt = new DataTable();
-            dt = dal.IDorPWD(id, mm);
+            DataTable dt = dal.IDorPWD(id, mm);
 
             if (dt.Rows.Count > 0)//成功
             {
@@ -184,8 +183,7 @@ namespace BLL.system
                 string sameName = "";
 
                 //得到客户
-                DataTable dtOver = new DataTable();
-                dtOver = dt;
+                DataTable dtOver = dt;
 
                 //得到云端客户信息
                 DataTable dtClound = dal.loadClound(BID);
@@ -251,8 +249,7 @@ namespace BLL.system
         /// <returns></returns>
         public string CloundID(string userID)
         {
-            DataTable dt = new DataTable();
-            dt = dal.CloundID(userID);
+            DataTable dt = dal.CloundID(userID);
             if (dt.Rows.Count > 0)
             {
                 string bid = dt.Rows[0]["BID"].ToString();

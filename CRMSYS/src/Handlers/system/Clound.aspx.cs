@@ -189,8 +189,7 @@ namespace CRMSYS.Handlers.system
                             where = where + " and CONVERT(nvarchar(11),T.TimeStr,120)<='" + SqlEscape(sj_end) + "'";
                         }
                     }
-                    DataTable datatb = new DataTable();
-                    datatb = bfdata.GetBFList(where, "", (page1 - 1) * rows1 + 1, page1 * rows1);
+                    DataTable datatb = bfdata.GetBFList(where, "", (page1 - 1) * rows1 + 1, page1 * rows1);
                 
                     if (datatb.Rows.Count >0)
                     {

@@ -25,8 +25,7 @@ namespace CRMSYS.Handlers.system
                     if (Edition == "0")
                     {
                         string srvid = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
-                        Model.RENDATIX_M_KaoQinSheZhi model = new Model.RENDATIX_M_KaoQinSheZhi();
-                        model = bll.GetModel(srvid);
+                        Model.RENDATIX_M_KaoQinSheZhi model = bll.GetModel(srvid);
                         if (model != null)
                             Response.Write(bll.GetTb(srvid));
                     }

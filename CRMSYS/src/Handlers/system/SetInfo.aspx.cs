@@ -123,8 +123,7 @@ namespace CRMSYS.Handlers.system
             string user = Request["userid"].ToString();
             Response.Clear();
             string serviceID = Common.DESEncrypt.Decrypt(Request["srvid"].ToString());
-            RENDATIX_M_CompanyInformation model = new RENDATIX_M_CompanyInformation();
-            model = rendatix_B_CompanyInformation.GetModel(serviceID, Edition);
+            RENDATIX_M_CompanyInformation model = rendatix_B_CompanyInformation.GetModel(serviceID, Edition);
             if (model != null)
             {
                 Response.Write(rendatix_B_CompanyInformation.GetByID(serviceID, Edition));
@@ -141,8 +140,7 @@ namespace CRMSYS.Handlers.system
 
             string sort = "";
 
-            DataTable dt = new DataTable();
-            dt = rendatix_B_CompanyInformation.GetGongSiXX();
+            DataTable dt = rendatix_B_CompanyInformation.GetGongSiXX();
             if (dt.Rows[0]["sort"].ToString() == "")
             {
                 sort = "00000";

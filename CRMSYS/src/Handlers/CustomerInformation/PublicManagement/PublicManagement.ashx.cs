@@ -281,8 +281,7 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                         {
                             WHWR = " KeHuSuoShu = '1' and TrueorFalse = '0'";
                         }
-                        DataTable dtb = new DataTable();
-                        dtb = BDC.DaoChuList(WHWR, "");
+                        DataTable dtb = BDC.DaoChuList(WHWR, "");
 
                         DataTable dtb1 = new DataTable();
                         dtb1.Columns.Add(new DataColumn(" "));

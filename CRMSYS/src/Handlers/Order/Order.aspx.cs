@@ -668,7 +668,6 @@ namespace CRMSYS.Handlers.Order
                     modelAddJH.Entry = userID;
                     modelAddJH.ServiceID = sever;
                     RENDATIX_B_Order cpJH = new RENDATIX_B_Order();
-                    flag = false;
                     flag = cpJH.AddJL(modelAddJH);
                     Response.Clear();
                     if (flag)
@@ -717,7 +716,6 @@ namespace CRMSYS.Handlers.Order
                     modelUpdateJH.Applicant = user2;
                     modelUpdateJH.ID = id2;
                     RENDATIX_B_Order cpUpdateJH = new RENDATIX_B_Order();
-                    flag = false;
                     flag = cpUpdateJH.UpdateHT(modelUpdateJH);
                     Response.Clear();
                     if (flag)
@@ -796,7 +794,6 @@ namespace CRMSYS.Handlers.Order
                     modelUpdateQR.state = "1";
                     modelUpdateQR.ID = id2;
                     RENDATIX_B_Order cpUpdateQR = new RENDATIX_B_Order();
-                    flag = false;
                     flag = cpUpdateQR.UpdateQR(modelUpdateQR, jl);
                     Response.Clear();
                     if (flag)
@@ -877,7 +874,6 @@ namespace CRMSYS.Handlers.Order
                     user3 = Server.UrlDecode(user3);
                     fp = Server.UrlDecode(fp);
                     RENDATIX_B_Order cpUpdateJ = new RENDATIX_B_Order();
-                    flag = false;
                     flag = cpUpdateJ.UpdateJ(ID, je2, bh2, user3, fp);
                     Response.Clear();
                     if (flag)
@@ -896,7 +892,6 @@ namespace CRMSYS.Handlers.Order
                     string U = Request["User"].ToString();
                     ID = Server.UrlDecode(ID);
                     U = Server.UrlDecode(U);
-                    flag = false;
                     flag = cpUpdateJN.UpdateJN(ID, U);
                     Response.Clear();
                     if (flag)
@@ -915,7 +910,6 @@ namespace CRMSYS.Handlers.Order
                     string S = Request["bz"].ToString();
                     ID = Server.UrlDecode(ID);
                     S = Server.UrlDecode(S);
-                    flag = false;
                     flag = cpUpdateS_N.UpdateS_N(ID, S);
                     Response.Clear();
                     if (flag)

@@ -464,7 +464,6 @@ namespace CRMSYS.Handlers.sellChance
                     ml.SalesID = Request["ID"].ToString();
                     ml.ApplicationReason = Server.UrlDecode(Request["sqjh"].ToString());
                     ml.Applicant = Request["Huser"].ToString();
-                    sqjh = "";
                     sqjh = app.Add(ml).ToString();
                     Response.Clear();
                     Response.Write(sqjh);

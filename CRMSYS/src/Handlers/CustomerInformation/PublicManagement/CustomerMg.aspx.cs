@@ -105,7 +105,6 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                 case "Add":
                     modle = new RENDATIX_M_Management();
                     base.Response.Clear();
-                    strId = "";
                     strId = Common.DESEncrypt.Decrypt(Request["strid"].ToString());
                     modle.KeHuBianHao = Common.PublicMethod.NewNumber();
                     modle.KeHuSuoShu = "1";
@@ -251,7 +250,6 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     modle.KeHuXinYuDu = (Request.Form["ukhxyd"] == null) ? "" : Request.Form["ukhxyd"].ToString();
                     modle.Sex = Request.Form["ukhsex"].ToString();
                     modle.Beizhu = Request.Form["ukhbeizhu"].ToString();
-                    flag = false;
                     flag = management.UpdateGh(modle);
                     base.Response.Clear();
                     if (flag)
@@ -410,7 +408,6 @@ namespace CRMSYS.Handlers.CustomerInformation.PublicManagement
                     modle.ZhuangTai = (Request.Form["ukhzt"] == null) ? "" : Request.Form["ukhzt"].ToString();
                     modle.KeHuYouXianJi = (Request.Form["ukhyxj"] == null) ? "" : Request.Form["ukhyxj"].ToString();
                     modle.KeHuXinYuDu = (Request.Form["ukhxyd"] == null) ? "" : Request.Form["ukhxyd"].ToString();
-                    flag = false;
                     flag = management.UpdateGh(modle);
                     base.Response.Clear();
                     if (flag)

@@ -145,8 +145,7 @@ namespace CRMSYS.Handlers.IndividualCenter
                     model.serviceID = ServiceIDs;
                     model.FounderUser = user;
                     BLL.RENDATIX_B_PhoneBook bll = new BLL.RENDATIX_B_PhoneBook();
-                    bool Flag = false;
-                    Flag = bll.Add(model);
+                    bool Flag = bll.Add(model);
                     Response.Clear();
                     if (Flag)
                     {
@@ -188,8 +187,7 @@ namespace CRMSYS.Handlers.IndividualCenter
                     model1.Remarks = content1;
                     model1.ID = ID;
                     BLL.RENDATIX_B_PhoneBook bll1 = new BLL.RENDATIX_B_PhoneBook();
-                    bool Flag1 = false;
-                    Flag1 = bll1.Update(model1);
+                    bool Flag1 = bll1.Update(model1);
                     Response.Clear();
                     if (Flag1)
                     {
@@ -208,8 +206,7 @@ namespace CRMSYS.Handlers.IndividualCenter
                     string ID1 = Request["ID"].ToString();
 
                     BLL.RENDATIX_B_PhoneBook bll2 = new BLL.RENDATIX_B_PhoneBook();
-                    bool Flag2 = false;
-                    Flag2 = bll2.Delete(ID1);
+                    bool Flag2 = bll2.Delete(ID1);
                     Response.Clear();
                     if (Flag2)
                     {

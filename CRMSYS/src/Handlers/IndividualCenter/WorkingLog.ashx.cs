@@ -85,8 +85,7 @@ namespace CRMSYS.Handlers.IndividualCenter
                     modelworkinglogAdd.FounderUser = userids;
                     BLL.RENDATIX_B_WorkingLog bllworkinglogAdd = new BLL.RENDATIX_B_WorkingLog();
                     Response.Clear();
-                    bool sucessAdd = false;
-                    sucessAdd = bllworkinglogAdd.Add(modelworkinglogAdd);
+                    bool sucessAdd = bllworkinglogAdd.Add(modelworkinglogAdd);
                     Response.Clear();
                     if (sucessAdd)
                     {
@@ -108,8 +107,7 @@ namespace CRMSYS.Handlers.IndividualCenter
                     modelworkinglogUpdate.ID = id;
                     BLL.RENDATIX_B_WorkingLog bllworkinglogUpdate = new BLL.RENDATIX_B_WorkingLog();
                     Response.Clear();
-                    bool sucessUpdate = false;
-                    sucessUpdate = bllworkinglogUpdate.Update(modelworkinglogUpdate);
+                    bool sucessUpdate = bllworkinglogUpdate.Update(modelworkinglogUpdate);
                     Response.Clear();
                     if (sucessUpdate)
                     {
@@ -126,8 +124,7 @@ namespace CRMSYS.Handlers.IndividualCenter
                     string idDel = Request["id"].ToString();
                     BLL.RENDATIX_B_WorkingLog bllworkinglogDel = new BLL.RENDATIX_B_WorkingLog();
                     Response.Clear();
-                    bool sucessDel = false;
-                    sucessDel = bllworkinglogDel.Delete(idDel);
+                    bool sucessDel = bllworkinglogDel.Delete(idDel);
                     Response.Clear();
                     if (sucessDel)
                     {

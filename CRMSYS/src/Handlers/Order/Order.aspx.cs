@@ -449,8 +449,7 @@ namespace CRMSYS.Handlers.Order
                     modelAddDD.saleMan = xs;
                     modelAddDD.timeStr = qdrq;
                     RENDATIX_B_Order cpDD = new RENDATIX_B_Order();
-                    bool flag = false;
-                    flag = cpDD.Add(modelAddDD, cp, jl);
+                    bool flag = cpDD.Add(modelAddDD, cp, jl);
                     Response.Clear();
                     if (flag)
                     {
@@ -515,8 +514,7 @@ namespace CRMSYS.Handlers.Order
                     modelUpdateDD.generatePerson = user;
                     modelUpdateDD.timeStr = qdrq;
                     RENDATIX_B_Order cpUpdateDD = new RENDATIX_B_Order();
-                    bool flagUpdateDD = false;
-                    flagUpdateDD = cpUpdateDD.Update(modelUpdateDD, cp, jl);
+                    bool flagUpdateDD = cpUpdateDD.Update(modelUpdateDD, cp, jl);
                     Response.Clear();
                     if (flagUpdateDD)
                     {

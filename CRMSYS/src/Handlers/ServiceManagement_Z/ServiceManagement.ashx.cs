@@ -45,8 +45,7 @@ namespace CRMSYS.Handlers.ServiceManagement_Z
                     model.ServiceID = ServiceID;
                     model.ContactInformation = LinkType;
                     RENDATIX_B_Services_Z bll = new RENDATIX_B_Services_Z();
-                    bool result = false;
-                    result=bll.Add(model);
+                    bool result = bll.Add(model);
                     Response.Clear();
                     if (result)
                     {
